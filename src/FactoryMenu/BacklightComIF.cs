@@ -1,0 +1,116 @@
+using System;
+using System.Runtime.InteropServices;
+using Microsoft.Phone.InteropServices;
+using System.Windows;
+
+namespace FactoryMenu
+{
+    public class BacklightComIF
+    {
+        private static BacklightComIF _default;
+
+        private IWp7Com_Backlight ComDllBacklight;
+
+        public static BacklightComIF Default
+        {
+            get
+            {
+                if (_default == null)
+                    _default = new BacklightComIF();
+
+                return _default;
+            }
+        }
+
+        private BacklightComIF()
+        {
+            try
+            {
+                string packageID = "cdd00ff3-4483-44b8-bef1-e434c932b1a9";
+                string dllFileName = "Wp7Com_Backlight.dll";
+                string registerGUID = "C803735A-6CE0-457E-906F-B8CECC6FF28B";
+
+                uint ret = ComBridge.RegisterComDll(dllFileName, new Guid(registerGUID));
+                if (ret != 0)
+                {
+                    return;
+                }
+            }
+            catch (Exception)
+            {
+                return;
+            }
+
+            try
+            {
+                var ComClassBacklight = new CWp7Com_BacklightClass();
+
+                ComDllBacklight = (IWp7Com_Backlight)ComClassBacklight;
+            }
+            catch (Exception)
+            {
+                return;
+            }
+        }
+
+        public int BacklightLevelCtl(int level)
+        {
+            int outBuf = 0;
+            int ret = 0;
+            try
+            {
+                ComDllBacklight.BacklightLevelCtl(level, out outBuf);
+            }
+            catch (COMException i)
+            {
+                return i.ErrorCode;
+            }
+            catch (Exception)
+            {
+                return outBuf;
+            }
+            ret = 0;
+            return ret;
+        }
+
+        public int BacklightLevelDrv(int level)
+        {
+            int outBuf = 0;
+            int ret = 0;
+            try
+            {
+                ComDllBacklight.BacklightLevelDrv(level, out outBuf);
+            }
+            catch (COMException i)
+            {
+                return i.ErrorCode;
+            }
+            catch (Exception)
+            {
+                return outBuf;
+            }
+            ret = outBuf;
+            return ret;
+        }
+
+        public int ALCControl(int inBuf)
+        {
+            int outBuf = 0;
+            int ret = 0;
+            try
+            {
+                ComDllBacklight.ALCControl(inBuf, out outBuf);
+            }
+            catch (COMException i)
+            {
+                return i.ErrorCode;
+            }
+            catch (Exception)
+            {
+                return outBuf;
+            }
+            ret = outBuf;
+            return ret;
+        }
+    }
+}

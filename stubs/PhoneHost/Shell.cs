@@ -1,0 +1,376 @@
+// Stand-in for the phone's shell: starts the app as the phone does (App from App.xaml, the
+// application service's Launching, the manifest's start page), shows the page as text, and
+// takes the user's input: taps, keys, touches, Back and the passing of time. Tests drive the
+// app through this class too.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Shapes;
+using System.Windows.Threading;
+using System.Xml.Linq;
+using Microsoft.Phone.Controls;
+using Microsoft.Phone.Shell;
+using PhoneState;
+
+namespace PhoneHost
+{
+    public class Shell
+    {
+        public const string Help =
+@"show                 the page: URI, class, and each named element that shows something
+open URI             navigate to an app URI, as a deep link does
+select NAME INDEX    pick item INDEX of a ListBox, ComboBox or the app's combo controls
+tap NAME [X Y]       press and release on an element (Click on a button)
+check NAME           set a CheckBox or RadioButton
+type NAME TEXT       set a TextBox's text, then it loses focus
+key CODE             a hardware key (PlatformKeyCode, e.g. 0x75), down then up
+touch ID X Y ACTION  a touch point, ACTION down, move or up
+back                 the hardware Back key
+wait MS              let MS milliseconds of the app run
+answer OK|Cancel     the answer to the next message box
+set NAME=VALUE       change the phone's state (HKLM\Path\Name=VALUE or dword:HEX for the registry)
+quit";
+
+        readonly List<Popup> popups = new List<Popup>();
+        readonly List<string> exceptions = new List<string>();
+        int shownMessages, shownLog, shownExceptions;
+        object lastPage;
+
+        public Application App { get; private set; }
+        public PhoneApplicationFrame Frame { get { return PhoneApplicationFrame.AppFrame; } }
+        public PhoneApplicationPage Page { get { return Frame?.Content as PhoneApplicationPage; } }
+        public bool Closed { get; private set; }
+        public List<string> Exceptions { get { return new List<string>(exceptions); } }
+
+        /// <summary>Starts the app on a fresh phone whose state the `set` lines of DEVICE-FILE give.</summary>
+        public string Start(string deviceFile = null)
+        {
+            Phone.Reset();
+            System.Windows.MessageBox.Reset();
+            CompositionTarget.Reset();
+            Touch.Reset();
+            FocusManager.Reset();
+            PhoneApplicationFrame.Reset();
+            Application.Reset();
+            Dispatcher.Start();
+            Dispatcher.ExceptionReported = ex => exceptions.Add(ex.GetType().Name + ": " + ex.Message);
+            Popup.Open = p => { if (p != null) popups.Add(p); else popups.RemoveAll(x => !x.IsOpen); };
+            Phone.KeySent -= KeySent;
+            Phone.KeySent += KeySent;
+            PhoneApplicationFrame.AppClosed += (s, e) => Closed = true;
+            if (deviceFile != null)
+                foreach (string line in File.ReadAllLines(deviceFile))
+                    if (line.Trim().StartsWith("set "))
+                        Phone.SetLine(line.Trim().Substring(4));
+
+            Assembly app = Assembly.Load("MFG");
+            Type appType = app.GetType(ClassOf(Resource(app, "App.xaml")));
+            Dispatcher.Run(() =>
+            {
+                App = (Application)Activator.CreateInstance(appType);
+                foreach (object service in App.ApplicationLifetimeObjects)
+                    (service as IApplicationService)?.StartService(null);
+                foreach (object service in App.ApplicationLifetimeObjects)
+                    (service as PhoneApplicationService)?.RaiseLaunching();
+                string start = XDocument.Parse(Resource(app, "Properties/WMAppManifest.xml"))
+                    .Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
+                Frame.Navigate(new Uri("/" + start, UriKind.Relative));
+            });
+            Dispatcher.Current.DoEvents();
+            return Changes();
+        }
+
+        void KeySent(int code)
+        {
+            Dispatcher.Current.BeginInvoke(() =>
+            {
+                if (code == 0x1B)
+                    Frame?.PressBack();
+                else
+                    Frame?.PressKey(code);
+            });
+        }
+
+        static string Resource(Assembly assembly, string name)
+        {
+            using (var reader = new StreamReader(assembly.GetManifestResourceStream(name)))
+                return reader.ReadToEnd();
+        }
+
+        static string ClassOf(string xaml)
+        {
+            return Regex.Match(xaml, "x:Class=\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        /// <summary>Carries out one command line; returns what it showed and what changed.</summary>
+        public string Execute(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return "";
+            string shown = "";
+            try
+            {
+                shown = Run(words[0], words, line.Trim());
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is FormatException || ex is InvalidOperationException || ex is IndexOutOfRangeException)
+            {
+                shown = "error: " + ex.Message + "\n";
+            }
+            Dispatcher.Current.DoEvents();
+            return shown + Changes();
+        }
+
+        string Run(string verb, string[] w, string line)
+        {
+            switch (verb)
+            {
+                case "show":
+                    return ShowPage();
+                case "open":
+                    UI(() => Frame.Navigate(new Uri(line.Substring(5).Trim(), UriKind.Relative)));
+                    break;
+                case "select":
+                    Select(Find(w[1]), int.Parse(w[2]));
+                    break;
+                case "tap":
+                    Tap(Find(w[1]), w.Length > 3 ? new Point(Num(w[2]), Num(w[3])) : new Point());
+                    break;
+                case "check":
+                    var toggle = Find(w[1]) as ToggleButton ?? throw new ArgumentException(w[1] + " is no CheckBox or RadioButton");
+                    UI(() => { if (toggle.IsChecked != true) toggle.PerformClick(); });
+                    break;
+                case "type":
+                    var box = Find(w[1]) as TextBox ?? throw new ArgumentException(w[1] + " is no TextBox");
+                    string text = w.Length > 2 ? line.Substring(line.IndexOf(w[1], 5, StringComparison.Ordinal) + w[1].Length + 1) : "";
+                    UI(() => { box.Focus(); box.Text = text; FocusManager.SetFocused(Page); });
+                    break;
+                case "key":
+                    int code = Code(w[1]);
+                    UI(() => Frame.PressKey(code));
+                    break;
+                case "touch":
+                    var action = (TouchAction)Enum.Parse(typeof(TouchAction), w[4], true);
+                    var point = new TouchPoint(int.Parse(w[1]), new Point(Num(w[2]), Num(w[3])), action, Page);
+                    UI(() => Touch.Report(point));
+                    break;
+                case "back":
+                    UI(() => Frame.PressBack());
+                    break;
+                case "wait":
+                    Dispatcher.Current.RunFor(int.Parse(w[1]));
+                    break;
+                case "answer":
+                    System.Windows.MessageBox.Answer((MessageBoxResult)Enum.Parse(typeof(MessageBoxResult), w[1], true));
+                    break;
+                case "set":
+                    Phone.SetLine(line.Substring(4));
+                    break;
+                case "help":
+                    return Help + "\n";
+                default:
+                    return "error: unknown command " + verb + " (help lists them)\n";
+            }
+            return "";
+        }
+
+        static double Num(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
+
+        static int Code(string s)
+        {
+            return s.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? int.Parse(s.Substring(2), NumberStyles.HexNumber) : int.Parse(s);
+        }
+
+        static void UI(Action action) { Dispatcher.Run(action); }
+
+        void Select(object element, int index)
+        {
+            if (element is Selector selector)
+                UI(() => selector.SelectedIndex = index);
+            else
+            {
+                PropertyInfo property = element?.GetType().GetProperty("SelectedIndex");
+                if (property == null)
+                    throw new ArgumentException("nothing to select in " + element);
+                UI(() => property.SetValue(element, index));
+            }
+        }
+
+        void Tap(object element, Point at)
+        {
+            if (element is ButtonBase button)
+            {
+                UI(() => button.PerformClick());
+                return;
+            }
+            var target = element as UIElement ?? throw new ArgumentException("cannot tap " + element);
+            UI(() =>
+            {
+                if (target is Control control)
+                    control.Focus();
+                target.RaiseMouseLeftButtonDown(new MouseButtonEventArgs(at) { OriginalSource = target });
+                target.RaiseMouseLeftButtonUp(new MouseButtonEventArgs(at) { OriginalSource = target });
+                target.RaiseTap(new GestureEventArgs { Position = at, OriginalSource = target });
+            });
+        }
+
+        /// <summary>The element named NAME on the page or in an open popup.</summary>
+        public object Find(string name)
+        {
+            object found = Page?.FindName(name);
+            if (found != null)
+                return found;
+            foreach (UIElement root in Roots())
+                foreach (UIElement element in Tree(root))
+                    if ((element as FrameworkElement)?.Name == name)
+                        return element;
+            throw new ArgumentException("no element " + name + " on the page");
+        }
+
+        IEnumerable<UIElement> Roots()
+        {
+            if (Page != null)
+                yield return Page;
+            foreach (Popup popup in popups.Where(p => p.IsOpen && p.Child != null))
+                yield return popup.Child;
+        }
+
+        static IEnumerable<UIElement> Tree(UIElement root)
+        {
+            yield return root;
+            foreach (UIElement child in root.VisualChildren())
+                foreach (UIElement element in Tree(child))
+                    yield return element;
+        }
+
+        /// <summary>The page as text: its URI and class, then each named element that shows something.</summary>
+        public string ShowPage()
+        {
+            var sb = new StringBuilder();
+            if (Page == null)
+                return "no page\n";
+            sb.Append("page ").Append(Frame.Source.OriginalString).Append(" (").Append(Page.GetType().FullName).Append(")\n");
+            foreach (UIElement root in Roots())
+                foreach (UIElement element in Named(root))
+                {
+                    string what = Describe(element);
+                    if (what.Length > 0)
+                        sb.Append("  ").Append(((FrameworkElement)element).Name).Append(what).Append('\n');
+                }
+            return sb.ToString();
+        }
+
+        /// <summary>The named elements under ROOT, not looking inside the app's own controls.</summary>
+        static IEnumerable<UIElement> Named(UIElement root)
+        {
+            foreach (UIElement child in root.VisualChildren())
+            {
+                if (!string.IsNullOrEmpty((child as FrameworkElement)?.Name))
+                    yield return child;
+                if (child is UserControl)
+                    continue;
+                foreach (UIElement element in Named(child))
+                    yield return element;
+            }
+        }
+
+        /// <summary>What ELEMENT shows: text, content, items, checked, enabled, visibility, background.</summary>
+        public static string Describe(UIElement element)
+        {
+            var parts = new List<string>();
+            if (element is TextBlock block)
+                parts.Add(Quote(block.Text));
+            else if (element is TextBox box)
+                parts.Add(Quote(box.Text));
+            else if (element is Selector selector)
+            {
+                parts.Add("items [" + string.Join(", ", selector.Items.Cast<object>().Select(i => Quote(Text(i, selector.ItemTemplate)))) + "]");
+                parts.Add("selected " + selector.SelectedIndex);
+            }
+            else if (element is ContentControl content && content.Content != null)
+                parts.Add(Quote(Text(content.Content)));
+            else if (element is UserControl)
+            {
+                foreach (string property in new[] { "SelectedIndex", "text" })
+                {
+                    object value = element.GetType().GetProperty(property)?.GetValue(element);
+                    if (value != null)
+                        parts.Add(property + " " + (value is string s ? Quote(s) : value));
+                }
+            }
+            if (element is ToggleButton toggle)
+                parts.Add(toggle.IsChecked == true ? "checked" : "unchecked");
+            if (element is Control control && !control.IsEnabled)
+                parts.Add("disabled");
+            if (element.Visibility == Visibility.Collapsed)
+                parts.Add("collapsed");
+            Brush background = (element as Panel)?.Background ?? (element as Border)?.Background ?? (element as Control)?.Background ?? (element as Shape)?.Fill;
+            if (background is SolidColorBrush brush && brush.Color.A != 0)
+                parts.Add("background " + brush.Color);
+            return parts.Count == 0 ? "" : ": " + string.Join(" ", parts);
+        }
+
+        static string Quote(string s) { return "\"" + (s ?? "").Replace("\n", "\\n") + "\""; }
+
+        /// <summary>An item as its template shows it: the {Binding} texts of the template's TextBlocks.</summary>
+        static string Text(object item, DataTemplate template)
+        {
+            var markup = template?.Markup as XElement;
+            if (markup == null || item == null || item is UIElement)
+                return Text(item);
+            var paths = markup.Descendants().Select(e => (string)e.Attribute("Text"))
+                .Select(t => t == null ? null : Regex.Match(t, @"^\{Binding (?:Path=)?(\w+)")).Where(m => m != null && m.Success);
+            return string.Join(" ", paths.Select(m => item.GetType().GetProperty(m.Groups[1].Value)?.GetValue(item)).Where(v => v != null));
+        }
+
+        /// <summary>An item or content as text: a string, an element's text, or the item's string properties.</summary>
+        public static string Text(object item)
+        {
+            switch (item)
+            {
+                case null: return "";
+                case string s: return s;
+                case TextBlock tb: return tb.Text;
+                case ContentControl cc: return Text(cc.Content);
+                case UIElement _: return "";
+            }
+            var strings = item.GetType().GetProperties().Where(p => p.PropertyType == typeof(string))
+                .Select(p => (string)p.GetValue(item)).Where(s => !string.IsNullOrEmpty(s)).ToList();
+            return strings.Count > 0 ? string.Join(" ", strings) : item.ToString();
+        }
+
+        /// <summary>What changed since the last report: page, message boxes, device log, exceptions, close.</summary>
+        string Changes()
+        {
+            var sb = new StringBuilder();
+            if (Page != lastPage && Page != null)
+                sb.Append("page ").Append(Frame.Source.OriginalString).Append(" (").Append(Page.GetType().FullName).Append(")\n");
+            lastPage = Page;
+            List<string> messages = System.Windows.MessageBox.Shown;
+            foreach (string m in messages.Skip(shownMessages))
+                sb.Append("message: ").Append(m.Replace("\n", "\\n")).Append('\n');
+            shownMessages = messages.Count;
+            List<string> log = Phone.DeviceLog;
+            foreach (string l in log.Skip(shownLog))
+                sb.Append("device: ").Append(l).Append('\n');
+            shownLog = log.Count;
+            foreach (string e in exceptions.Skip(shownExceptions))
+                sb.Append("exception: ").Append(e).Append('\n');
+            shownExceptions = exceptions.Count;
+            if (Closed)
+                sb.Append("app closed\n");
+            return sb.ToString();
+        }
+    }
+}

@@ -197,7 +197,11 @@ quit";
         void Select(object element, int index)
         {
             if (element is Selector selector)
+            {
+                if (index < -1 || index >= selector.Items.Count)
+                    throw new ArgumentException("no item " + index + " in " + selector.Name);
                 UI(() => selector.SelectedIndex = index);
+            }
             else
             {
                 PropertyInfo property = element?.GetType().GetProperty("SelectedIndex");

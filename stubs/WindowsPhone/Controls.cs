@@ -134,8 +134,11 @@ namespace System.Windows.Controls
 
         public event DependencyPropertyChangedEventHandler IsEnabledChanged;
 
+        /// <summary>Takes the focus: only an enabled, visible control on the app's screen can.</summary>
         public bool Focus()
         {
+            if (!IsEnabled || Visibility != Visibility.Visible || !FocusManager.OnScreen(this))
+                return false;
             FocusManager.SetFocused(this);
             return true;
         }
@@ -466,7 +469,17 @@ namespace System.Windows.Controls
             object old = focused;
             focused = element;
             (old as UIElement)?.RaiseLostFocus();
-            (element as UIElement)?.RaiseGotFocus();
+            if (focused == element)
+                (element as UIElement)?.RaiseGotFocus();
+        }
+
+        /// <summary>Whether ELEMENT is in the tree the app's frame shows, or in an open popup.</summary>
+        internal static bool OnScreen(UIElement element)
+        {
+            DependencyObject el = element;
+            while ((el as UIElement)?.VisualParent != null)
+                el = ((UIElement)el).VisualParent;
+            return el == Microsoft.Phone.Controls.PhoneApplicationFrame.AppFrame || (el as Popup)?.IsOpen == true;
         }
 
         internal static void Reset() { focused = null; }

@@ -140,6 +140,7 @@ namespace Microsoft.Phone.Controls
         void Arrive(PhoneApplicationPage page, Uri source, NavigationMode mode)
         {
             Source = source;
+            FocusManager.Reset();
             Content = page;
             var args = new NavigationEventArgs(page, source) { NavigationMode = mode };
             page.NavigatedTo(args);

@@ -794,11 +794,11 @@ namespace WelveLio
 				    (m_DataInfo.lpData[(int) ST_INFO.W_ACTSET0] << 8) | (m_DataInfo.lpData[(int) ST_INFO.W_ACTSET1]));
 		    str = str + strMsg;
 
-		    strMsg = String.Format("WCDMA Act Set[1]: 00\r\n", 
+		    strMsg = String.Format("WCDMA Act Set[1]: {0}\r\n", 
 				    (m_DataInfo.lpData[(int) ST_INFO.W_ACTSET2] << 8) | (m_DataInfo.lpData[(int) ST_INFO.W_ACTSET3]));
 		    str = str + strMsg;
 
-		    strMsg = String.Format("WCDMA Act Set[2]: 00\r\n", 
+		    strMsg = String.Format("WCDMA Act Set[2]: {0}\r\n", 
 				    (m_DataInfo.lpData[(int) ST_INFO.W_ACTSET4] << 8) | (m_DataInfo.lpData[(int) ST_INFO.W_ACTSET5]));
 		    str = str + strMsg;
 

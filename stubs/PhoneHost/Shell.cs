@@ -325,7 +325,7 @@ quit";
             return parts.Count == 0 ? "" : ": " + string.Join(" ", parts);
         }
 
-        static string Quote(string s) { return "\"" + (s ?? "").Replace("\n", "\\n") + "\""; }
+        static string Quote(string s) { return "\"" + (s ?? "").Replace("\r\n", "\n").Replace("\n", "\\n") + "\""; }
 
         /// <summary>An item as its template shows it: the {Binding} texts of the template's TextBlocks.</summary>
         static string Text(object item, DataTemplate template)

@@ -15,7 +15,7 @@ namespace MFG.Tests
             return Convert.ToHexString(bytes);
         }
 
-        static string Text(Phone phone) { return phone.Line("InfoText").Replace("\r\\n", "|"); }
+        static string Text(Phone phone) { return phone.Line("InfoText").Replace("\\n", "|"); }
 
         /// <summary>The field test page with MODULE picked, after the modem delivered the BLOCKS.</summary>
         static string Shown(int module, params string[] blocks)
@@ -75,7 +75,7 @@ namespace MFG.Tests
         public void RrcShowsStatesTimersAndBreaksLongNames()
         {
             string text = Shown(4, "fieldtest.RRC=" + Block(0, 3, 1, 2, 4, 0x01, 5, 0x02, 10, 0x03, 11, 0xE8));
-            Assert.Contains("|TASK: CELL_DCH|CS: CELL_SEL_WT_FREQ_SCAN_\\nCNF_PENDING|MEAS: INITIAL|", text);
+            Assert.Contains("|TASK: CELL_DCH|CS: CELL_SEL_WT_FREQ_SCAN_|CNF_PENDING|MEAS: INITIAL|", text);
             Assert.Contains("|Serv Cell: 258 0|", text);
             Assert.Contains("|T300: 1000 ms|", text);
         }

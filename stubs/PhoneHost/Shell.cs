@@ -29,9 +29,11 @@ namespace PhoneHost
     {
         public const string Help =
 @"show                 the page: URI, class, and each named element that shows something
+                     (a control the page's code made: under the name of the page's field)
 open URI             navigate to an app URI, as a deep link does
 select NAME INDEX    pick item INDEX of a ListBox, ComboBox or the app's combo controls
-tap NAME [X Y]       press and release on an element (Click on a button)
+tap NAME [X Y]       press and release on an element (Click on a button or its content;
+                     an unnamed button by its Click handler's name)
 check NAME           set a CheckBox or RadioButton
 type NAME TEXT       set a TextBox's text, then it loses focus
 key CODE             a hardware key (PlatformKeyCode, e.g. 0x75), down then up
@@ -213,7 +215,8 @@ quit";
 
         void Tap(object element, Point at)
         {
-            if (element is ButtonBase button)
+            var button = element as ButtonBase ?? Ancestors(element as UIElement).OfType<ButtonBase>().FirstOrDefault();
+            if (button != null)
             {
                 UI(() => button.PerformClick());
                 return;
@@ -239,7 +242,30 @@ quit";
                 foreach (UIElement element in Tree(root))
                     if ((element as FrameworkElement)?.Name == name)
                         return element;
+            UIElement held = CodeNamed().FirstOrDefault(p => p.Value == name).Key;
+            if (held != null)
+                return held;
+            foreach (UIElement root in Roots())
+                foreach (ButtonBase button in Tree(root).OfType<ButtonBase>())
+                    if (button.HandlerNames().Contains(name))
+                        return button;
             throw new ArgumentException("no element " + name + " on the page");
+        }
+
+        /// <summary>The unnamed elements the page's code made and holds, under the names of its fields.</summary>
+        Dictionary<UIElement, string> CodeNamed()
+        {
+            var names = new Dictionary<UIElement, string>();
+            foreach (FieldInfo field in Page?.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) ?? new FieldInfo[0])
+                if (field.GetValue(Page) is FrameworkElement element && string.IsNullOrEmpty(element.Name))
+                    names[element] = field.Name;
+            return names;
+        }
+
+        static IEnumerable<UIElement> Ancestors(UIElement element)
+        {
+            for (UIElement el = element?.VisualParent as UIElement; el != null; el = el.VisualParent as UIElement)
+                yield return el;
         }
 
         IEnumerable<UIElement> Roots()
@@ -265,26 +291,27 @@ quit";
             if (Page == null)
                 return "no page\n";
             sb.Append("page ").Append(Frame.Source.OriginalString).Append(" (").Append(Page.GetType().FullName).Append(")\n");
+            Dictionary<UIElement, string> codeNamed = CodeNamed();
             foreach (UIElement root in Roots())
-                foreach (UIElement element in Named(root))
+                foreach (UIElement element in Named(root, codeNamed))
                 {
                     string what = Describe(element);
                     if (what.Length > 0)
-                        sb.Append("  ").Append(((FrameworkElement)element).Name).Append(what).Append('\n');
+                        sb.Append("  ").Append(codeNamed.TryGetValue(element, out string name) ? name : ((FrameworkElement)element).Name).Append(what).Append('\n');
                 }
             return sb.ToString();
         }
 
-        /// <summary>The named elements under ROOT, not looking inside the app's own controls.</summary>
-        static IEnumerable<UIElement> Named(UIElement root)
+        /// <summary>The named elements under ROOT (or held by the page's code), not looking inside the app's own controls.</summary>
+        static IEnumerable<UIElement> Named(UIElement root, Dictionary<UIElement, string> codeNamed)
         {
             foreach (UIElement child in root.VisualChildren())
             {
-                if (!string.IsNullOrEmpty((child as FrameworkElement)?.Name))
+                if (!string.IsNullOrEmpty((child as FrameworkElement)?.Name) || codeNamed.ContainsKey(child))
                     yield return child;
                 if (child is UserControl)
                     continue;
-                foreach (UIElement element in Named(child))
+                foreach (UIElement element in Named(child, codeNamed))
                     yield return element;
             }
         }
@@ -306,6 +333,9 @@ quit";
                 parts.Add(Quote(Text(content.Content)));
             else if (element is UserControl)
             {
+                List<string> texts = Tree(element).OfType<TextBlock>().Select(t => Quote(t.Text)).ToList();
+                if (texts.Count > 0)
+                    parts.Add("items [" + string.Join(", ", texts) + "]");
                 foreach (string property in new[] { "SelectedIndex", "text" })
                 {
                     object value = element.GetType().GetProperty(property)?.GetValue(element);

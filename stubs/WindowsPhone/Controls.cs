@@ -501,6 +501,13 @@ namespace System.Windows.Controls.Primitives
                 return;
             Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
         }
+
+        /// <summary>The methods handling Click: the shell finds an unnamed button by them.</summary>
+        internal IEnumerable<string> HandlerNames()
+        {
+            foreach (Delegate handler in Click?.GetInvocationList() ?? new Delegate[0])
+                yield return handler.Method.Name;
+        }
     }
 
     public class ToggleButton : ButtonBase

@@ -234,7 +234,8 @@ namespace System.Windows
         readonly Dictionary<object, object> items = new Dictionary<object, object>();
         public object this[object key]
         {
-            get { return items.TryGetValue(key, out object value) ? value : null; }
+            // A key an element's dictionary lacks comes from the application's (the theme's), as on the phone.
+            get { return items.TryGetValue(key, out object value) ? value : Application.Current?.Resources is ResourceDictionary app && app != this ? app[key] : null; }
             set { items[key] = value; }
         }
         public void Add(object key, object value) { items[key] = value; }

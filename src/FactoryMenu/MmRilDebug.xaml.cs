@@ -43,7 +43,7 @@ namespace FactoryMenu
             {
                 m_UtilTestCVB.SetRegistry("Dll", "Drivers\\BuiltIn\\RIL", "MmRil.dll", out nReturn);
                 m_UtilTestCVB.SetRegistryDWORD("mmrildbg", "DebugZones", 0x00000000, out nReturn);
-                RADIO_ON.IsChecked = false;
+                RADIO_OFF.IsChecked = true;
             }
         }
 

@@ -4,9 +4,7 @@ namespace MFG
 {
     using Microsoft.Phone.Controls;
     using Microsoft.Phone.InteropServices;
-    using MagnetometerTestApp;
-    using MFG.MainPageResources;
-    using MFG.FactoryMenu.OtherMenu;
+    using FactoryMenu;
     using Microsoft.Phone.Shell;
     using System;
     using System.Windows;

@@ -144,17 +144,17 @@ quit";
                     UI(() => Frame.Navigate(new Uri(line.Substring(5).Trim(), UriKind.Relative)));
                     break;
                 case "select":
-                    Select(Find(w[1]), int.Parse(w[2]));
+                    Select(Touchable(w[1]), int.Parse(w[2]));
                     break;
                 case "tap":
-                    Tap(Find(w[1]), w.Length > 3 ? new Point(Num(w[2]), Num(w[3])) : new Point());
+                    Tap(Touchable(w[1]), w.Length > 3 ? new Point(Num(w[2]), Num(w[3])) : new Point());
                     break;
                 case "check":
-                    var toggle = Find(w[1]) as ToggleButton ?? throw new ArgumentException(w[1] + " is no CheckBox or RadioButton");
+                    var toggle = Touchable(w[1]) as ToggleButton ?? throw new ArgumentException(w[1] + " is no CheckBox or RadioButton");
                     UI(() => { if (toggle.IsChecked != true) toggle.PerformClick(); });
                     break;
                 case "type":
-                    var box = Find(w[1]) as TextBox ?? throw new ArgumentException(w[1] + " is no TextBox");
+                    var box = Touchable(w[1]) as TextBox ?? throw new ArgumentException(w[1] + " is no TextBox");
                     string text = w.Length > 2 ? line.Substring(line.IndexOf(w[1], 5, StringComparison.Ordinal) + w[1].Length + 1) : "";
                     UI(() => { box.Focus(); box.Text = text; FocusManager.SetFocused(Page); });
                     break;
@@ -222,6 +222,9 @@ quit";
                 return;
             }
             var target = element as UIElement ?? throw new ArgumentException("cannot tap " + element);
+            // The press lands on what the element shows at its centre: its innermost only child.
+            while (target.VisualChildren().Count() == 1 && target.VisualChildren().First().IsHitTestVisible)
+                target = target.VisualChildren().First();
             UI(() =>
             {
                 if (target is Control control)
@@ -230,6 +233,17 @@ quit";
                 target.RaiseMouseLeftButtonUp(new MouseButtonEventArgs(at) { OriginalSource = target });
                 target.RaiseTap(new GestureEventArgs { Position = at, OriginalSource = target });
             });
+        }
+
+        /// <summary>The element NAME, if a finger can reach it: it and those around it are shown,
+        /// hit-test visible and enabled.</summary>
+        object Touchable(string name)
+        {
+            object found = Find(name);
+            for (UIElement el = found as UIElement; el != null; el = el.VisualParent as UIElement)
+                if (el.Visibility != Visibility.Visible || !el.IsHitTestVisible || (el as Control)?.IsEnabled == false)
+                    throw new ArgumentException(name + " can't be touched now");
+            return found;
         }
 
         /// <summary>The element named NAME on the page or in an open popup.</summary>

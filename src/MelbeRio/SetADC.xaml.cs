@@ -59,7 +59,7 @@ namespace MelbeRio
 
         void cbUser_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int u;
+            int u = 2;   // HKEY_LOCAL_MACHINE
             uint pin = 1;
             uint val0 = 0;
             int eResult = 0;

@@ -114,7 +114,7 @@ namespace MelbeRio
             {
                 spUser = new StackPanel();
                 int TempCount = mItems.Count + 1;
-                WapListCB = new UserComboBox(mItems, spUser, TempCount, 450, false);
+                WapListCB = new FactoryMenu.UserComboBox(mItems, spUser, TempCount, 450, false);
                 WapListCB.SelectedIndexChanged += new RoutedPropertyChangedEventHandler<int>(cbUser_SelectedIndexChanged);
 
                 spUser.Margin = new Thickness(5, 10, 5, 0);
@@ -160,7 +160,7 @@ namespace MelbeRio
                 spUser = new StackPanel();
                 int TempCount = mItems.Count + 1;
 
-                WapListCB = new UserComboBox(mItems, spUser, TempCount, 450, false);
+                WapListCB = new FactoryMenu.UserComboBox(mItems, spUser, TempCount, 450, false);
                 WapListCB.SelectedIndexChanged += new RoutedPropertyChangedEventHandler<int>(cbUser_SelectedIndexChanged);
 
                 spUser.Margin = new Thickness(5, 10, 5, 0);

@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 
-namespace MelbeRio
+namespace MFG
 {
     public partial class UserComboBox : UserControl
     {

@@ -204,6 +204,7 @@ quit";
             }
             else
             {
+                element = (element is UIElement holder ? Combo(holder) : null) ?? element;
                 PropertyInfo property = element?.GetType().GetProperty("SelectedIndex");
                 if (property == null)
                     throw new ArgumentException("nothing to select in " + element);
@@ -304,11 +305,15 @@ quit";
             }
             else if (element is ContentControl content && content.Content != null)
                 parts.Add(Quote(Text(content.Content)));
-            else if (element is UserControl)
+            else if (element is UserControl || (element is Panel && Combo(element) != null))
             {
+                UIElement combo = element is Panel ? Combo(element) : element;
+                List<string> items = Tree(combo).OfType<TextBlock>().Where(t => t.Name.StartsWith("item")).Select(t => Quote(t.Text)).ToList();
+                if (items.Count > 0)
+                    parts.Add("items [" + string.Join(", ", items) + "]");
                 foreach (string property in new[] { "SelectedIndex", "text" })
                 {
-                    object value = element.GetType().GetProperty(property)?.GetValue(element);
+                    object value = combo.GetType().GetProperty(property)?.GetValue(combo);
                     if (value != null)
                         parts.Add(property + " " + (value is string s ? Quote(s) : value));
                 }
@@ -323,6 +328,18 @@ quit";
             if (background is SolidColorBrush brush && brush.Color.A != 0)
                 parts.Add("background " + brush.Color);
             return parts.Count == 0 ? "" : ": " + string.Join(" ", parts);
+        }
+
+        /// <summary>The app's combo control (a UserControl with a SelectedIndex) that ELEMENT is, or
+        /// holds unnamed as the pages that make them in code do; else null.</summary>
+        static UserControl Combo(UIElement element)
+        {
+            if (element is UserControl control)
+                return control.GetType().GetProperty("SelectedIndex") != null ? control : null;
+            foreach (UIElement child in element.VisualChildren())
+                if (string.IsNullOrEmpty((child as FrameworkElement)?.Name) && Combo(child) is UserControl combo)
+                    return combo;
+            return null;
         }
 
         static string Quote(string s) { return "\"" + (s ?? "").Replace("\n", "\\n") + "\""; }

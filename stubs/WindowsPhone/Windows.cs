@@ -326,8 +326,13 @@ namespace System.Windows
             if (child is UIElement element)
             {
                 element.VisualParent = parent;
-                if (parent is FrameworkElement fe && fe.IsLoaded && element is FrameworkElement)
-                    FrameworkElement.RaiseLoaded(element);
+                // An element added to the live tree gets Loaded once the code adding it has run.
+                if (parent is FrameworkElement fe && fe.IsLoaded && element is FrameworkElement added)
+                    Dispatcher.Current.BeginInvoke(() =>
+                    {
+                        if (element.VisualParent == parent && fe.IsLoaded && !added.IsLoaded)
+                            FrameworkElement.RaiseLoaded(element);
+                    });
                 if (element is FrameworkElement child2)
                     child2.OnDataContextChanged();
             }

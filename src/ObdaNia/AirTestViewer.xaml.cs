@@ -91,6 +91,7 @@ namespace ObdaNia
             ReadAirTestResult();
 
             textBlock2.Text = Convert.ToString(Convert.ToDouble(m_stLogAirTest.Avg_Cno) / 10);
+            textBlock5.Text = text5;
             timer.Dispose();
         }
 

@@ -143,7 +143,7 @@ namespace ObdaNia
         private void SetValue()
         {
             m_UseGPSDll.SetParam(GPS_GALRALIO_CONFIG_AUTO_ANSWER, nAutoAnswer);
-            m_UseGPSDll.SetColdStartType(m_UseGPSDll.ColdStartStatus);
+            m_UseGPSDll.SetColdStartType(nColdStartStatus);
             m_UseGPSDll.ColdStartStatus = nColdStartStatus;
             m_UseGPSDll.QOSAccuracyStatus = Convert.ToInt16(S1_textBox2.Text);
             m_UseGPSDll.NumberOfFixes = Convert.ToInt32(textBox1.Text);

@@ -191,10 +191,19 @@ namespace ObdaNia
 
         private void Click_StartGetPosition(object sender, RoutedEventArgs e)
         {
+            this.Cancel_GetPos = false;
+            numberFixes = 0;
+            strFirstTimeToFix = "";
+            PhoneApplicationPage_Loaded(sender, e);
         }
 
         private void Click_EndGetPosition(object sender, RoutedEventArgs e)
         {
+            PhoneApplicationPage_BackKeyPress(sender, new CancelEventArgs());
+            this.button5.Opacity = 0.5;
+            this.button5.IsEnabled = false;
+            this.button4.Opacity = 1.0;
+            this.button4.IsEnabled = true;
         }
       
         public ViewSVs()
@@ -410,7 +419,7 @@ namespace ObdaNia
 
                         if((m_UseGpsDll.NoFixData == 0)
                             && (m_stSvInfo.rgdwSatellitesInViewSignalToNoiseRatio[0] < 100)  
-                            && (m_UseGpsDll.NoFixData == 0)
+                            && (m_stSvInfo2.dwSatelliteCount == 0)
                             && (m_stSvInfo.rgdwSatellitesInViewSignalToNoiseRatio[1] < 100) )
                         {
                             drawQctMeasInfo();

@@ -1,12 +1,187 @@
 // Stand-in for the phone's native Wp7Com_MfgTest.dll (IPCOMTest): the GPS device over the
-// phone's state.
+// phone's state. Its parameters are gps.param.MODE (integers) and gps.air.MODE ("test,search,tries"),
+// its engine state gps.status (a GpsStatus). A fix gives the satellites of gps.sats
+// ("PRN:CN0:ELEVATION:AZIMUTH,..."), those of gps.used ("PRN,...") as used, and with them the position
+// gps.lat, gps.lon, gps.alt (m), gps.heading, gps.speed (knots), gps.unc ("along,perp,vertical" m),
+// gps.dop ("position,horizontal"); with no satellite in view it fails. In air test mode (test type 2)
+// it runs one try a second, measuring the C/N0 of the satellites in view, until the tries are done
+// or the fix is stopped.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using PhoneState;
 
 namespace ObdaNia
 {
     internal class CMfgTestComObject : IPCOMTest
     {
+        private const int GPS_GALRALIO_CONFIG_TEST_TYPE = 3346;
+        private const int GPS_GALRALIO_CONFIG_AIRTEST = 3347;
+        private const int GPS_TEST_TYPE_AIR = 2;
+        private const int GPS_EVENT_FAIL = 2;
+
+        public void DoGPSGetDeviceParamIntCOM(out int inputMode, out int getValue, out int errorcode)
+        {
+            Unsafe.SkipInit(out inputMode);
+            Phone.Log("MfgTest.DoGPSGetDeviceParamIntCOM(" + inputMode + ")");
+            getValue = Phone.GetInt("gps.param." + inputMode);
+            errorcode = 0;
+        }
+
+        public void DoGPSSetDeviceParamIntCOM(out int inputMode, out int setValue, out int errorcode)
+        {
+            Unsafe.SkipInit(out inputMode);
+            Unsafe.SkipInit(out setValue);
+            Phone.Log("MfgTest.DoGPSSetDeviceParamIntCOM(" + inputMode + ", " + setValue + ")");
+            Phone.Set("gps.param." + inputMode, setValue);
+            errorcode = 0;
+        }
+
+        public void DoGPSGetDeviceParamAirCOM(int inputMode, out int test_type, out int search_type, out int try_number, out int errorcode)
+        {
+            Phone.Log("MfgTest.DoGPSGetDeviceParamAirCOM(" + inputMode + ")");
+            int[] air = AirParams(inputMode);
+            test_type = air[0];
+            search_type = air[1];
+            try_number = air[2];
+            errorcode = 0;
+        }
+
+        public void DoGPSSetDeviceParamAirCOM(int inputMode, int test_type, int search_type, int try_number, out int errorcode)
+        {
+            Phone.Log("MfgTest.DoGPSSetDeviceParamAirCOM(" + inputMode + ", " + test_type + ", " + search_type + ", " + try_number + ")");
+            Phone.Set("gps.air." + inputMode, test_type + "," + search_type + "," + try_number);
+            errorcode = 0;
+        }
+
+        public void DoGPSSetColdStartTypeCOM(int coldStartType, out int errorcode)
+        {
+            Phone.Log("MfgTest.DoGPSSetColdStartTypeCOM(" + coldStartType + ")");
+            Phone.Set("gps.coldstart", coldStartType);
+            errorcode = 0;
+        }
+
+        public void GetGpsStatusCOM(out int errorcode)
+        {
+            Phone.Log("MfgTest.GetGpsStatusCOM()");
+            errorcode = Phone.GetInt("gps.status");
+        }
+
+        public void OpenGpsApiDLLCOM(int coldStart, int coldStartType, int nFixMode, int nQOSAccuracy, int nHintValue, out int startFix, out int restartFixCnt, out int error, out GPS_POSITION stSvInfo, out GPS_POSITION2 stSvInfo2)
+        {
+            Phone.Log("MfgTest.OpenGpsApiDLLCOM(" + coldStart + ", " + coldStartType + ", " + nFixMode + ", " + nQOSAccuracy + ", " + nHintValue + ")");
+            startFix = 0;
+            restartFixCnt = 0;
+            error = 0;
+            stSvInfo = new GPS_POSITION
+            {
+                rgdwSatellitesUsedPRNs = new ulong[12],
+                rgdwSatellitesInViewPRNs = new ulong[12],
+                rgdwSatellitesInViewElevation = new ulong[12],
+                rgdwSatellitesInViewAzimuth = new ulong[12],
+                rgdwSatellitesInViewSignalToNoiseRatio = new ulong[12]
+            };
+            stSvInfo2 = new GPS_POSITION2();
+            Phone.Set("gps.status", (int)GpsStatus.GPS_STATUS_SESSION_BEGIN);
+
+            if (Phone.GetInt("gps.param." + GPS_GALRALIO_CONFIG_TEST_TYPE) == GPS_TEST_TYPE_AIR)
+            {
+                RunAirTest(stSvInfo.rgdwSatellitesInViewPRNs);
+                return;
+            }
+
+            List<ulong[]> inView = SatellitesInView();
+            if (inView.Count == 0)
+            {
+                Phone.Set("gps.status", (int)GpsStatus.GPS_STATUS_SESSION_END);
+                error = GPS_EVENT_FAIL;
+                return;
+            }
+            ulong[] used = Numbers<ulong>("gps.used", "");
+            for (int i = 0; i < inView.Count; i++)
+            {
+                stSvInfo.rgdwSatellitesInViewPRNs[i] = inView[i][0];
+                stSvInfo.rgdwSatellitesInViewSignalToNoiseRatio[i] = inView[i][1];
+                stSvInfo.rgdwSatellitesInViewElevation[i] = inView[i][2];
+                stSvInfo.rgdwSatellitesInViewAzimuth[i] = inView[i][3];
+                if (used.Contains(inView[i][0]))
+                    stSvInfo.rgdwSatellitesUsedPRNs[stSvInfo2.dwSatelliteCount++] = inView[i][0];
+            }
+            stSvInfo2.dwSatellitesInView = (uint)inView.Count;
+
+            DateTime now = DateTime.UtcNow;
+            stSvInfo2.stUTCTime = new SYSTEMTIME
+            {
+                wYear = (ushort)now.Year, wMonth = (ushort)now.Month, wDayOfWeek = (ushort)now.DayOfWeek, wDay = (ushort)now.Day,
+                wHour = (ushort)now.Hour, wMinute = (ushort)now.Minute, wSecond = (ushort)now.Second, wMilliseconds = (ushort)now.Millisecond
+            };
+            if (stSvInfo2.dwSatelliteCount == 0)
+                return;
+            stSvInfo2.dblLatitude = Phone.GetDouble("gps.lat");
+            stSvInfo2.dblLongitude = Phone.GetDouble("gps.lon");
+            stSvInfo2.flAltitudeWRTEllipsoid = (float)Phone.GetDouble("gps.alt");
+            stSvInfo2.flHeading = (float)Phone.GetDouble("gps.heading");
+            stSvInfo2.flSpeed = (float)Phone.GetDouble("gps.speed");
+            uint[] unc = Numbers<uint>("gps.unc", "0,0,0");
+            stSvInfo2.PositionUncertaintyError.dwHorizontalErrorAlong = unc[0];
+            stSvInfo2.PositionUncertaintyError.dwHorizontalErrorPerp = unc[1];
+            stSvInfo2.PositionUncertaintyError.dwVerticalError = unc[2];
+            float[] dop = Numbers<float>("gps.dop", "0,0");
+            stSvInfo2.flPositionDilutionOfPrecision = dop[0];
+            stSvInfo2.flHorizontalDilutionOfPrecision = dop[1];
+        }
+
+        // The air test's result, as the air test viewer reads it: error, success and completed
+        // counts, then the average C/N0 (0.1 dB-Hz) in four bytes, high byte first.
+        private void RunAirTest(ulong[] result)
+        {
+            int tries = AirParams(GPS_GALRALIO_CONFIG_AIRTEST)[2];
+            int completed = 0, success = 0;
+            double sumCno = 0;
+            while (completed < tries)
+            {
+                Thread.Sleep(1000);
+                if (Phone.GetInt("gps.status") != (int)GpsStatus.GPS_STATUS_SESSION_BEGIN)
+                    break;
+                List<ulong[]> inView = SatellitesInView();
+                completed++;
+                if (inView.Count > 0)
+                {
+                    success++;
+                    sumCno += inView.Average(sv => (double)sv[1]);
+                }
+            }
+            uint avgCno = success == 0 ? 0 : (uint)Math.Round(sumCno / success * 10);
+            result[0] = (ulong)(completed - success);
+            result[1] = (ulong)success;
+            result[2] = (ulong)completed;
+            result[3] = avgCno >> 24 & 0xFF;
+            result[4] = avgCno >> 16 & 0xFF;
+            result[5] = avgCno >> 8 & 0xFF;
+            result[6] = avgCno & 0xFF;
+        }
+
+        private static int[] AirParams(int inputMode)
+        {
+            return Numbers<int>("gps.air." + inputMode, "0,0,0");
+        }
+
+        // PRN, C/N0, elevation, azimuth of each satellite in view (at most 12).
+        private static List<ulong[]> SatellitesInView()
+        {
+            return Phone.Get("gps.sats", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Take(12)
+                .Select(sv => sv.Split(':').Select(ulong.Parse).ToArray()).ToList();
+        }
+
+        private static T[] Numbers<T>(string name, string defaultValue)
+        {
+            return Phone.Get(name, defaultValue).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(n => (T)Convert.ChangeType(n.Trim(), typeof(T), CultureInfo.InvariantCulture)).ToArray();
+        }
+
         public void DoGPSOpenDeviceCOM(out int errorcode)
         {
             Phone.Log("MfgTest.DoGPSOpenDeviceCOM()");
@@ -17,6 +192,7 @@ namespace ObdaNia
         public void RunStopFixCOM(out int errorcode)
         {
             Phone.Log("MfgTest.RunStopFixCOM()");
+            Phone.Set("gps.status", (int)GpsStatus.GPS_STATUS_SESSION_END);
             errorcode = 0;
         }
 
@@ -38,17 +214,10 @@ namespace ObdaNia
         public int ProcessConfigXML(string filename) { throw new NotSupportedException(); }
         public int QueryConfigXML(out string resultxml) { throw new NotSupportedException(); }
         public int ChangeConfigXML(string modifiedxml) { throw new NotSupportedException(); }
-        public void OpenGpsApiDLLCOM(int coldStart, int coldStartType, int nFixMode, int nQOSAccuracy, int nHintValue, out int startFix, out int restartFixCnt, out int error, out GPS_POSITION stSvInfo, out GPS_POSITION2 stSvInfo2) { throw new NotSupportedException(); }
-        public void DoGPSSetDeviceParamIntCOM(out int inputMode, out int setValue, out int errorcode) { throw new NotSupportedException(); }
         public void DoGPSSetDeviceParamStrCOM(string pwszInput, out int errorcode) { throw new NotSupportedException(); }
-        public void DoGPSGetDeviceParamIntCOM(out int inputMode, out int getValue, out int errorcode) { throw new NotSupportedException(); }
         public void DoGPSGetDeviceParamStrCOM(out string pnRtnValue, out int errorcode) { throw new NotSupportedException(); }
-        public void DoGPSSetDeviceParamAirCOM(int inputMode, int test_type, int search_type, int try_number, out int errorcode) { throw new NotSupportedException(); }
-        public void DoGPSGetDeviceParamAirCOM(int inputMode, out int test_type, out int search_type, out int try_number, out int errorcode) { throw new NotSupportedException(); }
         public void DoGPSSetDeviceParamMultiCOM(int inputMode, int setValue1, int setValue2, out int errorcode) { throw new NotSupportedException(); }
         public void DoGPSGetDeviceParamMultiCOM(int inputMode, out int getValue1, out int getValue2, out int errorcode) { throw new NotSupportedException(); }
-        public void DoGPSSetColdStartTypeCOM(int coldStartType, out int errorcode) { throw new NotSupportedException(); }
-        public void GetGpsStatusCOM(out int errorcode) { throw new NotSupportedException(); }
         public void SetNewLocationEventCOM() { throw new NotSupportedException(); }
     }
 }

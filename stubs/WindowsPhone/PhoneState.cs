@@ -26,6 +26,7 @@ namespace PhoneState
                 log.Clear();
             }
             AllKeys = false;
+            IsolatedStorageSettings.Reset();
             try
             {
                 using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())

@@ -79,7 +79,7 @@ namespace FactoryMenu
 
             m_UtilTestCVB.GetRegistry("MODeviceName", (int)CCmdDef.HKEY_LOCAL_MACHINE, "System\\Platform\\DeviceTargetingInfo", out MODel, out errCode);
 
-            MODeviceName = MODel.Substring(0, 7);
+            MODeviceName = MODel.Substring(0, "SELSALIO-E900".Length);
 
 			this.CompassInit();
 			this.KeyInit_Main();

@@ -1,6 +1,7 @@
 // Stand-in for the phone's native Wp7Com_DeviceTest.dll (IDeviceTest): the DPP partition (whether it
 // exists, whether DPP.bin is written, writing it) over the phone's state ("dpp.exists",
 // "dpp.written"); while "dpp.error" is set the device can't be reached and the calls answer it.
+// The NV test-result item (the quick tests' result bits) is "nv.testresult".
 using System;
 using System.Text;
 using PhoneState;
@@ -33,9 +34,21 @@ namespace FactoryMenu
             strError.Append(error ?? "OK");
         }
 
+        public void SetTestResultNVITEM(uint TestResult, StringBuilder strError)
+        {
+            Phone.Log("DeviceTest.SetTestResultNVITEM(0x" + TestResult.ToString("X") + ")");
+            Phone.Set("nv.testresult", TestResult.ToString());
+            strError.Append("OK");
+        }
+
+        public void GetTestResultNVITEM(out uint TestResult, StringBuilder strError)
+        {
+            uint.TryParse(Phone.Get("nv.testresult", "0"), out TestResult);
+            Phone.Log("DeviceTest.GetTestResultNVITEM() = 0x" + TestResult.ToString("X"));
+            strError.Append("OK");
+        }
+
         // Not called by these pages.
-        public void SetTestResultNVITEM(uint TestResult, StringBuilder strError) { throw new NotSupportedException(); }
-        public void GetTestResultNVITEM(out uint TestResult, StringBuilder strError) { throw new NotSupportedException(); }
         public void FactoryReset(StringBuilder strError) { throw new NotSupportedException(); }
         public void GetIMEI(StringBuilder strIMEI) { throw new NotSupportedException(); }
         public void GetDMString(StringBuilder strDM, StringBuilder errorcode) { throw new NotSupportedException(); }

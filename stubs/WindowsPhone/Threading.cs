@@ -113,7 +113,7 @@ namespace System.Windows.Threading
                 if (due != null && due.Due <= frame)
                 {
                     Now = due.Due > Now ? due.Due : Now;
-                    due.Due = Now + (due.Interval > TimeSpan.Zero ? due.Interval : TimeSpan.FromMilliseconds(1));
+                    due.Due = Now + due.Period;
                     Run(due.RaiseTick);
                 }
                 else
@@ -153,12 +153,16 @@ namespace System.Windows.Threading
         internal TimeSpan Due;
 
         public TimeSpan Interval { get; set; }
+
+        /// <summary>The UI thread serves a timer at most once a frame.</summary>
+        internal TimeSpan Period { get { return Interval > Frame ? Interval : Frame; } }
+        static readonly TimeSpan Frame = TimeSpan.FromMilliseconds(1000.0 / 60);
         public bool IsEnabled { get; private set; }
         public event EventHandler Tick;
 
         public void Start()
         {
-            Due = Dispatcher.Current.Now + Interval;
+            Due = Dispatcher.Current.Now + Period;
             IsEnabled = true;
             Dispatcher.Current.Add(this);
         }

@@ -14,6 +14,17 @@ namespace PhoneState
         static readonly Dictionary<string, object> registry = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         static readonly List<string> log = new List<string>();
 
+        /// <summary>Each phone (process) has isolated storage of its own.</summary>
+        static Phone()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "phone-" + Environment.ProcessId);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            {
+                try { System.IO.Directory.Delete(data, true); } catch (System.IO.IOException) { }
+            };
+        }
+
         /// <summary>Raised (on any thread) for a hardware key the phone itself sends.</summary>
         public static event Action<int> KeySent;
 

@@ -4,6 +4,7 @@ namespace MFG
 {
     using Microsoft.Phone.Controls;
     using Microsoft.Phone.InteropServices;
+    using MagnetometerTestApp;
     using FactoryMenu;
     using Microsoft.Phone.Shell;
     using System;

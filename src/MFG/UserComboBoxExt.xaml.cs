@@ -111,7 +111,7 @@ namespace MFG
             else
             {
                 story2.Begin();
-                SelectedIndex = 0;
+                SelectedIndex = _oldIndex;
                 _seletedState = true;
             }
         }

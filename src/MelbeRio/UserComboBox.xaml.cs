@@ -137,7 +137,7 @@ namespace MFG
             else                //닫기
             {
                 story2.Begin();
-                SelectedIndex = 0;
+                SelectedIndex = _oldIndex;
                 _seletedState = true;
             }
         }

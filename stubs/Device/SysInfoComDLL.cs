@@ -1,5 +1,6 @@
-// Stand-in for the phone's native SysInfoComDLL.dll (IEGMInterface): registry values, over the
-// phone's state. The root key and the DWORD to set come in through `out` values the caller
+// Stand-in for the phone's native SysInfoComDLL.dll (IEGMInterface, ILGEComSysteminfo): registry
+// values, the boot menu (UART) setting, the battery level and the storage, over the phone's state.
+// The root key, the DWORD and the boot menu value to set come in through `out` values the caller
 // presets; a status of 1 is success (the callers refresh on 1).
 using System;
 using System.Runtime.CompilerServices;
@@ -7,7 +8,7 @@ using System.Text;
 using PhoneState;
 
 // In no namespace: MelbeRio and HybridApp both create this one system-info object.
-internal class CLGEComSysteminfoComObject : MelbeRio.IEGMInterface
+internal class CLGEComSysteminfoComObject : MelbeRio.IEGMInterface, HybridApp.ILGEComSysteminfo
 {
     private const int SUCCEEDED = 1, FAILED = 0;
 
@@ -57,5 +58,32 @@ internal class CLGEComSysteminfoComObject : MelbeRio.IEGMInterface
         Phone.Log("SysInfo.RegSetValueDWORD(" + hKey + ", " + subKey + ", " + valueName + ", " + value + ")");
         Phone.SetRegistry(hKey, subKey, valueName, value);
         status = SUCCEEDED;
+    }
+
+    // Boot menu values: 1 reads; 5 Default, 2 QXDM, 3 QXDM(tp), 4 AT Command set the flag 0..3.
+    public void BootMenuSettings(out int value, out int flag, out int errorcode)
+    {
+        Unsafe.SkipInit(out value);
+        if (value != 1)
+            Phone.Set("bootmenu", value == 5 ? 0 : value - 1);
+        flag = Phone.GetInt("bootmenu");
+        errorcode = 0;
+        Phone.Log("SysInfo.BootMenuSettings(" + value + ") = " + flag);
+    }
+
+    public void GetBetteryLifePercent(out byte percent)
+    {
+        percent = (byte)Phone.GetInt("battery");
+        Phone.Log("SysInfo.GetBetteryLifePercent() = " + percent);
+    }
+
+    // Sizes in MB.
+    public void getMemoryInfo(out double totalSize, out double freeSize, out double acPowerOnline, out double lastPowerSource)
+    {
+        totalSize = Phone.GetDouble("storage.total");
+        freeSize = Phone.GetDouble("storage.free");
+        acPowerOnline = Phone.GetDouble("power.ac");
+        lastPowerSource = Phone.GetDouble("power.last");
+        Phone.Log("SysInfo.getMemoryInfo() = " + totalSize + ", " + freeSize);
     }
 }

@@ -146,6 +146,7 @@ namespace Microsoft.Phone.Controls
             page.NavigatedTo(args);
             Navigated?.Invoke(this, args);
             RaiseLoaded(page);
+            RaiseLayoutUpdated(page);
         }
 
         static IDictionary<string, string> Query(Uri source)

@@ -447,6 +447,14 @@ namespace System.Windows
                 RaiseLoaded(child);
         }
 
+        /// <summary>A layout pass over the tree (a page laid out on arrival).</summary>
+        internal static void RaiseLayoutUpdated(UIElement element)
+        {
+            (element as FrameworkElement)?.LayoutUpdated?.Invoke(element, EventArgs.Empty);
+            foreach (UIElement child in element.VisualChildren().ToList())
+                RaiseLayoutUpdated(child);
+        }
+
         internal static void RaiseUnloaded(FrameworkElement fe)
         {
             if (!fe.IsLoaded)

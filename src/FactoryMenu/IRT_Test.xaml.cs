@@ -5,6 +5,7 @@ using System.Windows.Media.Animation;
 using System.Text;
 
 using Microsoft.Phone;
+using Microsoft.Devices;
 using Microsoft.Phone.Controls;
 using System.Windows.Threading;
 using MFG;

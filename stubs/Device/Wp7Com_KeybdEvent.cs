@@ -30,8 +30,8 @@ namespace FactoryMenu
 
         public void QWertyOpen(out byte bRet)
         {
+            // read every frame, like the sensors: not logged
             bRet = (byte)Phone.GetInt("qwerty");
-            Phone.Log("KeybdEvent.QWertyOpen() = " + bRet);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace MFG.Tests
         [Fact]
         public void KeyPressTestShowsTheSensorsAndTheSimAndMarksEachKey()
         {
-            var phone = Open(2, E900, SimReady, "als=120", "proximity=0", "compass=90", "compass.accuracy=3");
+            var phone = Open(2, E900, SimReady, "als=120", "proximity=0", "compass=90", "compass.accuracy=3", "qwerty=1");
             phone.Do("wait 300");
             Assert.Equal("  textBlock_ALC: \"120\"", phone.Line("textBlock_ALC"));
             Assert.Equal("  textBlock_Proximity: \"NEAR\"", phone.Line("textBlock_Proximity"));
@@ -36,7 +36,7 @@ namespace MFG.Tests
             phone.Do("key 0x5B", "key 0x1B");
             Assert.Equal("  border_Home: background #FF008000", phone.Line("border_Home"));
             Assert.Equal("  border_Back: background #FF008000", phone.Line("border_Back"));
-            Assert.DoesNotContain("QWertyOpen", Log); // the E900 has no slider
+            Assert.Equal("", phone.Line("textBlock_Q")); // the E900 has no slider
 
             phone.Do("tap button_CancelMain");
             Assert.Equal(DeviceTest, phone.Page);

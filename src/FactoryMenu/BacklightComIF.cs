@@ -113,4 +113,13 @@ namespace FactoryMenu
             return ret;
         }
     }
+
+    /// <summary>
+    /// The ambient light control as ALCControl takes it: OPEN gives the backlight back to the
+    /// ALC, as the backlight pages do with ALCControl(1) when they leave
+    /// </summary>
+    public enum AmbientLightControlMode
+    {
+        OPEN = 1,
+    }
 }

@@ -97,7 +97,7 @@ namespace FactoryMenu
                     else
                         m_CurrentVol += VOL_CHANG;
 
-                    if (m_CurrentVol > VOL_MAX)
+                    if (m_CurrentVol < VOL_CHANG) // wrapped past VOL_MAX
                         m_CurrentVol = VOL_MAX;
                     if (!cSoundComm.SetVolume(m_CurrentVol))
                     {
@@ -114,7 +114,7 @@ namespace FactoryMenu
                     else
                         m_CurrentVol -= VOL_CHANG;
 
-                    if (m_CurrentVol < VOL_0)
+                    if (m_CurrentVol > VOL_MAX - VOL_CHANG) // wrapped below VOL_0
                         m_CurrentVol = VOL_0;
 
                     if (!cSoundComm.SetVolume(m_CurrentVol))

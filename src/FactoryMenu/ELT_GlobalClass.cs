@@ -63,4 +63,14 @@ namespace FactoryMenu
         private static int max = 0;
     }
 
+    public static class ELT_CameraMode
+    {
+        private static int m_ShowTimeSecond = 0;  // ELT_CameraShow 뷰파인더 표시 시간(초)
+        public static int ELT_ShowTimeSecond
+        {
+            get { return m_ShowTimeSecond; }
+            set { m_ShowTimeSecond = value; }
+        }
+    }
+
 }

@@ -119,4 +119,12 @@ namespace FactoryMenu
     {
         HEADSET_LEG_OUT = 0,
     }
+
+    /// <summary>
+    /// Sound output devices (dev_id of SetSoundDevice), numbered as DeviceType: LCDRCV plays to the handset on 2
+    /// </summary>
+    public enum SOUNDDEVICE
+    {
+        DEVICE_HANDSET = (int)DeviceType.DT_HANDSET_SPKR,
+    }
 }

@@ -152,7 +152,14 @@ namespace System.Windows.Threading
         readonly Dispatcher dispatcher = Dispatcher.Current;
         internal TimeSpan Due;
 
-        public TimeSpan Interval { get; set; }
+        TimeSpan interval;
+
+        /// <summary>A new interval of a running timer counts from now, as on the phone.</summary>
+        public TimeSpan Interval
+        {
+            get { return interval; }
+            set { interval = value; if (IsEnabled) Due = Dispatcher.Current.Now + Period; }
+        }
 
         /// <summary>The UI thread serves a timer at most once a frame.</summary>
         internal TimeSpan Period { get { return Interval > Frame ? Interval : Frame; } }

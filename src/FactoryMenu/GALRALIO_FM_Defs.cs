@@ -60,4 +60,15 @@ namespace FactoryMenu
         public bool LG_Checked { get; set; }
         public Border LG_KeyBlock { get; set; }
     }
+
+    /// <summary>
+    /// A key of KeyPage2: its code, its cell and whether it was pressed
+    /// </summary>
+    public class KeyItem_2
+    {
+        public Key LG_Key { get; set; }
+        public int LG_PlatformKeyCode { get; set; }
+        public bool LG_Checked { get; set; }
+        public Border LG_KeyBlock { get; set; }
+    }
 }

@@ -13,7 +13,7 @@ namespace System.Windows.Input
         A = 30, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         F1 = 56, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
         NumPad0 = 68, NumPad1, NumPad2, NumPad3, NumPad4, NumPad5, NumPad6, NumPad7, NumPad8, NumPad9,
-        Multiply = 78, Add = 79, Subtract = 80, Decimal = 81, Divide = 82, Unknown = 255
+        Multiply = 78, Add = 79, Subtract = 80, Decimal = 81, Divide = 82, LeftAlt = 83, VolumeUp = 84, VolumeDown = 85, Unknown = 255
     }
 
     public class KeyEventArgs : RoutedEventArgs

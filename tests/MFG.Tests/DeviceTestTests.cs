@@ -112,11 +112,12 @@ namespace MFG.Tests
         public void AccelerometerTestFailsATiltedLevelUntilCalibrated()
         {
             var phone = Open(10, "accel.x=0.1");
-            phone.Do("wait 4000");
+            phone.Do("wait 5000"); // 150 readings of 50 a second
             Assert.Equal("  CalBool: \"FAIL\"", phone.Line("CalBool"));
             Assert.Equal("  TB_RollValue: \"05.7\"", phone.Line("TB_RollValue"));
 
-            Assert.Contains("device: Compass.OpenAccelerometerSensor()", phone.Do("tap bCalibrate", "wait 1200"));
+            phone.Do("tap bCalibrate", "wait 2000");
+            Assert.Contains("Compass.OpenAccelerometerSensor()", Log);
             Assert.Equal("  CalBool: \"SUCCESS\"", phone.Line("CalBool"));
             Assert.Equal("  textValueX: \"0.0\"", phone.Line("textValueX"));
 

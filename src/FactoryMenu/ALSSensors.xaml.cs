@@ -63,11 +63,13 @@ namespace FactoryMenu
         private void ExitButton_Click(object sender, RoutedEventArgs e)
         {
             CompositionTarget.Rendering -= OnTimedEvent;
+            cALSSensor.CloseHandleSensor();
             this.NavigationService.GoBack();
         }
 
         private void PhoneApplicationPage_BackKeyPress(object sender, CancelEventArgs e)
         {
+            CompositionTarget.Rendering -= OnTimedEvent;
             cALSSensor.CloseHandleSensor();
             this.IsEnabled = false;
         }

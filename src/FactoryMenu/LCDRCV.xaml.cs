@@ -14,6 +14,7 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework;
 using System.Windows.Threading;
 using System.Threading;
+using System.Windows.Navigation;
 
 namespace FactoryMenu
 {

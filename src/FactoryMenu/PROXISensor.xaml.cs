@@ -34,6 +34,7 @@ namespace FactoryMenu
         private void ExitButton_Click(object sender, RoutedEventArgs e)
         {
             CompositionTarget.Rendering -= OnTimedEvent;
+            cProximity.CloseHandleSensor();
             this.NavigationService.GoBack();
         }
 

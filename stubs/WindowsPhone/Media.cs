@@ -191,6 +191,7 @@ namespace System.Windows.Media
     public sealed class EllipseGeometry : Geometry { public Point Center { get; set; } public double RadiusX { get; set; } public double RadiusY { get; set; } }
 
     public sealed class PointCollection : Collection<Point> { }
+    public sealed class DoubleCollection : Collection<double> { }
 
     public abstract class ImageSource : DependencyObject { }
 
@@ -452,6 +453,7 @@ namespace System.Windows.Shapes
         public Stretch Stretch { get; set; }
         public PenLineCap StrokeStartLineCap { get; set; }
         public PenLineCap StrokeEndLineCap { get; set; }
+        public DoubleCollection StrokeDashArray { get; set; }
     }
 
     public sealed class Rectangle : Shape

@@ -1,0 +1,4 @@
+// The namespace ALSSensors imports; it takes no type from it.
+namespace DllImportSample
+{
+}

@@ -50,10 +50,40 @@ namespace FactoryMenu
         KEY_SIDEVOLUMEDOWN = 0x76,
     }
 
+    // The keys the ELT pages send to leave (Keybd_event.KeyPress) or take as Back
+    public enum KEY
+    {
+        KEY_BACK = KeyCode.VK_ESCAPE,
+    }
+
+    public static class FormatMenu
+    {
+        public const int VK_ESCAPE = (int)KeyCode.VK_ESCAPE;
+    }
+
+    public class modelAPI
+    {
+        public enum VK_CODE
+        {
+            BACK = KeyCode.VK_ESCAPE,
+        }
+    }
+
     /// <summary>
     /// A key of KeyPage_QTest: its code, its cell and whether it was pressed
     /// </summary>
     public class KeyItem_Quatadex
+    {
+        public Key LG_Key { get; set; }
+        public int LG_PlatformKeyCode { get; set; }
+        public bool LG_Checked { get; set; }
+        public Border LG_KeyBlock { get; set; }
+    }
+
+    /// <summary>
+    /// A key of KeyPage2: its code, its cell and whether it was pressed
+    /// </summary>
+    public class KeyItem_2
     {
         public Key LG_Key { get; set; }
         public int LG_PlatformKeyCode { get; set; }

@@ -10,6 +10,8 @@ namespace MFG.Tests
     {
         const string Manual = "/FactoryMenu/7.Folder Tester/2.Manual/Manual_Folder_Tester.xaml?selectedItem=1&pageName=Folder Tester";
         const string Headset = @"HKLM\System\State\Hardware\Headset=dword:1";
+        const string Qwerty = @"HKLM\System\Platform\DeviceTargetingInfo\MODeviceName=SELSALIO-E740X";
+        const string FolderKeys = "/FactoryMenu/6.Engineer Menu/2.Device Test/5.Key Test/KeyPage2.xaml?KeyTestMode=FolderKeyTest";
 
         /// <summary>From the start: Factory Menu, Folder Tester, Manual Mode, then its item ITEM, on a phone with STATE.</summary>
         static Phone Open(int item, params string[] state)
@@ -113,6 +115,43 @@ namespace MFG.Tests
             phone.Do("tap ExitButton");
             Assert.Equal(Manual, phone.Page);
             Assert.EndsWith("Proxi.CloseHandleSensor()", Log);
+        }
+
+        [Fact]
+        public void FolderKeysAreHomeSearchAndBackAndReturnWhenAllArePressed()
+        {
+            var phone = new Phone(Qwerty);
+            phone.Do("select MainListBox 0", "open " + FolderKeys);
+            Assert.Equal("", phone.Line("textBlock_Q")); // no qwerty keys on a folder
+            phone.Do("key 117", "key 91", "key 91", "key 124");
+            Assert.Equal("  border_Home: background #FF008000", phone.Line("border_Home"));
+            Assert.Equal("  border_Search: background #FF008000", phone.Line("border_Search"));
+            Assert.Equal(FolderKeys, phone.Page);
+
+            phone.Do("key 0x1B");
+            Assert.Equal("/FactoryMenu/MainPage.xaml?selectedItem=0&pageName=MFG", phone.Page);
+            Assert.False(PhoneState.Phone.AllKeys);
+        }
+
+        [Fact]
+        public void AutomaticModeStepsThroughTheFivePagesAndReturns()
+        {
+            const string Pages = "/FactoryMenu/7.Folder Tester/2.Manual/";
+            var phone = new Phone(Qwerty);
+            phone.Do("select MainListBox 0", "select MainListBox 4", "select MainListBox 0", "wait 150");
+            Assert.Equal(Pages + "1.LCDRCV/LCDRCV.xaml", phone.Page);
+            phone.Do("wait 4000");
+            Assert.Equal(Pages + "2.Touch/TouchTest.xaml", phone.Page);
+            phone.Do("tap buttonClose");
+            Assert.Equal(Pages + "3.Light Sensor/ALSSensor.xaml", phone.Page);
+            phone.Do("tap ExitButton");
+            Assert.Equal(Pages + "4.Proximity Sensor/PROXISensor.xaml", phone.Page);
+            phone.Do("tap ExitButton");
+            Assert.Equal(FolderKeys, phone.Page);
+
+            phone.Do("key 91", "key 124", "key 0x1B");
+            Assert.Equal("/FactoryMenu/7.Folder Tester/Folder_Tester.xaml?selectedItem=4&pageName=Factory Menu", phone.Page);
+            Assert.Empty(phone.Shell.Exceptions);
         }
     }
 }

@@ -29,7 +29,8 @@ namespace PhoneHost
     {
         public const string Help =
 @"show                 the page: URI, class, and each named element that shows something
-                     (a control the page's code made: under the name of the page's field)
+                     (a control the page's code made: under the name of the page's field,
+                     FIELD[i] in an array; a text it made and holds nowhere: as TextBlock)
 open URI             navigate to an app URI, as a deep link does
 select NAME INDEX    pick item INDEX of a ListBox, ComboBox or the app's combo controls
 tap NAME [X Y]       press and release on an element (Click on a button or its content;
@@ -267,14 +268,44 @@ quit";
             throw new ArgumentException("no element " + name + " on the page");
         }
 
-        /// <summary>The unnamed elements the page's code made and holds, under the names of its fields.</summary>
+        /// <summary>The unnamed elements the page's code made and holds, under the names of its fields
+        /// (an array's as FIELD[i] or FIELD[i,j]); the texts it made and holds nowhere, as TextBlock.</summary>
         Dictionary<UIElement, string> CodeNamed()
         {
             var names = new Dictionary<UIElement, string>();
             foreach (FieldInfo field in Page?.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) ?? new FieldInfo[0])
-                if (field.GetValue(Page) is FrameworkElement element && string.IsNullOrEmpty(element.Name))
+            {
+                object value = field.GetValue(Page);
+                if (value is FrameworkElement element && string.IsNullOrEmpty(element.Name))
                     names[element] = field.Name;
+                else if (value is Array array && typeof(FrameworkElement).IsAssignableFrom(array.GetType().GetElementType()))
+                {
+                    int flat = 0;
+                    foreach (object item in array)
+                    {
+                        if (item is FrameworkElement held && string.IsNullOrEmpty(held.Name))
+                            names[held] = field.Name + "[" + Index(array, flat) + "]";
+                        flat++;
+                    }
+                }
+            }
+            if (Page != null)
+                foreach (TextBlock text in Tree(Page).OfType<TextBlock>())
+                    if (string.IsNullOrEmpty(text.Name) && !names.ContainsKey(text) && !System.Windows.Xaml.XamlLoader.FromMarkup.TryGetValue(text, out _))
+                        names[text] = "TextBlock";
             return names;
+        }
+
+        /// <summary>The indices (i or i,j) of the FLAT-th element of ARRAY.</summary>
+        static string Index(Array array, int flat)
+        {
+            var parts = new string[array.Rank];
+            for (int d = array.Rank - 1; d >= 0; d--)
+            {
+                parts[d] = (flat % array.GetLength(d)).ToString();
+                flat /= array.GetLength(d);
+            }
+            return string.Join(",", parts);
         }
 
         static IEnumerable<UIElement> Ancestors(UIElement element)

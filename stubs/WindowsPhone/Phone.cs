@@ -59,6 +59,7 @@ namespace Microsoft.Phone.Controls
     {
         static PhoneApplicationFrame appFrame;
         readonly List<KeyValuePair<Uri, PhoneApplicationPage>> backStack = new List<KeyValuePair<Uri, PhoneApplicationPage>>();
+        bool backPending;
 
         /// <summary>Raised when the app closes: Back on its first page, or Terminate.</summary>
         public static event EventHandler AppClosed;
@@ -166,12 +167,18 @@ namespace Microsoft.Phone.Controls
             return query;
         }
 
+        /// <summary>Goes back a page; a back asked while one is pending (a page's BackKeyPress that
+        /// goes back itself, then the key's own) is that same navigation.</summary>
         public void GoBack()
         {
             if (!CanGoBack)
                 throw new InvalidOperationException("Cannot go back when CanGoBack is false.");
+            if (backPending)
+                return;
+            backPending = true;
             Dispatcher.Current.BeginInvoke(() =>
             {
+                backPending = false;
                 if (!CanGoBack)
                     return;
                 PhoneApplicationPage current = CurrentPage;

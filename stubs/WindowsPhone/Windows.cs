@@ -343,6 +343,15 @@ namespace System.Windows
         {
             if (child is UIElement element)
             {
+                // A removed element loses the focus it (or what it holds) had: LostFocus comes once
+                // the code removing it has run.
+                for (UIElement el = FocusManager.GetFocusedElement() as UIElement; el != null; el = el.VisualParent as UIElement)
+                    if (el == element)
+                    {
+                        object lost = FocusManager.GetFocusedElement();
+                        Dispatcher.Current.BeginInvoke(() => { if (FocusManager.GetFocusedElement() == lost) FocusManager.SetFocused(null); });
+                        break;
+                    }
                 element.VisualParent = null;
                 if (element is FrameworkElement fe)
                     FrameworkElement.RaiseUnloaded(fe);

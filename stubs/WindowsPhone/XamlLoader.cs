@@ -31,6 +31,9 @@ namespace System.Windows.Xaml
             "System.Windows.Media.Imaging", "System.Windows.Documents"
         };
 
+        /// <summary>The elements made from markup (the rest the app's code made).</summary>
+        internal static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, object> FromMarkup = new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
+
         /// <summary>The app: the assembly whose embedded XAML the frame navigates to.</summary>
         public static Assembly AppAssembly { get { return Application.Current?.GetType().Assembly; } }
 
@@ -109,6 +112,7 @@ namespace System.Windows.Xaml
                 if (type == null)
                     throw new InvalidOperationException("Unknown XAML element " + element.Name);
                 object created = Activator.CreateInstance(type);
+                FromMarkup.AddOrUpdate(created, null);
                 if (created is FrameworkTemplate template)
                 {
                     template.Markup = element;

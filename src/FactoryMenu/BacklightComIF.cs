@@ -7,6 +7,13 @@ namespace FactoryMenu
 {
     public class BacklightComIF
     {
+        // The driver levels of BacklightLevelDrv: the dimmest (off) and the full one
+        public enum BACKLIGHT_LEVEL
+        {
+            Default1percent = 1,
+            Current = 19,
+        }
+
         private static BacklightComIF _default;
 
         private IWp7Com_Backlight ComDllBacklight;

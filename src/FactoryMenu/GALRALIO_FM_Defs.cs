@@ -50,6 +50,12 @@ namespace FactoryMenu
         KEY_SIDEVOLUMEDOWN = 0x76,
     }
 
+    // The Windows key (VK_LWIN): the exit key of the touch test
+    public static class VK_LWIN
+    {
+        public const int ID = 0x5B;
+    }
+
     /// <summary>
     /// A key of KeyPage_QTest: its code, its cell and whether it was pressed
     /// </summary>

@@ -103,6 +103,71 @@ namespace FactoryMenu
                 System.Console.WriteLine("typecast failed" + "\r\n" + ex.Message);
             }
         }
+
+        #region Audio calibration (Audio Cal Tool)
+        // RX Vol CAL's range is the device's own, at no volume level
+        private const int RX_VOL_CAL_ALL_LEVELS = -1;
+
+        /// <summary>
+        /// Nothing entered (empty or blanks)
+        /// </summary>
+        public bool IsIgnoreChar(string strText)
+        {
+            return string.IsNullOrWhiteSpace(strText);
+        }
+
+        /// <summary>
+        /// Only digits and hyphens (-)
+        /// </summary>
+        public bool AreAllValidNumericChars(string strText)
+        {
+            foreach (char c in strText)
+            {
+                if (!char.IsDigit(c) && c != '-')
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// RX voice gain (and bands) of a device at a volume level
+        /// </summary>
+        public bool GetRxVoiceCAL(int nDevice, ref int nGain, ref int nBands, int nVolume)
+        {
+            return testInterface.IOCtrl_GetRxDeviceVolCAL(nDevice, out nGain, out nBands, nVolume) == (int)Result_State.S_OK;
+        }
+
+        public bool SetRxVoiceCAL(int nDevice, int nGain, int nBands, int nVolume)
+        {
+            return testInterface.IOCtrl_SetRxDeviceVolCAL(nDevice, nGain, nBands, nVolume) == (int)Result_State.S_OK;
+        }
+
+        /// <summary>
+        /// RX volume range (max, min) of a device
+        /// </summary>
+        public bool GetRxDeviceVolCAL(int nDevice, ref int nMax, ref int nMin)
+        {
+            return testInterface.IOCtrl_GetRxDeviceVolCAL(nDevice, out nMax, out nMin, RX_VOL_CAL_ALL_LEVELS) == (int)Result_State.S_OK;
+        }
+
+        public bool SetRxDeviceVolCAL(int nDevice, int nNewMax, int nNewMin)
+        {
+            return testInterface.IOCtrl_SetRxDeviceVolCAL(nDevice, nNewMax, nNewMin, RX_VOL_CAL_ALL_LEVELS) == (int)Result_State.S_OK;
+        }
+
+        /// <summary>
+        /// Input, boost and output gains of a sub system table
+        /// </summary>
+        public bool GetSubSystemCAL(int nTable, ref int nInput, ref int nBoost, ref int nOutput)
+        {
+            return testInterface.IOCtrl_GetSubSystemCAL(nTable, null, out nInput, out nBoost, out nOutput) == (int)Result_State.S_OK;
+        }
+
+        public bool SetSubSystemCAL(int nTable, int nInput, int nBoost, int nOutput)
+        {
+            return testInterface.IOCtrl_SetSubSystemCAL(nTable, null, nInput, nBoost, nOutput) == (int)Result_State.S_OK;
+        }
+        #endregion
     }
 
     /// <summary>

@@ -2,7 +2,9 @@
 // sound device ("sound.device"), the DSP loopback ("sound.loopback", 0 off) and the volume
 // ("volume") over the phone's state; GetLogState reads a DWORD of HKLM (0 when absent), e.g.
 // the headset state at System\State\Hardware\Headset (1 in, 0 out). Its reads are polled and
-// not logged.
+// not logged. The calibration: RX device volume per device and volume level
+// ("sound.cal.rx.DEV.VOL" = "max,min") and the sub system gains per device
+// ("sound.cal.sub.DEV" = "input,boost,output"), 0 until set; the sets are logged.
 using System;
 using PhoneState;
 
@@ -55,13 +57,50 @@ namespace FactoryMenu
             return S_OK;
         }
 
+        public int IOCtrl_GetRxDeviceVolCAL(int dev_id, out int nMax, out int nMin, int nVolume)
+        {
+            int[] cal = Values("sound.cal.rx." + dev_id + "." + nVolume, 2);
+            nMax = cal[0];
+            nMin = cal[1];
+            return S_OK;
+        }
+
+        public int IOCtrl_SetRxDeviceVolCAL(int dev_id, int nNewMax, int nNewMin, int nVolume)
+        {
+            Phone.Log("Sound.IOCtrl_SetRxDeviceVolCAL(" + dev_id + ", " + nNewMax + ", " + nNewMin + ", " + nVolume + ")");
+            Phone.Set("sound.cal.rx." + dev_id + "." + nVolume, nNewMax + "," + nNewMin);
+            return S_OK;
+        }
+
+        public int IOCtrl_GetSubSystemCAL(int dev_id, string lpFileName, out int nInput, out int nBoost, out int nOutput)
+        {
+            int[] cal = Values("sound.cal.sub." + dev_id, 3);
+            nInput = cal[0];
+            nBoost = cal[1];
+            nOutput = cal[2];
+            return S_OK;
+        }
+
+        public int IOCtrl_SetSubSystemCAL(int dev_id, string lpFileName, int nInput, int nBoost, int nOutput)
+        {
+            Phone.Log("Sound.IOCtrl_SetSubSystemCAL(" + dev_id + ", " + nInput + ", " + nBoost + ", " + nOutput + ")");
+            Phone.Set("sound.cal.sub." + dev_id, nInput + "," + nBoost + "," + nOutput);
+            return S_OK;
+        }
+
+        /// <summary>The COUNT numbers of the value NAME ("a,b,..."), 0 where none is set.</summary>
+        static int[] Values(string name, int count)
+        {
+            int[] values = new int[count];
+            string[] parts = Phone.Get(name, "").Split(',');
+            for (int i = 0; i < count && i < parts.Length; i++)
+                int.TryParse(parts[i], out values[i]);
+            return values;
+        }
+
         // Not called by the app.
-        public int IOCtrl_GetRxDeviceVolCAL(int dev_id, out int nMax, out int nMin, int nVolume) { throw new NotSupportedException(); }
-        public int IOCtrl_SetRxDeviceVolCAL(int dev_id, int nNewMax, int nNewMin, int nVolume) { throw new NotSupportedException(); }
         public int IOCtrl_GetRxStreamVolCAL(out int nMax, out int nMin) { throw new NotSupportedException(); }
         public int IOCtrl_SetRxStreamVolCAL(int nNewMax, int nNewMin) { throw new NotSupportedException(); }
-        public int IOCtrl_GetSubSystemCAL(int dev_id, string lpFileName, out int nInput, out int nBoost, out int nOutput) { throw new NotSupportedException(); }
-        public int IOCtrl_SetSubSystemCAL(int dev_id, string lpFileName, int nInput, int nBoost, int nOutput) { throw new NotSupportedException(); }
         public int IOCtrl_GetMicAmpCAL(out int nVocoder, out int nAmpGain) { throw new NotSupportedException(); }
         public int IOCtrl_SetMicAmpCAL(int nVocoder, int nAmpGain) { throw new NotSupportedException(); }
         public int SetLogState(string keyPath, string key, int nState) { throw new NotSupportedException(); }

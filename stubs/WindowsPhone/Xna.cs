@@ -51,4 +51,6 @@ namespace Microsoft.Xna.Framework.Input.Touch { internal static class Imported {
 namespace Microsoft.Xna.Framework.Media { internal static class Imported { } }
 namespace Microsoft.Phone.Info { internal static class Imported { } }
 namespace Microsoft.Phone.Net.NetworkInformation { internal static class Imported { } }
+namespace Microsoft.Phone.Media { internal static class Imported { } }
+namespace Microsoft.Phone.Tasks { internal static class Imported { } }
 namespace System.Windows.Media.Effects { internal static class Imported { } }

@@ -47,6 +47,7 @@ quit";
 
         readonly List<Popup> popups = new List<Popup>();
         readonly List<string> exceptions = new List<string>();
+        readonly List<string> failed = new List<string>();
         int shownMessages, shownLog, shownExceptions;
         object lastPage;
 
@@ -88,6 +89,7 @@ quit";
                     (service as PhoneApplicationService)?.RaiseLaunching();
                 string start = XDocument.Parse(Resource(app, "Properties/WMAppManifest.xml"))
                     .Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
+                Frame.NavigationFailed += (s, e) => failed.Add(e.Uri.OriginalString);
                 Frame.Navigate(new Uri("/" + start, UriKind.Relative));
             });
             Dispatcher.Current.DoEvents();
@@ -458,6 +460,9 @@ quit";
             foreach (string l in log.Skip(shownLog))
                 sb.Append("device: ").Append(l).Append('\n');
             shownLog = log.Count;
+            foreach (string uri in failed)
+                sb.Append("navigation failed: ").Append(uri).Append('\n');
+            failed.Clear();
             foreach (string e in exceptions.Skip(shownExceptions))
                 sb.Append("exception: ").Append(e).Append('\n');
             shownExceptions = exceptions.Count;

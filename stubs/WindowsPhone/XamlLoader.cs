@@ -37,7 +37,7 @@ namespace System.Windows.Xaml
         /// <summary>The app: the assembly whose embedded XAML the frame navigates to.</summary>
         public static Assembly AppAssembly { get { return Application.Current?.GetType().Assembly; } }
 
-        /// <summary>The x:Class of the page embedded under PATH (an app path such as /FactoryMenu/MainPage.xaml), or null.</summary>
+        /// <summary>The x:Class of the page embedded under PATH (an app path such as /FactoryMenu/MainPage.xaml), or null when no page is there.</summary>
         public static Type PageType(string path)
         {
             Assembly app = AppAssembly;
@@ -45,7 +45,8 @@ namespace System.Windows.Xaml
             if (xaml == null)
                 return null;
             Match m = Regex.Match(xaml, "x:Class=\"([^\"]+)\"");
-            return m.Success ? app.GetType(m.Groups[1].Value) : null;
+            Type type = m.Success ? app.GetType(m.Groups[1].Value) : null;
+            return typeof(Microsoft.Phone.Controls.PhoneApplicationPage).IsAssignableFrom(type) ? type : null;
         }
 
         static string Read(Assembly assembly, string name)

@@ -15,7 +15,6 @@ namespace System.Windows.Controls
 {
     public enum Orientation { Vertical, Horizontal }
     public enum SelectionMode { Single, Multiple, Extended }
-    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
     public enum ClickMode { Release, Press, Hover }
 
     /// <summary>A list of children that sets their parent.</summary>
@@ -51,15 +50,12 @@ namespace System.Windows.Controls
         public Grid() { RowDefinitions = new List<RowDefinition>(); ColumnDefinitions = new List<ColumnDefinition>(); }
         public List<RowDefinition> RowDefinitions { get; private set; }
         public List<ColumnDefinition> ColumnDefinitions { get; private set; }
-        public bool ShowGridLines { get; set; }
 
         public static readonly DependencyProperty RowProperty = DependencyProperty.RegisterAttached("Row", typeof(int), typeof(Grid), null);
         public static readonly DependencyProperty ColumnProperty = DependencyProperty.RegisterAttached("Column", typeof(int), typeof(Grid), null);
         static readonly DependencyProperty RowSpanProperty = DependencyProperty.RegisterAttached("RowSpan", typeof(int), typeof(Grid), new PropertyMetadata(1));
         static readonly DependencyProperty ColumnSpanProperty = DependencyProperty.RegisterAttached("ColumnSpan", typeof(int), typeof(Grid), new PropertyMetadata(1));
-        public static int GetRow(FrameworkElement element) { return (int)element.GetValue(RowProperty); }
         public static void SetRow(FrameworkElement element, int value) { element.SetValue(RowProperty, value); }
-        public static int GetColumn(FrameworkElement element) { return (int)element.GetValue(ColumnProperty); }
         public static void SetColumn(FrameworkElement element, int value) { element.SetValue(ColumnProperty, value); }
         public static void SetRowSpan(FrameworkElement element, int value) { element.SetValue(RowSpanProperty, value); }
         public static void SetColumnSpan(FrameworkElement element, int value) { element.SetValue(ColumnSpanProperty, value); }
@@ -74,13 +70,9 @@ namespace System.Windows.Controls
     {
         public static readonly DependencyProperty LeftProperty = DependencyProperty.RegisterAttached("Left", typeof(double), typeof(Canvas), null);
         public static readonly DependencyProperty TopProperty = DependencyProperty.RegisterAttached("Top", typeof(double), typeof(Canvas), null);
-        public static readonly DependencyProperty ZIndexProperty = DependencyProperty.RegisterAttached("ZIndex", typeof(int), typeof(Canvas), null);
         public static double GetLeft(UIElement element) { return (double)element.GetValue(LeftProperty); }
         public static void SetLeft(UIElement element, double length) { element.SetValue(LeftProperty, length); }
-        public static double GetTop(UIElement element) { return (double)element.GetValue(TopProperty); }
         public static void SetTop(UIElement element, double length) { element.SetValue(TopProperty, length); }
-        public static int GetZIndex(UIElement element) { return (int)element.GetValue(ZIndexProperty); }
-        public static void SetZIndex(UIElement element, int value) { element.SetValue(ZIndexProperty, value); }
     }
 
     [ContentProperty("Child")]
@@ -114,11 +106,6 @@ namespace System.Windows.Controls
         public FontWeight FontWeight { get; set; }
         public FontStyle FontStyle { get; set; }
         public FontStretch FontStretch { get; set; }
-        public HorizontalAlignment HorizontalContentAlignment { get; set; }
-        public VerticalAlignment VerticalContentAlignment { get; set; }
-        public bool IsTabStop { get; set; } = true;
-        public int TabIndex { get; set; }
-        public ControlTemplate Template { get; set; }
 
         public bool IsEnabled
         {
@@ -143,11 +130,8 @@ namespace System.Windows.Controls
             return true;
         }
 
-        public bool ApplyTemplate() { return true; }
         protected virtual void OnApplyTemplate() { }
     }
-
-    public class ControlTemplate : FrameworkTemplate { }
 
     [ContentProperty("Content")]
     public class ContentControl : Control
@@ -165,7 +149,6 @@ namespace System.Windows.Controls
                 OnContentChanged(old, value);
             }
         }
-        public DataTemplate ContentTemplate { get; set; }
         protected virtual void OnContentChanged(object oldContent, object newContent) { }
         internal override IEnumerable<UIElement> VisualChildren() { return content is UIElement e ? new[] { e } : Enumerable.Empty<UIElement>(); }
     }
@@ -198,20 +181,11 @@ namespace System.Windows.Controls
 
     public class ScrollViewer : ContentControl
     {
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; } = ScrollBarVisibility.Visible;
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
         public double VerticalOffset { get; private set; }
         public double HorizontalOffset { get; private set; }
-        public void ScrollToVerticalOffset(double offset) { VerticalOffset = offset; }
-        public void ScrollToHorizontalOffset(double offset) { HorizontalOffset = offset; }
     }
 
     public class Button : ButtonBase { }
-
-    public class HyperlinkButton : ButtonBase
-    {
-        public Uri NavigateUri { get; set; }
-    }
 
     public class CheckBox : ToggleButton { }
 
@@ -272,27 +246,13 @@ namespace System.Windows.Controls
                 TextChanged?.Invoke(this, new TextChangedEventArgs { OriginalSource = this });
             }
         }
-        public int MaxLength { get; set; }
-        public bool IsReadOnly { get; set; }
-        public bool AcceptsReturn { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public InputScope InputScope { get; set; }
         public int SelectionStart { get; set; }
         public int SelectionLength { get; set; }
-        public string SelectedText { get { return ""; } }
-        public Brush SelectionBackground { get; set; }
-        public Brush CaretBrush { get; set; }
         public void Select(int start, int length) { SelectionStart = start; SelectionLength = length; }
-        public void SelectAll() { SelectionStart = 0; SelectionLength = text.Length; }
         public event TextChangedEventHandler TextChanged;
-    }
-
-    public class PasswordBox : Control
-    {
-        public string Password { get; set; } = "";
-        public int MaxLength { get; set; }
-        public event RoutedEventHandler PasswordChanged;
     }
 
     [ContentProperty("Inlines")]
@@ -315,7 +275,6 @@ namespace System.Windows.Controls
         public TextAlignment TextAlignment { get; set; }
         public TextTrimming TextTrimming { get; set; }
         public Thickness Padding { get; set; }
-        public double LineHeight { get; set; }
     }
 
     public enum TextTrimming { None, WordEllipsis }
@@ -364,20 +323,11 @@ namespace System.Windows.Controls
             return container;
         }
 
-        public DependencyObject ContainerFromIndex(int index)
-        {
-            return index >= 0 && index < owner.Items.Count ? ContainerFromItem(owner.Items[index]) : null;
-        }
-
         public object ItemFromContainer(DependencyObject container)
         {
             return containers.FirstOrDefault(c => c.Value == container).Key ?? container;
         }
 
-        public int IndexFromContainer(DependencyObject container)
-        {
-            return owner.Items.IndexOf(ItemFromContainer(container));
-        }
     }
 
     [ContentProperty("Items")]
@@ -394,8 +344,6 @@ namespace System.Windows.Controls
         public ItemCollection Items { get; private set; }
         public ItemContainerGenerator ItemContainerGenerator { get; private set; }
         public DataTemplate ItemTemplate { get; set; }
-        public ItemsPanelTemplate ItemsPanel { get; set; }
-        public string DisplayMemberPath { get; set; }
 
         public IEnumerable ItemsSource
         {
@@ -425,8 +373,6 @@ namespace System.Windows.Controls
         internal override IEnumerable<UIElement> VisualChildren() { return Items.OfType<UIElement>(); }
     }
 
-    public class ItemsPanelTemplate : FrameworkTemplate { }
-
     public class ListBoxItem : ContentControl
     {
         public bool IsSelected { get; set; }
@@ -437,22 +383,14 @@ namespace System.Windows.Controls
     public class ListBox : Selector
     {
         public SelectionMode SelectionMode { get; set; }
-        public void ScrollIntoView(object item) { }
     }
 
     public class ComboBox : Selector
     {
-        public bool IsDropDownOpen { get; set; }
     }
 
     public class ProgressBar : RangeBase
     {
-        public bool IsIndeterminate { get; set; }
-    }
-
-    public class Slider : RangeBase
-    {
-        public Orientation Orientation { get; set; } = Orientation.Horizontal;
     }
 
     public partial class MediaElement : FrameworkElement { }
@@ -491,7 +429,6 @@ namespace System.Windows.Controls.Primitives
     public class ButtonBase : ContentControl
     {
         public ClickMode ClickMode { get; set; }
-        public bool IsPressed { get; private set; }
         public event RoutedEventHandler Click;
 
         /// <summary>A press and release on the button.</summary>
@@ -514,7 +451,6 @@ namespace System.Windows.Controls.Primitives
     {
         bool? isChecked = false;
 
-        public bool IsThreeState { get; set; }
 
         public bool? IsChecked
         {
@@ -595,8 +531,6 @@ namespace System.Windows.Controls.Primitives
         double value;
         public double Minimum { get; set; }
         public double Maximum { get; set; } = 1;
-        public double SmallChange { get; set; }
-        public double LargeChange { get; set; }
         public double Value
         {
             get { return value; }
@@ -667,11 +601,6 @@ namespace System.Windows.Documents
     {
         public string Text { get; set; } = "";
         internal override string PlainText { get { return Text; } }
-    }
-
-    public class LineBreak : Inline
-    {
-        internal override string PlainText { get { return "\n"; } }
     }
 
     public class InlineCollection : Collection<Inline>

@@ -67,7 +67,6 @@ namespace System.Windows.Input
 
     public class StylusDevice
     {
-        public bool Inverted { get { return false; } }
     }
 
     public delegate void MouseEventHandler(object sender, MouseEventArgs e);
@@ -86,10 +85,6 @@ namespace System.Windows.Input
         public bool Handled { get; set; }
         public Point GetPosition(UIElement relativeTo) { return Position; }
     }
-
-    public class ManipulationStartedEventArgs : RoutedEventArgs { public bool Handled { get; set; } public Point ManipulationOrigin { get; internal set; } }
-    public class ManipulationDeltaEventArgs : RoutedEventArgs { public bool Handled { get; set; } }
-    public class ManipulationCompletedEventArgs : RoutedEventArgs { public bool Handled { get; set; } }
 
     public enum TouchAction { Down = 1, Move = 2, Up = 3 }
 
@@ -124,9 +119,7 @@ namespace System.Windows.Input
         readonly TouchPointCollection points;
         internal TouchFrameEventArgs(TouchPointCollection points, int timestamp) { this.points = points; Timestamp = timestamp; }
         public int Timestamp { get; private set; }
-        public TouchPoint GetPrimaryTouchPoint(UIElement relativeTo) { return points.Count > 0 ? points[0] : null; }
         public TouchPointCollection GetTouchPoints(UIElement relativeTo) { return new TouchPointCollection(new List<TouchPoint>(points)); }
-        public void SuspendMousePromotionUntilTouchUp() { }
     }
 
     public delegate void TouchFrameEventHandler(object sender, TouchFrameEventArgs e);

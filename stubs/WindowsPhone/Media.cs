@@ -25,19 +25,14 @@ namespace System.Windows.Media
     {
         public static Color Black { get { return Color.FromArgb(255, 0, 0, 0); } }
         public static Color Blue { get { return Color.FromArgb(255, 0, 0, 255); } }
-        public static Color Brown { get { return Color.FromArgb(255, 165, 42, 42); } }
         public static Color Cyan { get { return Color.FromArgb(255, 0, 255, 255); } }
         public static Color DarkGray { get { return Color.FromArgb(255, 169, 169, 169); } }
         public static Color Gray { get { return Color.FromArgb(255, 128, 128, 128); } }
         public static Color Green { get { return Color.FromArgb(255, 0, 128, 0); } }
-        public static Color LightGray { get { return Color.FromArgb(255, 211, 211, 211); } }
         public static Color Magenta { get { return Color.FromArgb(255, 255, 0, 255); } }
-        public static Color Orange { get { return Color.FromArgb(255, 255, 165, 0); } }
-        public static Color Purple { get { return Color.FromArgb(255, 128, 0, 128); } }
         public static Color Red { get { return Color.FromArgb(255, 255, 0, 0); } }
         public static Color Transparent { get { return Color.FromArgb(0, 255, 255, 255); } }
         public static Color White { get { return Color.FromArgb(255, 255, 255, 255); } }
-        public static Color Yellow { get { return Color.FromArgb(255, 255, 255, 0); } }
 
         /// <summary>A colour by name (these and the other XAML names the app uses) or #AARRGGBB / #RRGGBB.</summary>
         public static bool TryParse(string text, out Color color)
@@ -92,28 +87,9 @@ namespace System.Windows.Media
         public override string ToString() { return Color.ToString(); }
     }
 
-    public abstract class TileBrush : Brush
-    {
-        public Stretch Stretch { get; set; } = Stretch.Fill;
-        public AlignmentX AlignmentX { get; set; }
-        public AlignmentY AlignmentY { get; set; }
-    }
-
-    public sealed class ImageBrush : TileBrush
-    {
-        public ImageSource ImageSource { get; set; }
-    }
-
-    public class VideoBrush : TileBrush
-    {
-        public object Source { get; private set; }
-        public void SetSource(object source) { Source = source; }
-    }
-
     public class GradientStop : DependencyObject
     {
         public Color Color { get; set; }
-        public double Offset { get; set; }
     }
 
     [ContentProperty("GradientStops")]
@@ -121,13 +97,9 @@ namespace System.Windows.Media
     {
         public LinearGradientBrush() { GradientStops = new List<GradientStop>(); }
         public List<GradientStop> GradientStops { get; private set; }
-        public Point StartPoint { get; set; }
-        public Point EndPoint { get; set; }
     }
 
     public enum Stretch { None, Fill, Uniform, UniformToFill }
-    public enum AlignmentX { Left, Center, Right }
-    public enum AlignmentY { Top, Center, Bottom }
     public enum PenLineCap { Flat, Square, Round, Triangle }
 
     public class FontFamily
@@ -141,14 +113,12 @@ namespace System.Windows.Media
     {
         public static FontWeight Normal { get { return new FontWeight { Weight = 400 }; } }
         public static FontWeight Bold { get { return new FontWeight { Weight = 700 }; } }
-        public static FontWeight SemiBold { get { return new FontWeight { Weight = 600 }; } }
         public static FontWeight Light { get { return new FontWeight { Weight = 300 }; } }
     }
     public struct FontStyle { internal int Style; }
     public static class FontStyles
     {
         public static FontStyle Normal { get { return new FontStyle(); } }
-        public static FontStyle Italic { get { return new FontStyle { Style = 1 }; } }
     }
     public struct FontStretch { internal int Stretch; }
 
@@ -158,16 +128,10 @@ namespace System.Windows.Media
     }
 
     public abstract class Transform : GeneralTransform { }
-    public sealed class ScaleTransform : Transform { public double ScaleX { get; set; } = 1; public double ScaleY { get; set; } = 1; public double CenterX { get; set; } public double CenterY { get; set; } }
-    public sealed class SkewTransform : Transform { public double AngleX { get; set; } public double AngleY { get; set; } }
-    public sealed class RotateTransform : Transform { public double Angle { get; set; } public double CenterX { get; set; } public double CenterY { get; set; } }
+    public sealed class ScaleTransform : Transform { }
+    public sealed class SkewTransform : Transform { }
+    public sealed class RotateTransform : Transform { public double Angle { get; set; } }
     public sealed class TranslateTransform : Transform { public double X { get; set; } public double Y { get; set; } }
-    public sealed class CompositeTransform : Transform
-    {
-        public double ScaleX { get; set; } = 1; public double ScaleY { get; set; } = 1;
-        public double Rotation { get; set; } public double TranslateX { get; set; } public double TranslateY { get; set; }
-        public double CenterX { get; set; } public double CenterY { get; set; }
-    }
 
     [ContentProperty("Children")]
     public sealed class TransformGroup : Transform
@@ -176,19 +140,7 @@ namespace System.Windows.Media
         public Collection<Transform> Children { get; private set; }
     }
 
-    public abstract class Projection : DependencyObject { }
-    public sealed class PlaneProjection : Projection
-    {
-        public double RotationX { get; set; } public double RotationY { get; set; } public double RotationZ { get; set; }
-        public double CenterOfRotationX { get; set; } public double CenterOfRotationY { get; set; }
-    }
 
-    public abstract class CacheMode : DependencyObject { }
-    public sealed class BitmapCache : CacheMode { }
-
-    public abstract class Geometry : DependencyObject { }
-    public sealed class RectangleGeometry : Geometry { public Rect Rect { get; set; } }
-    public sealed class EllipseGeometry : Geometry { public Point Center { get; set; } public double RadiusX { get; set; } public double RadiusY { get; set; } }
 
     public sealed class PointCollection : Collection<Point> { }
     public sealed class DoubleCollection : Collection<double> { }
@@ -199,7 +151,6 @@ namespace System.Windows.Media
     {
         public static int GetChildrenCount(DependencyObject reference) { return (reference as UIElement)?.VisualChildren().Count() ?? 0; }
         public static DependencyObject GetChild(DependencyObject reference, int childIndex) { return ((UIElement)reference).VisualChildren().ElementAt(childIndex); }
-        public static DependencyObject GetParent(DependencyObject reference) { return (reference as UIElement)?.VisualParent; }
     }
 
     /// <summary>Rendering is raised once a frame while time passes.</summary>
@@ -214,7 +165,6 @@ namespace System.Windows.Media
 
 namespace System.Windows.Media.Imaging
 {
-    public enum BitmapCreateOptions { None = 0, DelayCreation = 2, IgnoreImageCache = 8, BackgroundCreation = 16 }
 
     public abstract class BitmapSource : ImageSource
     {
@@ -229,7 +179,6 @@ namespace System.Windows.Media.Imaging
         public BitmapImage() { }
         public BitmapImage(Uri uriSource) { UriSource = uriSource; }
         public Uri UriSource { get; set; }
-        public BitmapCreateOptions CreateOptions { get; set; }
         public event EventHandler<RoutedEventArgs> ImageOpened;
         public event EventHandler<System.Windows.Controls.ExceptionRoutedEventArgs> ImageFailed;
     }
@@ -239,14 +188,12 @@ namespace System.Windows.Media.Imaging
         public WriteableBitmap(int pixelWidth, int pixelHeight) { PixelWidth = pixelWidth; PixelHeight = pixelHeight; Pixels = new int[pixelWidth * pixelHeight]; }
         public WriteableBitmap(BitmapSource source) : this(Math.Max(source.PixelWidth, 1), Math.Max(source.PixelHeight, 1)) { }
         public int[] Pixels { get; private set; }
-        public void Invalidate() { }
     }
 }
 
 namespace System.Windows.Media.Animation
 {
     public enum FillBehavior { HoldEnd, Stop }
-    public enum ClockState { Active, Filling, Stopped }
     public enum EasingMode { EaseOut, EaseIn, EaseInOut }
 
     public struct RepeatBehavior
@@ -268,7 +215,6 @@ namespace System.Windows.Media.Animation
         public bool AutoReverse { get; set; }
         public RepeatBehavior RepeatBehavior { get; set; } = new RepeatBehavior(1);
         public FillBehavior FillBehavior { get; set; }
-        public double SpeedRatio { get; set; } = 1;
         public event EventHandler Completed;
 
         /// <summary>How long one run of the timeline takes, as its duration (or its key frames) says.</summary>
@@ -303,17 +249,14 @@ namespace System.Windows.Media.Animation
         public Collection<Timeline> Children { get; private set; }
 
         public static void SetTarget(Timeline timeline, DependencyObject target) { timeline.SetValue(TargetProperty, target); }
-        public static void SetTargetName(Timeline element, string name) { element.SetValue(TargetNameProperty, name); }
-        public static string GetTargetName(Timeline element) { return (string)element.GetValue(TargetNameProperty); }
         public static void SetTargetProperty(Timeline element, PropertyPath path) { element.SetValue(TargetPropertyProperty, path); }
-        public static PropertyPath GetTargetProperty(Timeline element) { return (PropertyPath)element.GetValue(TargetPropertyProperty); }
+        public static void SetTargetName(Timeline element, string name) { element.SetValue(TargetNameProperty, name); }
 
         internal override TimeSpan NaturalLength
         {
             get { return Children.Count == 0 ? TimeSpan.Zero : Children.Max(c => c.Length); }
         }
 
-        public ClockState GetCurrentState() { return timer != null ? ClockState.Active : ClockState.Stopped; }
 
         /// <summary>Runs the storyboard: its targets are not animated; it completes after its length.</summary>
         public void Begin()
@@ -338,36 +281,17 @@ namespace System.Windows.Media.Animation
             timer = null;
         }
 
-        public void Pause() { timer?.Stop(); }
-        public void Resume() { timer?.Start(); }
-        public void SkipToFill() { }
-        public void Seek(TimeSpan offset) { }
     }
 
     public abstract class EasingFunctionBase : DependencyObject
     {
         public EasingMode EasingMode { get; set; }
     }
-    public class ExponentialEase : EasingFunctionBase { public double Exponent { get; set; } }
-    public class CubicEase : EasingFunctionBase { }
-    public class QuadraticEase : EasingFunctionBase { }
-    public class SineEase : EasingFunctionBase { }
-    public class BackEase : EasingFunctionBase { public double Amplitude { get; set; } }
-    public class ElasticEase : EasingFunctionBase { public int Oscillations { get; set; } public double Springiness { get; set; } }
-    public class BounceEase : EasingFunctionBase { public int Bounces { get; set; } public double Bounciness { get; set; } }
 
     public sealed class DoubleAnimation : Timeline
     {
         public double? From { get; set; }
         public double? To { get; set; }
-        public double? By { get; set; }
-        public EasingFunctionBase EasingFunction { get; set; }
-    }
-
-    public sealed class ColorAnimation : Timeline
-    {
-        public Color? From { get; set; }
-        public Color? To { get; set; }
         public EasingFunctionBase EasingFunction { get; set; }
     }
 
@@ -397,8 +321,6 @@ namespace System.Windows.Media.Animation
     }
     public sealed class EasingDoubleKeyFrame : DoubleKeyFrame { public EasingFunctionBase EasingFunction { get; set; } }
     public sealed class SplineDoubleKeyFrame : DoubleKeyFrame { public KeySpline KeySpline { get; set; } }
-    public sealed class LinearDoubleKeyFrame : DoubleKeyFrame { }
-    public sealed class DiscreteDoubleKeyFrame : DoubleKeyFrame { }
 
     [ContentProperty("KeyFrames")]
     public sealed class DoubleAnimationUsingKeyFrames : Timeline
@@ -413,9 +335,6 @@ namespace System.Windows.Media.Animation
         public KeyTime KeyTime { get; set; }
         public Color Value { get; set; }
     }
-    public sealed class EasingColorKeyFrame : ColorKeyFrame { }
-    public sealed class LinearColorKeyFrame : ColorKeyFrame { }
-    public sealed class DiscreteColorKeyFrame : ColorKeyFrame { }
 
     [ContentProperty("KeyFrames")]
     public sealed class ColorAnimationUsingKeyFrames : Timeline
@@ -430,7 +349,6 @@ namespace System.Windows.Media.Animation
         public KeyTime KeyTime { get; set; }
         public object Value { get; set; }
     }
-    public sealed class DiscreteObjectKeyFrame : ObjectKeyFrame { }
 
     [ContentProperty("KeyFrames")]
     public sealed class ObjectAnimationUsingKeyFrames : Timeline
@@ -458,8 +376,6 @@ namespace System.Windows.Shapes
 
     public sealed class Rectangle : Shape
     {
-        public double RadiusX { get; set; }
-        public double RadiusY { get; set; }
     }
 
     public sealed class Ellipse : Shape { }
@@ -476,10 +392,5 @@ namespace System.Windows.Shapes
     {
         public Polyline() { Points = new PointCollection(); }
         public PointCollection Points { get; set; }
-    }
-
-    public sealed class Path : Shape
-    {
-        public Geometry Data { get; set; }
     }
 }

@@ -20,7 +20,6 @@ namespace System.Windows.Navigation
         public NavigatingCancelEventArgs(Uri uri, NavigationMode mode) { Uri = uri; NavigationMode = mode; }
         public Uri Uri { get; private set; }
         public NavigationMode NavigationMode { get; private set; }
-        public bool IsCancelable { get { return true; } }
         public bool IsNavigationInitiator { get { return true; } }
     }
 
@@ -56,9 +55,7 @@ namespace System.Windows.Navigation
 
         public bool Navigate(Uri source) { return frame.Navigate(source); }
         public void GoBack() { frame.GoBack(); }
-        public void GoForward() { throw new InvalidOperationException("no forward navigation on the phone"); }
         public bool CanGoBack { get { return frame.CanGoBack; } }
-        public bool CanGoForward { get { return false; } }
         public Uri Source { get { return frame.Source; } }
         public Uri CurrentSource { get { return frame.CurrentSource; } }
         public IEnumerable<JournalEntry> BackStack { get { return frame.BackStack; } }

@@ -40,7 +40,6 @@ namespace Microsoft.Phone.Controls
         public PhoneApplicationPage() { State = new Dictionary<string, object>(); }
         public PageOrientation Orientation { get; set; } = PageOrientation.Portrait;
         public SupportedPageOrientation SupportedOrientations { get; set; } = SupportedPageOrientation.Portrait;
-        public Microsoft.Phone.Shell.IApplicationBar ApplicationBar { get; set; }
         public IDictionary<string, object> State { get; private set; }
         public event EventHandler<CancelEventArgs> BackKeyPress;
         public event EventHandler<OrientationChangedEventArgs> OrientationChanged;
@@ -82,8 +81,6 @@ namespace Microsoft.Phone.Controls
         public event NavigatedEventHandler Navigated;
         public event NavigatingCancelEventHandler Navigating;
         public event NavigationFailedEventHandler NavigationFailed;
-        public event EventHandler<ObscuredEventArgs> Obscured;
-        public event EventHandler Unobscured;
 
         PhoneApplicationPage CurrentPage { get { return Content as PhoneApplicationPage; } }
 
@@ -256,15 +253,10 @@ namespace Microsoft.Phone.Controls
         internal static void Reset() { appFrame = null; }
     }
 
-    public class ObscuredEventArgs : EventArgs
-    {
-        public bool IsLocked { get { return false; } }
-    }
 }
 
 namespace Microsoft.Phone.Shell
 {
-    public enum IdleDetectionMode { Enabled, Disabled }
 
     public sealed class LaunchingEventArgs : EventArgs { }
     public sealed class ActivatedEventArgs : EventArgs { public bool IsApplicationInstancePreserved { get; internal set; } }
@@ -285,8 +277,6 @@ namespace Microsoft.Phone.Shell
 
         public static PhoneApplicationService Current { get { return current; } }
         public IDictionary<string, object> State { get; private set; }
-        public IdleDetectionMode UserIdleDetectionMode { get; set; }
-        public IdleDetectionMode ApplicationIdleDetectionMode { get; set; }
 
         public event EventHandler<LaunchingEventArgs> Launching;
         public event EventHandler<ActivatedEventArgs> Activated;
@@ -302,17 +292,10 @@ namespace Microsoft.Phone.Shell
         public void RaiseClosing() { Closing?.Invoke(this, new ClosingEventArgs()); }
     }
 
-    public interface IApplicationBar
-    {
-        bool IsVisible { get; set; }
-    }
-
     public static class SystemTray
     {
         static readonly System.Windows.DependencyProperty IsVisibleProperty = System.Windows.DependencyProperty.RegisterAttached("IsVisible", typeof(bool), typeof(SystemTray), null);
         public static bool IsVisible { get; set; }
-        public static void SetIsVisible(System.Windows.DependencyObject element, bool isVisible) { element.SetValue(IsVisibleProperty, isVisible); }
-        public static bool GetIsVisible(System.Windows.DependencyObject element) { return (bool)element.GetValue(IsVisibleProperty); }
     }
 }
 

@@ -30,7 +30,6 @@ namespace System.Windows
 
     public sealed class DependencyProperty
     {
-        public static readonly object UnsetValue = new object();
         internal string Name;
         internal Type PropertyType;
         internal PropertyMetadata Metadata;
@@ -85,15 +84,6 @@ namespace System.Windows
                 dp.Metadata.PropertyChangedCallback?.Invoke(this, new DependencyPropertyChangedEventArgs(dp, old, value));
         }
 
-        public void ClearValue(DependencyProperty dp)
-        {
-            values.Remove(dp);
-        }
-
-        public object ReadLocalValue(DependencyProperty dp)
-        {
-            return values.TryGetValue(dp, out object value) ? value : DependencyProperty.UnsetValue;
-        }
     }
 
     public enum Visibility { Visible, Collapsed }
@@ -206,8 +196,6 @@ namespace System.Windows
 
     public class SizeChangedEventArgs : RoutedEventArgs
     {
-        public Size NewSize { get; internal set; }
-        public Size PreviousSize { get; internal set; }
     }
 
     public delegate void SizeChangedEventHandler(object sender, SizeChangedEventArgs e);
@@ -218,8 +206,6 @@ namespace System.Windows
         public Exception ExceptionObject { get; set; }
         public bool Handled { get; set; }
     }
-
-    public class StartupEventArgs : EventArgs { }
 
     /// <summary>Marks the property that a XAML element's content goes to.</summary>
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]
@@ -258,7 +244,6 @@ namespace System.Windows
         public Style() { Setters = new List<Setter>(); }
         public Style(Type targetType) : this() { TargetType = targetType; }
         public Type TargetType { get; set; }
-        public Style BasedOn { get; set; }
         public List<Setter> Setters { get; private set; }
     }
 
@@ -270,7 +255,6 @@ namespace System.Windows
 
     public class DataTemplate : FrameworkTemplate
     {
-        public DependencyObject LoadContent() { return null; }
     }
 
     public class UIElement : DependencyObject
@@ -287,37 +271,18 @@ namespace System.Windows
         public bool IsHitTestVisible { get; set; } = true;
         public Transform RenderTransform { get; set; }
         public Point RenderTransformOrigin { get; set; }
-        public Projection Projection { get; set; }
-        public Geometry Clip { get; set; }
-        public CacheMode CacheMode { get; set; }
-        public Brush OpacityMask { get; set; }
-        public Size DesiredSize { get; private set; }
-        public Size RenderSize { get { return new Size((this as FrameworkElement)?.ActualWidth ?? 0, (this as FrameworkElement)?.ActualHeight ?? 0); } }
 
         public event MouseButtonEventHandler MouseLeftButtonDown;
         public event MouseButtonEventHandler MouseLeftButtonUp;
         public event MouseEventHandler MouseMove;
-        public event MouseEventHandler MouseEnter;
         public event MouseEventHandler MouseLeave;
         public event KeyEventHandler KeyDown;
         public event KeyEventHandler KeyUp;
         public event RoutedEventHandler GotFocus;
         public event RoutedEventHandler LostFocus;
         public event EventHandler<GestureEventArgs> Tap;
-        public event EventHandler<GestureEventArgs> DoubleTap;
-        public event EventHandler<GestureEventArgs> Hold;
-        public event EventHandler<ManipulationStartedEventArgs> ManipulationStarted;
-        public event EventHandler<ManipulationDeltaEventArgs> ManipulationDelta;
-        public event EventHandler<ManipulationCompletedEventArgs> ManipulationCompleted;
 
         public void UpdateLayout() { }
-        public void InvalidateArrange() { }
-        public void InvalidateMeasure() { }
-        public void Measure(Size availableSize) { DesiredSize = availableSize; }
-        public void Arrange(Rect finalRect) { }
-        public bool CaptureMouse() { return true; }
-        public void ReleaseMouseCapture() { }
-        public GeneralTransform TransformToVisual(UIElement visual) { return new TranslateTransform(); }
 
         /// <summary>The elements directly below this one.</summary>
         internal virtual IEnumerable<UIElement> VisualChildren() { return Enumerable.Empty<UIElement>(); }
@@ -383,10 +348,7 @@ namespace System.Windows
         public object Tag { get; set; }
         public double Width { get; set; } = double.NaN;
         public double Height { get; set; } = double.NaN;
-        public double MinWidth { get; set; }
-        public double MinHeight { get; set; }
         public double MaxWidth { get; set; } = double.PositiveInfinity;
-        public double MaxHeight { get; set; } = double.PositiveInfinity;
         public double ActualWidth { get { return double.IsNaN(Width) ? 480 : Width; } }
         public double ActualHeight { get { return double.IsNaN(Height) ? 800 : Height; } }
         public Thickness Margin { get; set; }
@@ -548,16 +510,6 @@ namespace System.Windows
             Xaml.XamlLoader.LoadComponent(component, resourceLocator);
         }
 
-        public static Resources.StreamResourceInfo GetResourceStream(Uri uriResource)
-        {
-            string path = Uri.UnescapeDataString(uriResource.OriginalString).TrimStart('/');
-            var assembly = Xaml.XamlLoader.AppAssembly;
-            var stream = assembly?.GetManifestResourceStream(path);
-            if (stream == null && System.IO.File.Exists(System.IO.Path.Combine(AppContext.BaseDirectory, path)))
-                stream = System.IO.File.OpenRead(System.IO.Path.Combine(AppContext.BaseDirectory, path));
-            return stream == null ? null : new Resources.StreamResourceInfo(stream, null);
-        }
-
         public void Terminate()
         {
             Microsoft.Phone.Controls.PhoneApplicationFrame.CloseApp();
@@ -590,8 +542,6 @@ namespace System.Windows
     public class Settings
     {
         public bool EnableFrameRateCounter { get; set; }
-        public bool EnableRedrawRegions { get; set; }
-        public bool EnableCacheVisualization { get; set; }
     }
 
     public class Deployment

@@ -14,7 +14,6 @@ using System.Windows.Media;
 namespace System.Windows.Controls
 {
     public enum Orientation { Vertical, Horizontal }
-    public enum SelectionMode { Single, Multiple, Extended }
     public enum ClickMode { Release, Press, Hover }
 
     /// <summary>A list of children that sets their parent.</summary>
@@ -273,11 +272,9 @@ namespace System.Windows.Controls
         public FontStretch FontStretch { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
-        public TextTrimming TextTrimming { get; set; }
         public Thickness Padding { get; set; }
     }
 
-    public enum TextTrimming { None, WordEllipsis }
 
     public class Image : FrameworkElement
     {
@@ -382,7 +379,6 @@ namespace System.Windows.Controls
 
     public class ListBox : Selector
     {
-        public SelectionMode SelectionMode { get; set; }
     }
 
     public class ComboBox : Selector

@@ -61,12 +61,7 @@ namespace System.Windows.Input
     {
         internal Point Position;
         public MouseEventArgs(Point position) { Position = position; }
-        public StylusDevice StylusDevice { get { return new StylusDevice(); } }
         public Point GetPosition(UIElement relativeTo) { return Position; }
-    }
-
-    public class StylusDevice
-    {
     }
 
     public delegate void MouseEventHandler(object sender, MouseEventArgs e);

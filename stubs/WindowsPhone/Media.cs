@@ -87,18 +87,6 @@ namespace System.Windows.Media
         public override string ToString() { return Color.ToString(); }
     }
 
-    public class GradientStop : DependencyObject
-    {
-        public Color Color { get; set; }
-    }
-
-    [ContentProperty("GradientStops")]
-    public class LinearGradientBrush : Brush
-    {
-        public LinearGradientBrush() { GradientStops = new List<GradientStop>(); }
-        public List<GradientStop> GradientStops { get; private set; }
-    }
-
     public enum Stretch { None, Fill, Uniform, UniformToFill }
     public enum PenLineCap { Flat, Square, Round, Triangle }
 
@@ -142,7 +130,6 @@ namespace System.Windows.Media
 
 
 
-    public sealed class PointCollection : Collection<Point> { }
     public sealed class DoubleCollection : Collection<double> { }
 
     public abstract class ImageSource : DependencyObject { }
@@ -183,18 +170,10 @@ namespace System.Windows.Media.Imaging
         public event EventHandler<System.Windows.Controls.ExceptionRoutedEventArgs> ImageFailed;
     }
 
-    public sealed class WriteableBitmap : BitmapSource
-    {
-        public WriteableBitmap(int pixelWidth, int pixelHeight) { PixelWidth = pixelWidth; PixelHeight = pixelHeight; Pixels = new int[pixelWidth * pixelHeight]; }
-        public WriteableBitmap(BitmapSource source) : this(Math.Max(source.PixelWidth, 1), Math.Max(source.PixelHeight, 1)) { }
-        public int[] Pixels { get; private set; }
-    }
 }
 
 namespace System.Windows.Media.Animation
 {
-    public enum FillBehavior { HoldEnd, Stop }
-    public enum EasingMode { EaseOut, EaseIn, EaseInOut }
 
     public struct RepeatBehavior
     {
@@ -214,7 +193,6 @@ namespace System.Windows.Media.Animation
         public TimeSpan? BeginTime { get; set; } = TimeSpan.Zero;
         public bool AutoReverse { get; set; }
         public RepeatBehavior RepeatBehavior { get; set; } = new RepeatBehavior(1);
-        public FillBehavior FillBehavior { get; set; }
         public event EventHandler Completed;
 
         /// <summary>How long one run of the timeline takes, as its duration (or its key frames) says.</summary>
@@ -283,16 +261,10 @@ namespace System.Windows.Media.Animation
 
     }
 
-    public abstract class EasingFunctionBase : DependencyObject
-    {
-        public EasingMode EasingMode { get; set; }
-    }
-
     public sealed class DoubleAnimation : Timeline
     {
         public double? From { get; set; }
         public double? To { get; set; }
-        public EasingFunctionBase EasingFunction { get; set; }
     }
 
     public sealed class PointAnimation : Timeline
@@ -319,7 +291,7 @@ namespace System.Windows.Media.Animation
         public KeyTime KeyTime { get; set; }
         public double Value { get; set; }
     }
-    public sealed class EasingDoubleKeyFrame : DoubleKeyFrame { public EasingFunctionBase EasingFunction { get; set; } }
+    public sealed class EasingDoubleKeyFrame : DoubleKeyFrame { }
     public sealed class SplineDoubleKeyFrame : DoubleKeyFrame { public KeySpline KeySpline { get; set; } }
 
     [ContentProperty("KeyFrames")]
@@ -330,33 +302,6 @@ namespace System.Windows.Media.Animation
         internal override TimeSpan NaturalLength { get { return KeyFrames.Count == 0 ? TimeSpan.Zero : KeyFrames.Max(k => k.KeyTime.TimeSpan); } }
     }
 
-    public abstract class ColorKeyFrame : DependencyObject
-    {
-        public KeyTime KeyTime { get; set; }
-        public Color Value { get; set; }
-    }
-
-    [ContentProperty("KeyFrames")]
-    public sealed class ColorAnimationUsingKeyFrames : Timeline
-    {
-        public ColorAnimationUsingKeyFrames() { KeyFrames = new Collection<ColorKeyFrame>(); }
-        public Collection<ColorKeyFrame> KeyFrames { get; private set; }
-        internal override TimeSpan NaturalLength { get { return KeyFrames.Count == 0 ? TimeSpan.Zero : KeyFrames.Max(k => k.KeyTime.TimeSpan); } }
-    }
-
-    public abstract class ObjectKeyFrame : DependencyObject
-    {
-        public KeyTime KeyTime { get; set; }
-        public object Value { get; set; }
-    }
-
-    [ContentProperty("KeyFrames")]
-    public sealed class ObjectAnimationUsingKeyFrames : Timeline
-    {
-        public ObjectAnimationUsingKeyFrames() { KeyFrames = new Collection<ObjectKeyFrame>(); }
-        public Collection<ObjectKeyFrame> KeyFrames { get; private set; }
-        internal override TimeSpan NaturalLength { get { return KeyFrames.Count == 0 ? TimeSpan.Zero : KeyFrames.Max(k => k.KeyTime.TimeSpan); } }
-    }
 }
 
 namespace System.Windows.Shapes
@@ -388,9 +333,4 @@ namespace System.Windows.Shapes
         public double Y2 { get; set; }
     }
 
-    public sealed class Polyline : Shape
-    {
-        public Polyline() { Points = new PointCollection(); }
-        public PointCollection Points { get; set; }
-    }
 }

@@ -91,7 +91,6 @@ namespace System.Windows
     public enum VerticalAlignment { Top, Center, Bottom, Stretch }
     public enum TextAlignment { Center, Left, Right, Justify }
     public enum TextWrapping { NoWrap, Wrap }
-    public enum FlowDirection { LeftToRight, RightToLeft }
     public enum GridUnitType { Auto, Pixel, Star }
     public enum DurationType { Automatic, TimeSpan, Forever }
     public enum MessageBoxButton { OK, OKCancel }
@@ -354,7 +353,6 @@ namespace System.Windows
         public Thickness Margin { get; set; }
         public HorizontalAlignment HorizontalAlignment { get; set; } = HorizontalAlignment.Stretch;
         public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.Stretch;
-        public FlowDirection FlowDirection { get; set; }
         public Style Style { get; set; }
         public DependencyObject Parent { get { return VisualParent; } }
 

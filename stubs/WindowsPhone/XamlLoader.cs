@@ -375,14 +375,6 @@ namespace System.Windows.Xaml
                     scope.Names.Add(new InputScopeName((InputScopeNameValue)Enum.Parse(typeof(InputScopeNameValue), text, true)));
                     return scope;
                 }
-                if (t == typeof(PointCollection))
-                {
-                    var points = new PointCollection();
-                    double[] n = Numbers(text);
-                    for (int i = 0; i + 1 < n.Length; i += 2)
-                        points.Add(new Point(n[i], n[i + 1]));
-                    return points;
-                }
             }
             catch (FormatException) { }
             catch (ArgumentException) { }

@@ -43,6 +43,8 @@ back                 the hardware Back key
 wait MS              let MS milliseconds of the app run
 answer OK|Cancel     the answer to the next message box
 set NAME=VALUE       change the phone's state (HKLM\Path\Name=VALUE or dword:HEX for the registry)
+deactivate           the user leaves the app with the Start key (Deactivated)
+activate             the user comes back to it (Activated)
 quit";
 
         readonly List<Popup> popups = new List<Popup>();
@@ -85,8 +87,7 @@ quit";
                 App = (Application)Activator.CreateInstance(appType);
                 foreach (object service in App.ApplicationLifetimeObjects)
                     (service as IApplicationService)?.StartService(null);
-                foreach (object service in App.ApplicationLifetimeObjects)
-                    (service as PhoneApplicationService)?.RaiseLaunching();
+                Services().ForEach(service => service.RaiseLaunching());
                 string start = XDocument.Parse(Resource(app, "Properties/WMAppManifest.xml"))
                     .Descendants("DefaultTask").First().Attribute("NavigationPage").Value;
                 Frame.NavigationFailed += (s, e) => failed.Add(e.Uri.OriginalString);
@@ -182,12 +183,23 @@ quit";
                 case "set":
                     Phone.SetLine(line.Substring(4));
                     break;
+                case "deactivate":
+                    UI(() => Services().ForEach(service => service.RaiseDeactivated()));
+                    break;
+                case "activate":
+                    UI(() => Services().ForEach(service => service.RaiseActivated()));
+                    break;
                 case "help":
                     return Help + "\n";
                 default:
                     return "error: unknown command " + verb + " (help lists them)\n";
             }
             return "";
+        }
+
+        List<PhoneApplicationService> Services()
+        {
+            return App.ApplicationLifetimeObjects.OfType<PhoneApplicationService>().ToList();
         }
 
         static double Num(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
@@ -364,7 +376,7 @@ quit";
             }
         }
 
-        /// <summary>What ELEMENT shows: text, content, items, checked, enabled, visibility, background.</summary>
+        /// <summary>What ELEMENT shows: text, content, items, checked, enabled, visibility, background; a shape's margin.</summary>
         public static string Describe(UIElement element)
         {
             var parts = new List<string>();
@@ -401,6 +413,8 @@ quit";
             Brush background = (element as Panel)?.Background ?? (element as Border)?.Background ?? (element as Control)?.Background ?? (element as Shape)?.Fill;
             if (background is SolidColorBrush brush && brush.Color.A != 0)
                 parts.Add("background " + brush.Color);
+            if (element is Shape shape)
+                parts.Add("margin " + shape.Margin);
             return parts.Count == 0 ? "" : ": " + string.Join(" ", parts);
         }
 

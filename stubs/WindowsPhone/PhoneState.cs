@@ -13,6 +13,10 @@ namespace PhoneState
         static readonly Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, object> registry = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         static readonly List<string> log = new List<string>();
+        // The phone a thread's work belongs to: an app started on an earlier phone in this
+        // process (its timers, its threads) is gone and writes nothing to this one's log.
+        static readonly System.Threading.AsyncLocal<int> owner = new System.Threading.AsyncLocal<int>();
+        static int phone;
 
         /// <summary>Each phone (process) has isolated storage of its own.</summary>
         static Phone()
@@ -35,6 +39,7 @@ namespace PhoneState
                 values.Clear();
                 registry.Clear();
                 log.Clear();
+                owner.Value = ++phone;
             }
             AllKeys = false;
             IsolatedStorageSettings.Reset();
@@ -148,7 +153,8 @@ namespace PhoneState
         public static void Log(string line)
         {
             lock (gate)
-                log.Add(line);
+                if (owner.Value == phone)
+                    log.Add(line);
         }
 
         /// <summary>The device log: one line for each call a stand-in took.</summary>

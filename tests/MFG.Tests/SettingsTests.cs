@@ -1,4 +1,3 @@
-using System.Windows.Shapes;
 using Xunit;
 using Reg = PhoneState.Phone;
 
@@ -56,10 +55,8 @@ namespace MFG.Tests
             Assert.Contains("already Loaded", phone.Do("tap BTN_GALRALIO_EM_PORT_QC_COMPOSITE"));
         }
 
-        static double Selected(Phone phone)
-        {
-            return ((Rectangle)phone.Shell.Find("SelectedRectangle")).Margin.Top;
-        }
+        const string EnableShown = "  SelectedRectangle: background #FF1BA1E2 margin 12,12,12,12";
+        const string DisableShown = "  SelectedRectangle: background #FF1BA1E2 margin 12,84,12,12";
 
         [Fact]
         public void ErsSettingsSwitchesErrorReportingAndShowsItOnTheNextVisit()
@@ -69,22 +66,22 @@ namespace MFG.Tests
             string output = phone.Do("select MainListBox 8");
             Assert.Contains("device: ERS.LoadSettings() = -1\ndevice: ERS.SaveSettings(5)\ndevice: ERS.EnableErs(True)", output);
             Assert.Equal(0u, Reg.GetRegistry(wer, "Disabled"));
-            Assert.Equal(12, Selected(phone));
+            Assert.Equal(EnableShown, phone.Line("SelectedRectangle"));
 
             phone.Do("tap DisableButton", "back");
             Assert.Equal(1u, Reg.GetRegistry(wer, "Disabled"));
             Assert.Contains("device: ERS.EnableErs(False)", phone.Do("select MainListBox 8"));
-            Assert.Equal(12 + 72, Selected(phone));
+            Assert.Equal(DisableShown, phone.Line("SelectedRectangle"));
         }
 
         [Fact]
         public void ErsSettingsWithErrorReportingNotSetShowDisableAndKeepTheOtherSettings()
         {
-            var phone = Engineer(new Phone(@"HKLM\Software\ERSSettings\Settings=dword:4"));
+            var phone = Engineer(new Phone(@"HKLM\Software\ERSSettings\Settings=dword:A"));
             Assert.Contains("device: ERS.EnableErs(False)", phone.Do("select MainListBox 8"));
-            Assert.Equal(12 + 72, Selected(phone));
-            Assert.Contains("device: ERS.SaveSettings(5)", phone.Do("tap EnableButton"));
-            Assert.Equal(12, Selected(phone));
+            Assert.Equal(DisableShown, phone.Line("SelectedRectangle"));
+            Assert.Contains("device: ERS.SaveSettings(9)", phone.Do("tap EnableButton"));
+            Assert.Equal(EnableShown, phone.Line("SelectedRectangle"));
         }
 
         [Fact]

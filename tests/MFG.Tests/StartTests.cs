@@ -38,5 +38,20 @@ namespace MFG.Tests
             Assert.True(closing);
             Assert.Empty(phone.Shell.Exceptions);
         }
+
+        [Fact]
+        public void LeavingTheAppStopsTheGpsAndTheIdleResetAndComingBackStartsThem()
+        {
+            var phone = new Phone();
+            phone.Do("select MainListBox 0", "select MainListBox 1");
+            Assert.Contains("device: KeybdEvent.idleTimeReset()", phone.Do("wait 1500"));
+
+            Assert.Equal("device: MfgTest.RunStopFixCOM()\ndevice: MfgTest.DoGPSCloseDeviceCOM()\n", phone.Do("deactivate"));
+            Assert.Equal("", phone.Do("wait 2500"));
+
+            Assert.Equal("device: MfgTest.DoGPSOpenDeviceCOM()\n", phone.Do("activate"));
+            Assert.Contains("device: KeybdEvent.idleTimeReset()", phone.Do("wait 1500"));
+            Assert.Equal("/FactoryMenu/2.ELT Mode/ELT_Mode.xaml?selectedItem=1&pageName=Factory Menu", phone.Page);
+        }
     }
 }

@@ -32,7 +32,8 @@ namespace FactoryMenu
             {
                 DoubleAnimationUsingKeyFrames rotationAnimation = new DoubleAnimationUsingKeyFrames();
                 item = (ListBoxItem)objListBox.ItemContainerGenerator.ContainerFromItem(i);
-                
+                if (item == null)   // not realized (virtualized): nothing to animate
+                    continue;
 
                 iNumberOfChildren = VisualTreeHelper.GetChildrenCount(item);
                 rotationAnimation.KeyFrames.Add(new EasingDoubleKeyFrame()

@@ -119,12 +119,13 @@ namespace FactoryMenu
 
             if (exit_type == true)
             {
-                NavigationService.GoBack();
+                Dispatcher.BeginInvoke(() => NavigationService.GoBack());   // from the constructor too, once the page is shown
             }
         }
 
         private void PhoneApplicationPage_BackKeyPress(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            e.Cancel = true;   // exit_process goes back itself
             exit_process(true);
         }
         protected override void OnNavigatingFrom(NavigatingCancelEventArgs e)

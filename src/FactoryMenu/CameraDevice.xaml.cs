@@ -19,6 +19,7 @@ namespace FactoryMenu
         public static string MediaPath { get; set; }
         public static string CameraMode { get; set; }
         bool AllKeys { set { Keybd_event kb = Keybd_event.Default; kb.AllKeys(value); } }
+        IsolatedStorageFileStream videoStream;   // read by mediaElement1 while it plays; closed on leaving
 
       
         private string _PageState;
@@ -106,6 +107,8 @@ namespace FactoryMenu
         {
 
             MediaPath = string.Empty;
+            if (videoStream != null)
+                videoStream.Close();
 
             if(e.NavigationMode == System.Windows.Navigation.NavigationMode.Back)
                 AllKeys = false;
@@ -134,11 +137,10 @@ namespace FactoryMenu
                 try
                 {
                     IsolatedStorageFile isoStore = IsolatedStorageFile.GetUserStoreForApplication();
-                    IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, isoStore);
-                    mediaElement1.SetSource(isoStream);
+                    videoStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, isoStore);
+                    mediaElement1.SetSource(videoStream);
                     mediaElement1.Volume = 1;
                     mediaElement1.Play();
-                    isoStream.Close();
                 }
                 catch (Exception ex)
                 {
@@ -150,11 +152,12 @@ namespace FactoryMenu
                 try
                 {
                     IsolatedStorageFile isoStore = IsolatedStorageFile.GetUserStoreForApplication();
-                    IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, isoStore);
-                    BitmapImage bitmap = new BitmapImage();
-                    bitmap.SetSource(isoStream);
-                    imageCapture.Source = bitmap;
-                    isoStream.Close();
+                    using (IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, isoStore))
+                    {
+                        BitmapImage bitmap = new BitmapImage();
+                        bitmap.SetSource(isoStream);
+                        imageCapture.Source = bitmap;
+                    }
                 }
                 catch (Exception e)
                 {

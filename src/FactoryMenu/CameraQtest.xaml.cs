@@ -87,6 +87,7 @@ namespace FactoryMenu
         }
 
         GALRALIO_FM_QTestResult cTestResult = GALRALIO_FM_QTestResult.Default;
+        IsolatedStorageFileStream videoStream;   // read by mediaElement1 while it plays; closed on leaving
      
         private void initMediaElement()
         {
@@ -109,6 +110,8 @@ namespace FactoryMenu
         protected override void OnNavigatingFrom(NavigatingCancelEventArgs e)
         {
             MediaPath = String.Empty;   // Bug fix - if you go to next page and return
+            if (videoStream != null)
+                videoStream.Close();
             base.OnNavigatingFrom(e);
         }
 
@@ -148,14 +151,12 @@ namespace FactoryMenu
                     try
                     {
                         IsolatedStorageFile iStorage = IsolatedStorageFile.GetUserStoreForApplication();
-                        IsolatedStorageFileStream iFileStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, iStorage);
+                        videoStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, iStorage);
 
                         mediaElement1.Visibility = Visibility.Visible;
-                        mediaElement1.SetSource(iFileStream);
+                        mediaElement1.SetSource(videoStream);
                         mediaElement1.Volume = 1;
                         mediaElement1.Play();
-
-                        iFileStream.Close();
                     }
                     catch (Exception ex)
                     {
@@ -167,13 +168,14 @@ namespace FactoryMenu
                     try
                     {
                         IsolatedStorageFile iStorage = IsolatedStorageFile.GetUserStoreForApplication();
-                        IsolatedStorageFileStream iFileStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, iStorage);
-                        BitmapImage image = new BitmapImage();
-                        image.SetSource(iFileStream);
+                        using (IsolatedStorageFileStream iFileStream = new IsolatedStorageFileStream(MediaPath, FileMode.Open, iStorage))
+                        {
+                            BitmapImage image = new BitmapImage();
+                            image.SetSource(iFileStream);
 
-                        imageCapture.Visibility = Visibility.Visible;
-                        imageCapture.Source = image;
-                        iFileStream.Close();
+                            imageCapture.Visibility = Visibility.Visible;
+                            imageCapture.Source = image;
+                        }
                     }
                     catch (Exception ex)
                     {

@@ -38,7 +38,9 @@ namespace FactoryMenu
 
             if((heading>=0)&&(heading<360)){
                 double degrees =0;
-                this.drawingDegree= 0.1 * heading + this.drawingDegree * 0.9;
+                double turn = heading - this.drawingDegree;   // the shorter way round, across north too
+                if (Math.Abs(turn) > 180) turn -= Math.Sign(turn) * 360;
+                this.drawingDegree = (this.drawingDegree + smoothingFactor * turn + 360) % 360;
                 degrees =this.drawingDegree;
 
                 if(Math.Abs(this.drawingDegree-this.bufdrawingDegree)>180){

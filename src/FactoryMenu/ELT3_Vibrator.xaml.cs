@@ -27,7 +27,7 @@ namespace FactoryMenu
         bool Vib_Status = false;
         bool m_bStopNormal;
         bool m_bAutomatic;
-        VibrateController vibctr;
+        VibrateController vibctr = Microsoft.Devices.VibrateController.Default;
 
 
         public ELT3_Vibrator()

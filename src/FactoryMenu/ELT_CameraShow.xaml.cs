@@ -149,7 +149,7 @@ namespace FactoryMenu
                 this.button_CamShow.Click -= this.button_Cancel_Click;
 
                 this.ELT_CameraOff();
-                ELT_AutoTestClass.ELT_AutoTest_rettype = 0;
+                ELT_AutoTestClass.ELT_AutoTest_rettype = this.cam != null ? 0 : -1;
 
                 if (NavigationService.CanGoBack)
                 {
@@ -179,7 +179,8 @@ namespace FactoryMenu
                 this.viewfinder.SetSource(cam);
             }
             catch (Exception)
-            {                
+            {
+                this.cam = null;   // no preview: TimeProc reports it as stopped, not shown
             }
         }
 

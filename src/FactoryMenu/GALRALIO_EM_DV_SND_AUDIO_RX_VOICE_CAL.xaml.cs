@@ -101,7 +101,12 @@ namespace FactoryMenu
                 txtSetGain.Focus();
                 return;
             }
-            param_int_n4 = int.Parse(txtSetGain.Text);
+            if (!int.TryParse(txtSetGain.Text, out param_int_n4))
+            {
+                MessageBox.Show("Enter to only number", "Error", MessageBoxButton.OK);
+                txtSetGain.Focus();
+                return;
+            }
 
             int param_int_bands = 0;
 

@@ -57,7 +57,12 @@ namespace FactoryMenu
                 txtNewMax.Focus();
                 return;
             }
-            NewMax = int.Parse(txtNewMax.Text);
+            if (!int.TryParse(txtNewMax.Text, out NewMax))
+            {
+                MessageBox.Show("Enter to only number", "Error", MessageBoxButton.OK);
+                txtNewMax.Focus();
+                return;
+            }
 
             int NewMin = 0;
             if (cSoundComm.IsIgnoreChar(txtNewMin.Text))
@@ -66,7 +71,12 @@ namespace FactoryMenu
                 txtNewMin.Focus();
                 return;
             }
-            NewMin = int.Parse(txtNewMin.Text);
+            if (!int.TryParse(txtNewMin.Text, out NewMin))
+            {
+                MessageBox.Show("Enter to only number", "Error", MessageBoxButton.OK);
+                txtNewMin.Focus();
+                return;
+            }
 
             if (!cSoundComm.SetRxDeviceVolCAL(cbDeviceType.SelectedIndex, NewMax, NewMin))
             {

@@ -139,6 +139,7 @@ namespace FactoryMenu
                 MessageBox.Show(strBuf.ToString(), "Stop function process", MessageBoxButton.OK);
             }
 
+            m_irtAutoTimer.Tick -= new EventHandler(startTimedEvent);   // subscribed once, also when Stop follows the timed stop
             m_irtAutoTimer.Tick += new EventHandler(startTimedEvent);
             m_irtAutoTimer.Interval = TimeSpan.FromMilliseconds(3060000);
             m_irtAutoTimer.Start();

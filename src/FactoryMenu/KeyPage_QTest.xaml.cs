@@ -79,7 +79,7 @@ namespace FactoryMenu
 
             m_UtilTestCVB.GetRegistry("MODeviceName", (int)CCmdDef.HKEY_LOCAL_MACHINE, "System\\Platform\\DeviceTargetingInfo", out MODel, out errCode);
 
-            MODeviceName = MODel.Substring(0, "SELSALIO-E900".Length);
+            MODeviceName = MODel.Substring(0, Math.Min(MODel.Length, "SELSALIO-E900".Length));
 
 			this.CompassInit();
 			this.KeyInit_Main();
@@ -272,7 +272,9 @@ namespace FactoryMenu
 
             if ((nx >= 0) && (nx < 360))
             {
-                drawingDegree = nx * smoothingFactor + drawingDegree * (1.0 - smoothingFactor);
+                double turn = nx - drawingDegree;   // the shorter way round, across north too
+                if (Math.Abs(turn) > 180) turn -= Math.Sign(turn) * 360;
+                drawingDegree = (drawingDegree + smoothingFactor * turn + 360) % 360;
 
                 double diffAngle = drawingDegree;
 

@@ -135,6 +135,10 @@ namespace FactoryMenu
             if (e.PlatformKeyCode == 0x5B)
             {
                 Exit();
+                if (bAllkey != true)
+                {
+                    m_eventKey.AllKeys(false);
+                }
             }
         }
     }

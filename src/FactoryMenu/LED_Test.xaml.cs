@@ -189,6 +189,7 @@ namespace FactoryMenu
 
         private void PhoneApplicationPage_BackKeyPress(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            e.Cancel = true;   // exit_process goes back itself
             exit_process(true);
         }
 

@@ -102,9 +102,8 @@ namespace FactoryMenu
                         break;
                     case (int)StateMenuList.Modem_Version:
                         string m_sValueStringModemVersion = "";
-                        int m_nResultModemVersion;
-                        m_UtilTestCVB.GetRegistry("VersionNameWM", 2, "Software\\GALRALIO\\SystemMetaData", out m_sValueStringModemVersion, out m_nResultModemVersion);
-                        if (((string)(m_sValueStringModemVersion)).ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResultModemVersion, "Modem Version_warning", MessageBoxButton.OK);
+                        m_UtilTestCVB.GetRPCVersion(1, out m_sValueStringModemVersion);   // the modem's own version; VersionNameWM is the ROM's
+                        if (((string)(m_sValueStringModemVersion)).ToString() == "") MessageBox.Show("GetRPCVersion Error", "Modem Version_warning", MessageBoxButton.OK);
                         else MessageBox.Show(m_sValueStringModemVersion, "Modem Version", MessageBoxButton.OK);
                         break;
                     case (int)StateMenuList.Touch_firmware_Version:

@@ -59,7 +59,7 @@ namespace FactoryMenu
                         (ucb.AnimateCanvas.Children[i] as TextBlock).Foreground = new SolidColorBrush(Colors.Black);
                 ucb.UpdateLayout();
                 
-                ucb.SelectedIndexChanged(ucb, new RoutedPropertyChangedEventArgs<int>(ucb._oldIndex, ucb.SelectedIndex));
+                ucb.SelectedIndexChanged?.Invoke(ucb, new RoutedPropertyChangedEventArgs<int>(ucb._oldIndex, ucb.SelectedIndex));
                 ucb._oldIndex = ucb.SelectedIndex;
             }
         }
@@ -205,7 +205,8 @@ namespace FactoryMenu
             Button tb = sender as Button;
             tb.Height = ItemsHeight;
             tb.Width = this.LayoutRoot.Width;
-            tb.Content = itemsName[SelectedIndex].ToString();
+            if (SelectedIndex >= 0)   // -1 until an index is given
+                tb.Content = itemsName[SelectedIndex].ToString();
         }
 
         private void AnimateCanvas_Loaded(object sender, RoutedEventArgs e)

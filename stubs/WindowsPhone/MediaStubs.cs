@@ -1,6 +1,7 @@
 // Stand-in for MediaElement's playing: Play of a source that exists (a stream, or a content
 // file of the app) plays it to its end (the blank placeholders end at once: MediaEnded); one
-// that doesn't exist fails (MediaFailed). Stop ends it without MediaEnded.
+// that doesn't exist, or a stream closed before it is read, fails (MediaFailed). Stop ends it
+// without MediaEnded.
 using System;
 using System.IO;
 using PhoneState;
@@ -33,10 +34,11 @@ namespace System.Windows.Controls
             {
                 if (run != played)
                     return;
-                if (exists)
+                if (exists && stream?.CanRead != false)   // the player reads its stream while it plays
                     MediaEnded?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
                 else
-                    MediaFailed?.Invoke(this, new ExceptionRoutedEventArgs { OriginalSource = this, ErrorException = new FileNotFoundException("No media at " + Source) });
+                    MediaFailed?.Invoke(this, new ExceptionRoutedEventArgs { OriginalSource = this,
+                        ErrorException = stream != null ? new ObjectDisposedException("stream") : new FileNotFoundException("No media at " + Source) });
             });
         }
 

@@ -54,6 +54,10 @@ namespace MFG.Tests
             phone.Do("set qwerty=1", "wait 100", "key 81");
             Assert.Equal("  textBlock_Q: \"Q\"", phone.Line("textBlock_Q"));
             Assert.Equal("  border_Q: background #FF008000", phone.Line("border_Q"));
+
+            phone = Open(2); // a phone whose model name the registry doesn't hold
+            Assert.Empty(phone.Shell.Exceptions);
+            Assert.Contains("Compass.OpenCompassSensor()", Log);
         }
 
         [Fact]
@@ -101,7 +105,7 @@ namespace MFG.Tests
 
             phone.Do("key 0x5B", "select MainListBox 9", "key 130", "wait 5100");
             Assert.Equal("  Button_Focus: \"05\"", phone.Line("Button_Focus"));
-            phone.Do("wait 1000");
+            Assert.DoesNotContain("message:", phone.Do("wait 1000")); // the player still reads the recording
             Assert.Contains("VideoCamera.StopRecording() = Video.mp4", Log);
             Assert.EndsWith("CameraQtest.xaml?cameraMode=video", phone.Page);
             Assert.Contains("MediaElement.Play()", Log);

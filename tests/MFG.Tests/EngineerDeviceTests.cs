@@ -33,6 +33,9 @@ namespace MFG.Tests
             phone.Do("key 0x1B");
             Assert.Equal(DeviceTest, phone.Page);
             Assert.False(PhoneState.Phone.AllKeys);
+
+            phone = Open(new[] { 4 }); // a phone whose model name the registry doesn't hold
+            Assert.Empty(phone.Shell.Exceptions);
         }
 
         [Fact]
@@ -43,6 +46,7 @@ namespace MFG.Tests
             Assert.Equal("  top_left_grid: background #FF008000", phone.Line("top_left_grid"));
             phone.Do("key 0x5B");
             Assert.Equal(Folder + "1.LCD Test/LCD_Test.xaml?selectedItem=0&pageName=Device Test", phone.Page);
+            Assert.False(PhoneState.Phone.AllKeys);
 
             phone.Do("select MainListBox 1");
             Assert.Equal("  LayoutRoot: background #FFFF0000", phone.Line("LayoutRoot"));
@@ -116,11 +120,15 @@ namespace MFG.Tests
             phone.Do("select cbVolLevel 3");
             Assert.Equal("  txtSetGain: \"12\"", phone.Line("txtSetGain"));
             Assert.Contains("message: Error: Enter to only number", phone.Do("type txtSetGain 1a"));
+            Assert.Contains("message: Error: Enter to only number", phone.Do("tap btnSet"));
             Assert.Contains("message: Error: Enter to Set Gain", phone.Do("type txtSetGain ", "tap btnSet"));
 
             phone.Do("tap btnClose", "select MainListBox 1", "select cbDeviceType 3", "type txtNewMax 80", "type txtNewMin -20", "tap btnSet");
             Assert.Equal("  txtCurMax: \"80\"", phone.Line("txtCurMax"));
             Assert.Equal("  txtCurMin: \"-20\"", phone.Line("txtCurMin"));
+            Assert.Contains("message: Error: Enter to only number", phone.Do("type txtNewMax 99999999999", "tap btnSet"));
+            phone.Do("type txtNewMax 80", "type txtNewMin x");
+            Assert.Contains("message: Error: Enter to only number", phone.Do("tap btnSet"));
 
             phone.Do("tap btnClose", "select MainListBox 2");
             Assert.Equal("  txtOutput: \"-57\"", phone.Line("txtOutput"));
@@ -178,6 +186,9 @@ namespace MFG.Tests
             Assert.Equal("  textValueTheta: \"89\"", phone.Line("textValueTheta"));
             Assert.Equal("  textValueHDST: \"3\"", phone.Line("textValueHDST"));
             Assert.Equal("  textBlockY: \"-5\"", phone.Line("textBlockY"));
+            phone.Do("set compass=350", "wait 1500", "set compass=10", "wait 100");
+            int theta = int.Parse(phone.Line("textValueTheta").Split('"')[1]);
+            Assert.True(theta >= 350 || theta <= 10, "the needle crosses north the short way, not through " + theta);
 
             phone.Do("back");
             Assert.EndsWith("Compass.CloseHandleSensor()", Log);

@@ -129,13 +129,14 @@ namespace MFG.Tests
             var phone = Open(3, 0, 0);
             PhoneState.Phone.SetLine("os.version=WP 8.0.10211");
             PhoneState.Phone.SetLine(@"HKLM\Software\GALRALIO\SystemMetaData\VersionNameWM=E900-V10a");
+            PhoneState.Phone.SetLine("rpc.version.1=M8960-1.2+CR99");
             PhoneState.Phone.SetLine(@"HKLM\System\Platform\DeviceTargetingInfo\BootloaderVersion=BL-3");
             PhoneState.Phone.SetLine(@"HKLM\System\Platform\DeviceTargetingInfo\TouchFWrev=dword:1A");
 
             Assert.Contains("message: OS Version: WP 8.0.10211", phone.Do("select MainListBox 0"));
             Assert.Contains("message: ROM Version: E900-V10a", phone.Do("select MainListBox 1"));
             Assert.Contains("message: BootloaderVersion: BL-3", phone.Do("select MainListBox 2"));
-            Assert.Contains("message: Modem Version: E900-V10a", phone.Do("select MainListBox 3"));
+            Assert.Contains("message: Modem Version: M8960-1.2+CR99", phone.Do("select MainListBox 3"));
             Assert.Contains("message: Touch firmware Version: 0x1A", phone.Do("select MainListBox 4"));
             Assert.EndsWith("selected -1", phone.Line("MainListBox"));
 

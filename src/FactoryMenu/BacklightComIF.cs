@@ -72,9 +72,9 @@ namespace FactoryMenu
             {
                 return i.ErrorCode;
             }
-            catch (Exception)
+            catch (Exception)   // no driver (interface missing): the change failed
             {
-                return outBuf;
+                return -1;
             }
             ret = 0;
             return ret;
@@ -92,9 +92,9 @@ namespace FactoryMenu
             {
                 return i.ErrorCode;
             }
-            catch (Exception)
+            catch (Exception)   // no driver (interface missing): the change failed
             {
-                return outBuf;
+                return -1;
             }
             ret = outBuf;
             return ret;
@@ -112,9 +112,9 @@ namespace FactoryMenu
             {
                 return i.ErrorCode;
             }
-            catch (Exception)
+            catch (Exception)   // no driver (interface missing): the change failed
             {
-                return outBuf;
+                return -1;
             }
             ret = outBuf;
             return ret;

@@ -305,6 +305,7 @@ namespace FactoryMenu
 
             Dispatcher.BeginInvoke(() =>
             {
+                this.KeyDown -= MainPage_KeyDown;   // once, though the camera initializes on each return
                 this.KeyDown += MainPage_KeyDown;
             });
 
@@ -434,8 +435,9 @@ namespace FactoryMenu
         {
             try
             {
-                var s = TitleContainer.OpenStream(SoundName); //Xap에 들어있는 Resource를 Stream으로 읽어드림 
-                SoundEffect effect = SoundEffect.FromStream(s); //Stream을 사운드 이펙트로 변환
+                SoundEffect effect;
+                using (var s = TitleContainer.OpenStream(SoundName)) //Xap에 들어있는 Resource를 Stream으로 읽어드림 
+                    effect = SoundEffect.FromStream(s); //Stream을 사운드 이펙트로 변환
                 SoundEffectInstance instance = effect.CreateInstance(); //효과음을 재생할 Player인스턴스 생성 
 
                 instance.IsLooped = false; //반복여부 설정 (배경음악의 경우 True로 설정 할 수 있다.)

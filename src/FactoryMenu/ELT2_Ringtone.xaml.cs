@@ -274,10 +274,10 @@ namespace FactoryMenu
 
         private void TimerReStart_Tick(object sender, System.EventArgs e)
         {
+            m_timerReStart.Stop();
+            m_timerReStart.Tick -= new EventHandler(TimerReStart_Tick);
             if (!m_bBackkeyPress)
             {
-                m_timerReStart.Stop();
-                m_timerReStart.Tick -= new EventHandler(TimerReStart_Tick);
                 PlayContent("Resource/Aging.mp3");
             }
         }

@@ -75,7 +75,8 @@ namespace FactoryMenu
             cSoundComm = SoundComm.Default;
             cSoundComm.GetVolume(ref gVolume);
             cSoundComm.SetVolume(0xFFFF);
-            soundeffect = SoundEffect.FromStream(TitleContainer.OpenStream("Resource\\test.wav"));
+            using (System.IO.Stream wav = TitleContainer.OpenStream("Resource\\test.wav"))
+                soundeffect = SoundEffect.FromStream(wav);
             instance = soundeffect.CreateInstance();
             instance.IsLooped = true;
             SoundPlay(2);
@@ -148,7 +149,8 @@ namespace FactoryMenu
 
                 cSoundComm.GetVolume(ref gVolume);
                 cSoundComm.SetVolume(0xFFFF);
-                soundeffect = SoundEffect.FromStream(TitleContainer.OpenStream("Resource\\test.wav"));
+                using (System.IO.Stream wav = TitleContainer.OpenStream("Resource\\test.wav"))
+                    soundeffect = SoundEffect.FromStream(wav);
                 instance = soundeffect.CreateInstance();
                 instance.IsLooped = true;
                 SoundPlay(2);

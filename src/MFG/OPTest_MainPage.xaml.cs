@@ -174,7 +174,10 @@ namespace MFG
             else
             {
                 IsDefaultProxySetting = false;
-                currentOptions[1] = 1;
+                if (Found_EnableParam == false)
+                {
+                    currentOptions[1] = 1;
+                }
             }
             #endregion
         }
@@ -346,11 +349,12 @@ namespace MFG
 
                     }
 
-                    MessageBoxResult result = MessageBox.Show("You may need to reboot the phone for these changes to take effect.", strGuideMsg, MessageBoxButton.OK);
+                    MessageBoxResult result = MessageBox.Show("You may need to reboot the phone for these changes to take effect.", strGuideMsg, MessageBoxButton.OKCancel);
 
                     if (result == MessageBoxResult.OK)
                     {
                         bootMenuComDll.cominterface.BootMenuSettings(out bootMenuValue, out bootMenuFlag, out errorcode);
+                        old_select_UART = this.CB4.SelectedIndex;
                         return;
                     }
                     else if (result == MessageBoxResult.Cancel)

@@ -60,6 +60,7 @@ namespace MFG
         //-----------------------------------------------------------------------------------------
         private void BTN_GALRALIO_EM_PORT_MICROSOFT_DEFAULT_Click(object sender, RoutedEventArgs e)
         {
+            if (this.testInterface == null) return;
             int testResult;
             int SetRegistryResult = 0;
             String strRegKeyTemp = "DefaultClientDriver";
@@ -103,6 +104,7 @@ namespace MFG
         //-----------------------------------------------------------------------------------------
         private void BTN_GALRALIO_EM_PORT_QC_COMPOSITE_Click(object sender, RoutedEventArgs e)
         {
+            if (this.testInterface == null) return;
             int testResult;
             int SetRegistryResult = 0;
             String strRegKeyTemp = "CompositeFN_QCOM";
@@ -147,6 +149,7 @@ namespace MFG
         // ---------------------------------------------------
         private void SelectionUSBfromRegistry()
         {
+            if (this.testInterface == null) return;
             int testResult;
             String strRegKeyTemp = "DefaultClientDriver";
             String strRegPathTemp = "\\Drivers\\USB\\FunctionDrivers";

@@ -83,6 +83,12 @@ namespace MFG.Tests
         }
 
         [Fact]
+        public void OpTestShowsTheProxyOnWhenItsEnableParmIsOne()
+        {
+            AssertSettings(OpTest(Provisioning("1", "<parm name=\"Enable\" value=\"1\"/>")), 0, 0);
+        }
+
+        [Fact]
         public void SystemInfoShowsThePhonesValuesAndRefreshesTheBattery()
         {
             var phone = new Phone(@"HKLM\Ident\FriendlyName=Lucid 3", @"HKLM\System\Versions\ParentBranchBuild=8.10.14219.", @"HKLM\System\Versions\Label=341",
@@ -96,6 +102,14 @@ namespace MFG.Tests
 
             phone.Do("set battery=55", "wait 10000");
             Assert.Equal("  tbBatteryPercentValue: \" : 55%\"", phone.Line("tbBatteryPercentValue"));
+        }
+
+        [Fact]
+        public void SystemInfoOnBatteryShowsTheStorageUsage()
+        {
+            var phone = new Phone("storage.total=16384", "storage.free=4096", "power.ac=0", "power.last=1");
+            phone.Do("select MainListBox 2");
+            Assert.Equal("  tbStorageValue: \" : 12.00GB/16.00GB\"", phone.Line("tbStorageValue"));
         }
 
         [Fact]

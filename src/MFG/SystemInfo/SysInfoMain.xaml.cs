@@ -137,7 +137,7 @@ namespace MFG.SystemInfo
         {
             Double totalsize, freesize,usedsize, m_ACPOnline, m_LastPowerSource;
             ComDll.cominterface.getMemoryInfo(out totalsize, out freesize,out m_ACPOnline, out m_LastPowerSource);
-            if (totalsize != 0 && freesize != 0 && m_ACPOnline != 0 && m_LastPowerSource != 0)
+            if (totalsize != 0 && freesize != 0)
             {
                 totalsize = totalsize / 1024;
                 freesize = freesize /1024;

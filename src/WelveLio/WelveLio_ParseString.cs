@@ -2113,9 +2113,9 @@ namespace WelveLio
                     break;
             }
 
-            if (str.Length > DATA_14400)
+            if (str.Length > MAX_INFOLEN)
             {
-                str = str.Insert(DATA_14400, "\n");
+                str = str.Insert(MAX_INFOLEN, "\n");
             }
 
             return str;

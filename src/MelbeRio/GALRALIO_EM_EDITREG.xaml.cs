@@ -202,8 +202,8 @@ namespace MelbeRio
             else if (RegKeyCB_DataType.SelectedIndex == 1)
             {
                 UInt32 data;
-                UInt32.TryParse(DATA_TB.Text, out data);
-                bootMenuComDll.cominterface.RegSetValueDWORD(out dwRootKey, path, key, out data, out iStatus);
+                if (UInt32.TryParse(DATA_TB.Text, out data))
+                    bootMenuComDll.cominterface.RegSetValueDWORD(out dwRootKey, path, key, out data, out iStatus);
             }
         }
     }

@@ -26,6 +26,9 @@ namespace MelbeRio
 
         void EM_Other_Page_Loaded(object sender, RoutedEventArgs e)
         {
+            if (InitializeFinished)
+                return;
+
             GALRALIO_EM_OTHER_COMBridge.Initialize();
 
             bootMenuComDll = new GALRALIO_EM_OTHER_EGMCOMBridge();

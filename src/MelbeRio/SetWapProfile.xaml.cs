@@ -535,6 +535,12 @@ namespace MelbeRio
             {
                 GetProvInformation();
             }
+            else
+            {
+                Check_result_errorcodes(result);
+                CancelBT_Click(sender, e);
+                return;
+            }
 
             Update_UserCB();
             SetDisableAllapns();
@@ -565,7 +571,7 @@ namespace MelbeRio
                         writer.WriteStartElement("parm");
                         writer.WriteAttributeString("name", "Enabled");
 
-                        if (apnnames[i] == apnnames[WapListCB.SelectedIndex])
+                        if (i == WapListCB.SelectedIndex)
                             writer.WriteAttributeString("value", "1");				// Always setting enable must be 1 when creating new apn
                         else
                             writer.WriteAttributeString("value", "0");
@@ -692,6 +698,12 @@ namespace MelbeRio
                 if (result == (int)errorcodes.CONFIG_E_NOERROR)
                 {
                     GetProvInformation();
+                }
+                else
+                {
+                    Check_result_errorcodes(result);
+                    CancelBT_Click(sender, e);
+                    return;
                 }
 
                 Update_UserCB();

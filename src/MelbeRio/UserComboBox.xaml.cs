@@ -26,7 +26,7 @@ namespace MFG
         public int SelectedIndex
         {
             get { return (int)GetValue(SelectedIndexProperty); }
-            set { SetValue(SelectedIndexProperty, Math.Max(-1, Math.Min(2, value))); }
+            set { SetValue(SelectedIndexProperty, Math.Max(-1, Math.Min(itemsName.Count - 1, value))); }
         }
 
 
@@ -41,7 +41,7 @@ namespace MFG
             UserComboBox obj = d as UserComboBox;
             if (obj != null )
             {
-                obj.SelectedItem.Content = obj.itemsName[obj.SelectedIndex];
+                obj.SelectedItem.Content = obj.SelectedIndex < 0 ? null : obj.itemsName[obj.SelectedIndex];
 
                 //  출력되는 컨트롤 벨류를 바꿔주는 코드입니다.
                 for (int i = 0; i < obj.AnimateCanvas.Children.Count; i++)

@@ -98,6 +98,30 @@ namespace MFG.Tests
         }
 
         [Fact]
+        public void WapProfileReportsAFailedChangeAndKeepsItsList()
+        {
+            var phone = Open(Provisioning);
+            phone.Do("tap WapProfileTB", "set provisioning=<wap-provisioningdoc/>");
+            string deleted = phone.Do("tap DeleteTB");
+            Assert.Contains("message: FAILED: Setting was failed (ENTRYNOTFOUND)", deleted);
+            Assert.DoesNotContain("SUCCESS", deleted);
+            Assert.Null(Apn("Internet", "Enabled"));
+            Assert.Equal("  SPWapList: items [\"internet.op\"] SelectedIndex 0", phone.Line("SPWapList"));
+            Assert.Equal("  DeleteTB: \"Delete\"", phone.Line("DeleteTB"));
+        }
+
+        [Fact]
+        public void OnOffComboKeepsToItsTwoItemsAndClears()
+        {
+            var phone = new Phone();
+            phone.Do("select MainListBox 1", "select CB1 2", "wait 2100");
+            Assert.Equal("  CB1: items [\"ON\", \"OFF\"] SelectedIndex 1", phone.Line("CB1"));
+            phone.Do("select CB1 -1", "wait 2100");
+            Assert.Equal("  CB1: items [\"ON\", \"OFF\"] SelectedIndex -1", phone.Line("CB1"));
+            Assert.Empty(phone.Shell.Exceptions);
+        }
+
+        [Fact]
         public void ViewConfigXmlShowsTheProvisioningXmlOfThePhone()
         {
             var phone = Open(Provisioning, @"HKLM\System\AutoDataConfig\RunADC=dword:1");

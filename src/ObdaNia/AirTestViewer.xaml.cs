@@ -90,6 +90,9 @@ namespace ObdaNia
         {
             ReadAirTestResult();
 
+            textBlock1.Visibility = System.Windows.Visibility.Visible;
+            textBlock2.Visibility = System.Windows.Visibility.Visible;
+            textBlock5.Visibility = System.Windows.Visibility.Visible;
             textBlock2.Text = Convert.ToString(Convert.ToDouble(m_stLogAirTest.Avg_Cno) / 10);
             textBlock5.Text = text5;
             timer.Dispose();
@@ -129,6 +132,8 @@ namespace ObdaNia
         private void button2_Click(object sender, RoutedEventArgs e)
         {
             button2.IsEnabled = false;
+            textBlock3.Visibility = System.Windows.Visibility.Visible;
+            textBlock4.Visibility = System.Windows.Visibility.Visible;
 
             worker.RunWorkerAsync();
             timer = new System.Threading.Timer(totaltimer, null, 1000, 1000);

@@ -102,15 +102,15 @@ namespace ObdaNia
     public struct GPS_POSITION
     {
         [MarshalAs(UnmanagedType.ByValArray, SizeConst=12)]
-        public ulong[] rgdwSatellitesUsedPRNs;
+        public uint[] rgdwSatellitesUsedPRNs;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst=12)]
-        public ulong[] rgdwSatellitesInViewPRNs;
+        public uint[] rgdwSatellitesInViewPRNs;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst=12)]
-        public ulong[] rgdwSatellitesInViewElevation;
+        public uint[] rgdwSatellitesInViewElevation;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst=12)]
-        public ulong[] rgdwSatellitesInViewAzimuth;
+        public uint[] rgdwSatellitesInViewAzimuth;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst=12)]
-        public ulong[] rgdwSatellitesInViewSignalToNoiseRatio;
+        public uint[] rgdwSatellitesInViewSignalToNoiseRatio;
     }
 
     public struct GPS_POSITION_ERROR

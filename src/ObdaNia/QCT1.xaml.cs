@@ -145,8 +145,8 @@ namespace ObdaNia
             m_UseGPSDll.SetParam(GPS_GALRALIO_CONFIG_AUTO_ANSWER, nAutoAnswer);
             m_UseGPSDll.SetColdStartType(nColdStartStatus);
             m_UseGPSDll.ColdStartStatus = nColdStartStatus;
-            m_UseGPSDll.QOSAccuracyStatus = Convert.ToInt16(S1_textBox2.Text);
-            m_UseGPSDll.NumberOfFixes = Convert.ToInt32(textBox1.Text);
+            m_UseGPSDll.QOSAccuracyStatus = String.IsNullOrEmpty(S1_textBox2.Text) ? 0 : Convert.ToInt32(S1_textBox2.Text);
+            m_UseGPSDll.NumberOfFixes = String.IsNullOrEmpty(textBox1.Text) ? 0 : Convert.ToInt32(textBox1.Text);
             m_UseGPSDll.FixModeStatus = nFixModeStatus;
             m_UseGPSDll.HintValue = SetHintValue();
             m_UseGPSDll.NoFixData = nNoFixData;
@@ -248,7 +248,7 @@ namespace ObdaNia
 
         private void button4_Click(object sender, RoutedEventArgs e)
         {
-            if (m_UseGPSDll.FixModeStatus == 0)
+            if (nFixModeStatus == 0)
             {
                 NavigateListPage(10, nFixModeStatus, "Operation Mode");
             }

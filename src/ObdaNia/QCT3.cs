@@ -137,7 +137,7 @@ namespace ObdaNia
             //GPS set value
             m_UseGPSDll.SetParam(GPS_GALRALIO_CONFIG_TEST_TYPE, nGpsTestType);        // Set Test Type
 
-            nAirTestSt.try_number = Convert.ToUInt32(textBox1.Text);
+            nAirTestSt.try_number = String.IsNullOrEmpty(textBox1.Text) ? 0 : Convert.ToUInt32(textBox1.Text);
             m_UseGPSDll.SetParamAir(GPS_GALRALIO_CONFIG_AIRTEST, nAirTestSt);    // Set Air Test Type
         }
 
@@ -268,7 +268,7 @@ namespace ObdaNia
         {
             try
             {
-                Convert.ToInt32(str);
+                Convert.ToUInt32(Convert.ToInt32(str));
             }
             catch (Exception)
             {

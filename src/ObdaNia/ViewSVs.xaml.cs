@@ -736,6 +736,10 @@ namespace ObdaNia
 		
         private void button1_Click(object sender, RoutedEventArgs e)
         {
+            if (timer != null)
+            {
+                timer.Dispose();
+            }
             timer = new Timer(testDrawSv, null, 1000 * 2, 1000 * 2);
         }
 
@@ -769,10 +773,10 @@ namespace ObdaNia
                 {
                     break;
                 }
-                m_stSvInfo.rgdwSatellitesInViewPRNs[i] = (UInt64)nPRNs[nTimeCount, i];
-                m_stSvInfo.rgdwSatellitesInViewAzimuth[i] = (UInt64)nAzimuth[nTimeCount, i];
-                m_stSvInfo.rgdwSatellitesInViewElevation[i] = (UInt64)nElevation[nTimeCount, i];
-                m_stSvInfo.rgdwSatellitesInViewSignalToNoiseRatio[i] = (UInt64)nRatio[nTimeCount, i];
+                m_stSvInfo.rgdwSatellitesInViewPRNs[i] = (UInt32)nPRNs[nTimeCount, i];
+                m_stSvInfo.rgdwSatellitesInViewAzimuth[i] = (UInt32)nAzimuth[nTimeCount, i];
+                m_stSvInfo.rgdwSatellitesInViewElevation[i] = (UInt32)nElevation[nTimeCount, i];
+                m_stSvInfo.rgdwSatellitesInViewSignalToNoiseRatio[i] = (UInt32)nRatio[nTimeCount, i];
             }
             m_stSvInfo2.dwSatellitesInView = i;
 
@@ -782,16 +786,13 @@ namespace ObdaNia
                 {
                     break;
                 }
-                m_stSvInfo.rgdwSatellitesUsedPRNs[i] = (UInt64)nUsedPRNs[nTimeCount, i];
+                m_stSvInfo.rgdwSatellitesUsedPRNs[i] = (UInt32)nUsedPRNs[nTimeCount, i];
             }
             m_stSvInfo2.dwSatelliteCount = i;
 
             this.Dispatcher.BeginInvoke(() =>
                 {
-                    if (nTimeCount != 0)
-                    {
-                        clearSatelList();
-                    }
+                    clearSatelList();
                     if (++nTimeCount == 10)
                     {
                         nTimeCount = 0;

@@ -78,11 +78,11 @@ namespace ObdaNia
             error = 0;
             stSvInfo = new GPS_POSITION
             {
-                rgdwSatellitesUsedPRNs = new ulong[12],
-                rgdwSatellitesInViewPRNs = new ulong[12],
-                rgdwSatellitesInViewElevation = new ulong[12],
-                rgdwSatellitesInViewAzimuth = new ulong[12],
-                rgdwSatellitesInViewSignalToNoiseRatio = new ulong[12]
+                rgdwSatellitesUsedPRNs = new uint[12],
+                rgdwSatellitesInViewPRNs = new uint[12],
+                rgdwSatellitesInViewElevation = new uint[12],
+                rgdwSatellitesInViewAzimuth = new uint[12],
+                rgdwSatellitesInViewSignalToNoiseRatio = new uint[12]
             };
             stSvInfo2 = new GPS_POSITION2();
             Phone.Set("gps.status", (int)GpsStatus.GPS_STATUS_SESSION_BEGIN);
@@ -93,14 +93,14 @@ namespace ObdaNia
                 return;
             }
 
-            List<ulong[]> inView = SatellitesInView();
+            List<uint[]> inView = SatellitesInView();
             if (inView.Count == 0)
             {
                 Phone.Set("gps.status", (int)GpsStatus.GPS_STATUS_SESSION_END);
                 error = GPS_EVENT_FAIL;
                 return;
             }
-            ulong[] used = Numbers<ulong>("gps.used", "");
+            uint[] used = Numbers<uint>("gps.used", "");
             for (int i = 0; i < inView.Count; i++)
             {
                 stSvInfo.rgdwSatellitesInViewPRNs[i] = inView[i][0];
@@ -136,7 +136,7 @@ namespace ObdaNia
 
         // The air test's result, as the air test viewer reads it: error, success and completed
         // counts, then the average C/N0 (0.1 dB-Hz) in four bytes, high byte first.
-        private void RunAirTest(ulong[] result)
+        private void RunAirTest(uint[] result)
         {
             int tries = AirParams(GPS_GALRALIO_CONFIG_AIRTEST)[2];
             int completed = 0, success = 0;
@@ -146,7 +146,7 @@ namespace ObdaNia
                 Thread.Sleep(1000);
                 if (Phone.GetInt("gps.status") != (int)GpsStatus.GPS_STATUS_SESSION_BEGIN)
                     break;
-                List<ulong[]> inView = SatellitesInView();
+                List<uint[]> inView = SatellitesInView();
                 completed++;
                 if (inView.Count > 0)
                 {
@@ -155,9 +155,9 @@ namespace ObdaNia
                 }
             }
             uint avgCno = success == 0 ? 0 : (uint)Math.Round(sumCno / success * 10);
-            result[0] = (ulong)(completed - success);
-            result[1] = (ulong)success;
-            result[2] = (ulong)completed;
+            result[0] = (uint)(completed - success);
+            result[1] = (uint)success;
+            result[2] = (uint)completed;
             result[3] = avgCno >> 24 & 0xFF;
             result[4] = avgCno >> 16 & 0xFF;
             result[5] = avgCno >> 8 & 0xFF;
@@ -170,10 +170,10 @@ namespace ObdaNia
         }
 
         // PRN, C/N0, elevation, azimuth of each satellite in view (at most 12).
-        private static List<ulong[]> SatellitesInView()
+        private static List<uint[]> SatellitesInView()
         {
             return Phone.Get("gps.sats", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Take(12)
-                .Select(sv => sv.Split(':').Select(ulong.Parse).ToArray()).ToList();
+                .Select(sv => sv.Split(':').Select(uint.Parse).ToArray()).ToList();
         }
 
         private static T[] Numbers<T>(string name, string defaultValue)

@@ -68,6 +68,18 @@ namespace MFG.Tests
         }
 
         [Fact]
+        public void UserSettingsSaveAnEmptyNumberOfFixesAndAnAccuracyPast16Bits()
+        {
+            var phone = GpsTest();
+            phone.Do("tap usersetting", "type S1_textBox2 40000", "type textBox1");
+            Assert.Contains("message: Settings: Saved", phone.Do("tap S1_button6"));
+
+            phone.Do("back", "tap usersetting");
+            Assert.Equal("  S1_textBox2: \"40000\"", phone.Line("S1_textBox2"));
+            Assert.Equal("  textBox1: \"0\"", phone.Line("textBox1"));
+        }
+
+        [Fact]
         public void ListPickerShowsTheCurrentChoiceAndOkTakesTheNewOne()
         {
             var phone = GpsTest();
@@ -101,6 +113,17 @@ namespace MFG.Tests
             Assert.Contains("message: Settings: Saved", saved);
             Assert.Contains("device: MfgTest.DoGPSSetDeviceParamIntCOM(3346, 2)", saved);
             Assert.Contains("device: MfgTest.DoGPSSetDeviceParamAirCOM(3347, 3, 3, 10)", saved);
+        }
+
+        [Fact]
+        public void AirSettingsTakeNoNegativeTryCount()
+        {
+            var phone = GpsTest("gps.param.3346=2", "gps.air.3347=2,1,4");
+            phone.Do("tap airsetting", "type textBox1 -5");
+            Assert.Equal("  textBox1: \"\"", phone.Line("textBox1"));
+            string saved = phone.Do("tap S1_button7");
+            Assert.Contains("message: Settings: Saved", saved);
+            Assert.Contains("device: MfgTest.DoGPSSetDeviceParamAirCOM(3347, 2, 1, 0)", saved);
         }
 
         [Fact]
@@ -148,14 +171,23 @@ namespace MFG.Tests
         }
 
         [Fact]
+        public void SatelliteViewerTestDrawsEachSatelliteOnce()
+        {
+            var phone = new Phone();
+            phone.Do("open " + Folder + "ViewSVs.xaml", "tap button1", "wait 3000");
+            Assert.Equal(new[] { "8", "27", "3", "10", "29", "28", "13", "19" }.Select((sv, i) => "  textBlockSatelList[" + i + "]: \"" + sv + "\""),
+                phone.Show().Split('\n').Where(l => l.StartsWith("  textBlockSatelList[")));
+        }
+
+        [Fact]
         public void AirTestCountsSecondsAndShowsTheDecodedResult()
         {
             var phone = new Phone(Satellites, "gps.param.3346=2", "gps.air.3347=1,0,2");
             phone.Do("open /ObdaNia/AirTestViewer.xaml", "tap button2", "wait 1500");
-            Assert.Matches("textBlock4: \"1\\(sec\\)\"", phone.Line("textBlock4"));
+            Assert.Equal("  textBlock4: \"1(sec)\"", phone.Line("textBlock4"));
             phone.Do("wait 1500");
-            Assert.StartsWith("  textBlock2: \"36\"", phone.Line("textBlock2"));
-            Assert.StartsWith("  textBlock5: \"0, 2, 2, 0, 0, 1, 104\"", phone.Line("textBlock5"));
+            Assert.Equal("  textBlock2: \"36\"", phone.Line("textBlock2"));
+            Assert.Equal("  textBlock5: \"0, 2, 2, 0, 0, 1, 104\"", phone.Line("textBlock5"));
         }
 
         [Fact]

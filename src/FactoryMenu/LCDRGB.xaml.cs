@@ -91,10 +91,6 @@ namespace FactoryMenu
                 case STATE.EXIT:
                     {
                         Exit();
-                        if (bAllkey != true)
-                        {
-                            m_eventKey.AllKeys(false);
-                        }
                         break;
                     }
                 default:
@@ -112,8 +108,10 @@ namespace FactoryMenu
             DisAutoTimer.Tick -= new EventHandler(OnTimedEvent);
             Thread.Sleep(ThreadDealy);
             NavigationService.GoBack();
-            
-
+            if (bAllkey != true)   // on the timed exit and the exit key alike
+            {
+                m_eventKey.AllKeys(false);
+            }
         }
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
@@ -135,10 +133,6 @@ namespace FactoryMenu
             if (e.PlatformKeyCode == 0x5B)
             {
                 Exit();
-                if (bAllkey != true)
-                {
-                    m_eventKey.AllKeys(false);
-                }
             }
         }
     }

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
-using MFG.Resources;
 using Microsoft.Phone.InteropServices;
 using System.Windows.Media.Animation;
 using System.Threading;

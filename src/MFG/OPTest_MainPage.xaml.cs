@@ -10,6 +10,7 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Xml;
+using MelbeRio;
 
 namespace MFG
 {
@@ -52,7 +53,7 @@ namespace MFG
         private void OPTest_MainPage_Loaded(object sender, RoutedEventArgs e)
         {
             currentOptions = new List<int> { 0, 0, 0 };
-            OPTest_COMBridge.Initialize();
+            GALRALIO_EM_OTHER_COMBridge.Initialize();
             GetProvInformation();
 
             CB1.SelectedIndex = this.currentOptions[0];
@@ -69,7 +70,7 @@ namespace MFG
         private void GetProvInformation()
         {
             string queryString;
-            OPTest_COMBridge.MfgTestInterface.QueryConfigXML(out queryString);
+            GALRALIO_EM_OTHER_COMBridge.MfgTestInterface.QueryConfigXML(out queryString);
             Save_cmcellularentries(queryString);
 
             using (XmlReader reader = XmlReader.Create(new StringReader(queryString.ToString())))
@@ -224,7 +225,7 @@ namespace MFG
                 }
                 #endregion
 
-                result = OPTest_COMBridge.MfgTestInterface.ChangeConfigXML(filecontents);
+                result = GALRALIO_EM_OTHER_COMBridge.MfgTestInterface.ChangeConfigXML(filecontents);
 
                 if (result == 0)
                 {
@@ -439,7 +440,7 @@ namespace MFG
 
         private int SetDMProcessConfigXML(string inputfilename)
         {
-            OPTest_COMBridge.MfgTestInterface.ProcessConfigXML(inputfilename);
+            GALRALIO_EM_OTHER_COMBridge.MfgTestInterface.ProcessConfigXML(inputfilename);
             return 0;
         }
 

@@ -73,7 +73,7 @@ namespace MFG
             GALRALIO_EM_OTHER_COMBridge.MfgTestInterface.QueryConfigXML(out queryString);
             Save_cmcellularentries(queryString);
 
-            using (XmlReader reader = XmlReader.Create(new StringReader(queryString.ToString())))
+            using (XmlReader reader = XmlReader.Create(new StringReader(queryString)))
             {
                 reader.MoveToContent();
 
@@ -534,8 +534,7 @@ namespace MFG
                                     else if (IsGprsSetting && reader.Value != "MMSAPN@WAP" && reader.Value != "DevSpecificCellular")
                                     {
                                         isInsideMMS = false;
-                                        int n = reader.Value.Count();
-                                        if (n < 36)
+                                        if (reader.Value.Count() < 36)
                                         {
                                             #region WriteData
                                             writer.WriteStartElement(elementName);
@@ -634,8 +633,7 @@ namespace MFG
                                         if (IsGprsSetting && reader.Value != "MMSAPN@WAP" && reader.Value != "DevSpecificCellular")
                                         {
                                             isInsideMMS = false;
-                                            int n = reader.Value.Count();
-                                            if (n < 36)
+                                            if (reader.Value.Count() < 36)
                                             {
                                                 #region WriteData
                                                 writer.WriteStartElement(elementName);

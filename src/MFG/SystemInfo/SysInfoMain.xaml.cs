@@ -143,7 +143,7 @@ namespace MFG.SystemInfo
                 freesize = freesize /1024;
                 usedsize = totalsize - freesize;
                 tbStorageValue.Text = Colon + usedsize.ToString("N2") + "GB" + "/" + totalsize.ToString("N2") + "GB";
-                pbStorage.Value = ((double)(totalsize - freesize) / totalsize) * 100;
+                pbStorage.Value = ((totalsize - freesize) / totalsize) * 100;
             }
         }
 
@@ -151,9 +151,9 @@ namespace MFG.SystemInfo
         {
             StringBuilder PBnum, LABEL;
             string CRNum = "";
-            string aString = "";
+            string hwVersion = "";
 
-            m_UtilTestCVB.GetRPCVersion(2, out aString);
+            m_UtilTestCVB.GetRPCVersion(2, out hwVersion);
 
             ComDll.cominterface.RegGetLengthSZ(out pKey, subKey1, "ParentBranchBuild", out regLength,out errcode);
             PBnum = new StringBuilder("", (int)regLength);
@@ -171,7 +171,7 @@ namespace MFG.SystemInfo
 
             tbOsVersionValue.Text = Colon + PBnum + LABEL;
             tbSWVersionValue.Text = CRNum;
-            tbHWVersionValue.Text = Colon + aString; 
+            tbHWVersionValue.Text = Colon + hwVersion; 
         }
 
         private void GetPhoneName()

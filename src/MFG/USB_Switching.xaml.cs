@@ -107,7 +107,7 @@ namespace MFG
             if (this.testInterface == null) return;
             int testResult;
             int SetRegistryResult = 0;
-            String strRegKeyTemp = "CompositeFN_QCOM";
+            String strSendDataTemp = "CompositeFN_QCOM";
 
             String strRegKeyTemp1 = "DefaultClientDriver";
             String strRegPathTemp1 = "\\Drivers\\USB\\FunctionDrivers";
@@ -117,7 +117,7 @@ namespace MFG
             this.testInterface.GetRegistry(strRegKeyTemp1, strRegPathTemp1, strOutDataTemp, out testResult);
             if (strOutDataTemp.ToString() != "CompositeFN_QCOM")
             {
-                this.testInterface.SetRegistry(strRegKeyTemp1, strRegPathTemp1, strRegKeyTemp, out SetRegistryResult);
+                this.testInterface.SetRegistry(strRegKeyTemp1, strRegPathTemp1, strSendDataTemp, out SetRegistryResult);
                 if (SetRegistryResult == 0)
                 {
                     this.testInterface.GetRegistry(strRegKeyTemp1, strRegPathTemp1, strOutDataTemp, out testResult);

@@ -24,44 +24,32 @@ namespace MelbeRio
 
         private void TextBlock_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            string uriString = "/FactoryMenu/6.Engineer Menu/6.Other Setting/SetNetworkProfile.xaml";
-            PhoneApplicationFrame phoneApplicationFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            phoneApplicationFrame.Navigate(new Uri(uriString, UriKind.Relative));
+            (Application.Current.RootVisual as PhoneApplicationFrame).Navigate(new Uri("/FactoryMenu/6.Engineer Menu/6.Other Setting/SetNetworkProfile.xaml", UriKind.Relative));
         }
 
         private void TextBlock_MouseLeftButtonUp_1(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            string uriString = "/FactoryMenu/6.Engineer Menu/6.Other Setting/EditRegistry.xaml";
-            PhoneApplicationFrame phoneApplicationFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            phoneApplicationFrame.Navigate(new Uri(uriString, UriKind.Relative));
+            (Application.Current.RootVisual as PhoneApplicationFrame).Navigate(new Uri("/FactoryMenu/6.Engineer Menu/6.Other Setting/EditRegistry.xaml", UriKind.Relative));
         }
 
         private void TextBlock_MouseLeftButtonUp_2(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            string uriString = "/FactoryMenu/6.Engineer Menu/6.Other Setting/EditSecurityPolicy.xaml";
-            PhoneApplicationFrame phoneApplicationFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            phoneApplicationFrame.Navigate(new Uri(uriString, UriKind.Relative));
+            (Application.Current.RootVisual as PhoneApplicationFrame).Navigate(new Uri("/FactoryMenu/6.Engineer Menu/6.Other Setting/EditSecurityPolicy.xaml", UriKind.Relative));
         }
 
         private void TextBlock_MouseLeftButtonUp_3(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            string uriString = "/FactoryMenu/6.Engineer Menu/6.Other Setting/SetWapProfile.xaml";
-            PhoneApplicationFrame phoneApplicationFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            phoneApplicationFrame.Navigate(new Uri(uriString, UriKind.Relative));
+            (Application.Current.RootVisual as PhoneApplicationFrame).Navigate(new Uri("/FactoryMenu/6.Engineer Menu/6.Other Setting/SetWapProfile.xaml", UriKind.Relative));
         }
 
         private void TextBlock_MouseLeftButtonUp_4(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            string uriString = "/FactoryMenu/6.Engineer Menu/6.Other Setting/Viewconfigxml.xaml";
-            PhoneApplicationFrame phoneApplicationFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            phoneApplicationFrame.Navigate(new Uri(uriString, UriKind.Relative));
+            (Application.Current.RootVisual as PhoneApplicationFrame).Navigate(new Uri("/FactoryMenu/6.Engineer Menu/6.Other Setting/Viewconfigxml.xaml", UriKind.Relative));
         }
 
         private void TextBlock_MouseLeftButtonUp_5(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            string uriString = "/FactoryMenu/6.Engineer Menu/6.Other Setting/SetADC.xaml";
-            PhoneApplicationFrame phoneApplicationFrame = Application.Current.RootVisual as PhoneApplicationFrame;
-            phoneApplicationFrame.Navigate(new Uri(uriString, UriKind.Relative));
+            (Application.Current.RootVisual as PhoneApplicationFrame).Navigate(new Uri("/FactoryMenu/6.Engineer Menu/6.Other Setting/SetADC.xaml", UriKind.Relative));
         }
     }
 }

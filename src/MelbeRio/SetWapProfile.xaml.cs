@@ -113,8 +113,7 @@ namespace MelbeRio
             if (mItems.Count != 0)
             {
                 spUser = new StackPanel();
-                int TempCount = mItems.Count + 1;
-                WapListCB = new FactoryMenu.UserComboBox(mItems, spUser, TempCount, 450, false);
+                WapListCB = new FactoryMenu.UserComboBox(mItems, spUser, mItems.Count + 1, 450, false);
                 WapListCB.SelectedIndexChanged += new RoutedPropertyChangedEventHandler<int>(cbUser_SelectedIndexChanged);
 
                 spUser.Margin = new Thickness(5, 10, 5, 0);
@@ -158,9 +157,8 @@ namespace MelbeRio
 
                 SPWapList.Children.Remove(spUser);
                 spUser = new StackPanel();
-                int TempCount = mItems.Count + 1;
 
-                WapListCB = new FactoryMenu.UserComboBox(mItems, spUser, TempCount, 450, false);
+                WapListCB = new FactoryMenu.UserComboBox(mItems, spUser, mItems.Count + 1, 450, false);
                 WapListCB.SelectedIndexChanged += new RoutedPropertyChangedEventHandler<int>(cbUser_SelectedIndexChanged);
 
                 spUser.Margin = new Thickness(5, 10, 5, 0);
@@ -608,8 +606,7 @@ namespace MelbeRio
                 builder.Append(pool[(int)(rnd.NextDouble() * pool.Length)]);
             }
 
-            string indexAsString = builder.ToString();
-            return indexAsString;
+            return builder.ToString();
         }
 
         private void SetTB_Click(object sender, RoutedEventArgs e)

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.InteropServices;
+using HybridApp;
 
 namespace MelbeRio
 {
@@ -15,9 +16,9 @@ namespace MelbeRio
             string strDll = "SysInfoComDLL.dll";
             Guid guid = new Guid("853D4FCF-CC34-4c04-8C87-70EFDDA2D38E");
             ComBridge.RegisterComDll(strDll, guid);
-            cominterface = (IEGMInterface)new CLGEComSysteminfoComObject();
+            cominterface = (ILGEComSysteminfo)new CLGEComSysteminfoComObject();
         }
 
-        public IEGMInterface cominterface { get; set; }
+        public ILGEComSysteminfo cominterface { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the phone's native SysInfoComDLL.dll (IEGMInterface, ILGEComSysteminfo): registry
+// Stand-in for the phone's native SysInfoComDLL.dll (ILGEComSysteminfo): registry
 // values, the boot menu (UART) setting, the battery level and the storage, over the phone's state.
 // The root key, the DWORD and the boot menu value to set come in through `out` values the caller
 // presets; a status of 1 is success (the callers refresh on 1).
@@ -8,7 +8,7 @@ using System.Text;
 using PhoneState;
 
 // In no namespace: MelbeRio and HybridApp both create this one system-info object.
-internal class CLGEComSysteminfoComObject : MelbeRio.IEGMInterface, HybridApp.ILGEComSysteminfo
+internal class CLGEComSysteminfoComObject : HybridApp.ILGEComSysteminfo
 {
     private const int SUCCEEDED = 1, FAILED = 0;
 

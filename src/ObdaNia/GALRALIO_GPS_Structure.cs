@@ -3,14 +3,6 @@ namespace ObdaNia
     using System;
     using System.Runtime.InteropServices;
 
-    public enum E_QCT_TEST_TYPE
-    {
-        QCT_TEST_TYPE_NAVIGATION = 1,
-        QCT_TEST_TYPE_NORMAL = 0,
-        QCT_TEST_TYPE_STFALLBACK = 2,
-        QCT_TEST_TYPE_MAX = 3
-    }
-
     public enum GPS_AIRTEST_E_TYPE
     {
         GPS_AIRTEST_TYPE_MAX = 4,
@@ -183,15 +175,6 @@ namespace ObdaNia
         void SetNewLocationEventCOM();
     }
 
-    public struct S_ACCURACY_INFO
-    {
-        public ulong dwCount;
-        public double[] dAccuracy;
-        public double d67Err;
-        public double d68Err;
-        public double d95Err;
-    }
-
     public struct S_FIELD_TEST_INFO
     {
         public ulong dwTestStateEvent;
@@ -253,16 +236,5 @@ namespace ObdaNia
         public DateTime tSuplServerAssisted;
         public DateTime tNewLocation;
         public DateTime tSuplServerDisconnected;
-    }
-
-    public enum feild_test_point_type_enum
-    {
-        DENSE_URBAN = 3,
-        INDOOR = 4,
-        MOVING = 5,
-        RURAL = 0,
-        SUBURBAN = 1,
-        TEST_POINT_TYPE_MAX = 6,
-        URBAN = 2
     }
 }

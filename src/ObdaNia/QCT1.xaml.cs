@@ -120,7 +120,7 @@ namespace ObdaNia
         {
             if (nColdStartStatus == 0 || nColdStartStatus == 1 || nColdStartStatus == 3)
             {
-                if (m_UseGPSDll.GetGpsStatus() == 1)
+                if (m_UseGPSDll.GetGpsStatus() == (int)GpsStatus.GPS_STATUS_SESSION_BEGIN)
                 {
                     MessageBox.Show("Please Restart later. Current Engine is active");
                 }

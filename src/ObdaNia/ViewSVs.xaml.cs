@@ -34,7 +34,7 @@ namespace ObdaNia
         } ;
 
         public const int GPS_CONFIG_CUSTOM = 256; 
-        public const int GPS_GALRALIO_CONFIG_CUSTOM = (3000 + 256); 
+        public const int GPS_GALRALIO_CONFIG_CUSTOM = (3000 + GPS_CONFIG_CUSTOM); 
 
         public int GPS_TEST_TYPE_FAKE=1;
 

@@ -104,12 +104,7 @@ namespace ObdaNia
             int nTotalFixed;
             int sec;
 
-            int m_ColdStartStatus = m_UseGpsDll.ColdStartStatus;
-            int m_FixModeStatus = m_UseGpsDll.FixModeStatus;
-            int m_QOSAccuracyStatus = m_UseGpsDll.QOSAccuracyStatus;
-            int m_HintValue = m_UseGpsDll.HintValue;                
-
-	        m_UseGpsDll.WaitEvent(FixNumType, m_ColdStartStatus, m_FixModeStatus, m_QOSAccuracyStatus, m_HintValue, out nTotalFixed, out sec, out m_stSvInfo, out m_stSvInfo2);
+	        m_UseGpsDll.WaitEvent(FixNumType, m_UseGpsDll.ColdStartStatus, m_UseGpsDll.FixModeStatus, m_UseGpsDll.QOSAccuracyStatus, m_UseGpsDll.HintValue, out nTotalFixed, out sec, out m_stSvInfo, out m_stSvInfo2);
         }
 
 
@@ -157,7 +152,7 @@ namespace ObdaNia
             m_stLogAirTest.error_code = (byte)m_stSvInfo.rgdwSatellitesInViewPRNs[0];
             m_stLogAirTest.Success_num = (byte)m_stSvInfo.rgdwSatellitesInViewPRNs[1];
             m_stLogAirTest.Completed_num = (byte)m_stSvInfo.rgdwSatellitesInViewPRNs[2];
-            m_stLogAirTest.Avg_Cno = (UInt32)(m_stSvInfo.rgdwSatellitesInViewPRNs[3] << 24 | m_stSvInfo.rgdwSatellitesInViewPRNs[4] << 16 | m_stSvInfo.rgdwSatellitesInViewPRNs[5] << 8 | m_stSvInfo.rgdwSatellitesInViewPRNs[6]);
+            m_stLogAirTest.Avg_Cno = m_stSvInfo.rgdwSatellitesInViewPRNs[3] << 24 | m_stSvInfo.rgdwSatellitesInViewPRNs[4] << 16 | m_stSvInfo.rgdwSatellitesInViewPRNs[5] << 8 | m_stSvInfo.rgdwSatellitesInViewPRNs[6];
             text5 = string.Format("{0}, {1}, {2}, {3}, {4}, {5}, {6}", (Byte)m_stSvInfo.rgdwSatellitesInViewPRNs[0], (Byte)m_stSvInfo.rgdwSatellitesInViewPRNs[1], (Byte)m_stSvInfo.rgdwSatellitesInViewPRNs[2], (Byte)m_stSvInfo.rgdwSatellitesInViewPRNs[3], (Byte)m_stSvInfo.rgdwSatellitesInViewPRNs[4], (Byte)m_stSvInfo.rgdwSatellitesInViewPRNs[5], (Byte)m_stSvInfo.rgdwSatellitesInViewPRNs[6]);
         }
 

@@ -21,8 +21,7 @@ namespace ObdaNia
             listItems = ListItems.GetInstance();            // GET Instance
 
             int nSum = listItems.GetSelectString().Count();
-            string[] str = new string[nSum];
-            str = listItems.GetSelectString();                              // Get string
+            string[] str = listItems.GetSelectString();                     // Get string
             listBox1.FontSize = 60;                                         // Font size
 
             // Fill strings to display

@@ -19,11 +19,8 @@ namespace ObdaNia
         private string MakeLogFileName()
         {
             DateTime now = DateTime.Now;
-            string logFileName = "1";
 
-            logFileName = String.Format("LG_{0:D4}{1:D2}{2:D2}-{3:D2}{4:D2}{5:D2}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
-
-            return logFileName;
+            return String.Format("LG_{0:D4}{1:D2}{2:D2}-{3:D2}{4:D2}{5:D2}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
         }
 
         private void LogHEADWrite()

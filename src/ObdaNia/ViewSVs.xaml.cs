@@ -929,8 +929,7 @@ namespace ObdaNia
                     sBuf += "SV info : ";
                     for (i = 0; i < m_stSvInfo2.dwSatelliteCount - 1; i++)
                     {
-                        string nSater = string.Format("{0},", m_stSvInfo.rgdwSatellitesUsedPRNs[i]);
-                        sBuf += nSater;
+                        sBuf += string.Format("{0},", m_stSvInfo.rgdwSatellitesUsedPRNs[i]);
                     }
                     sBuf += string.Format("{0}\n", m_stSvInfo.rgdwSatellitesUsedPRNs[i]);
                 }

@@ -57,13 +57,13 @@ namespace ObdaNia
 
             nGpsTestType = m_UseGpsDll.GetParam(GPS_GALRALIO_CONFIG_TEST_TYPE);
 
-            int pntThreshold;
-            int nSecPowerStats;
-            int nTotalPowerStats;
-            int nSecPosCount;
+            int test_type;
+            int search_type;
+            int try_number;
+            int errorcode;
 
             m_UseGpsDll.GetParamAir(GPS_GALRALIO_CONFIG_AIRTEST,
-                out pntThreshold, out nSecPowerStats, out nTotalPowerStats, out nSecPosCount);
+                out test_type, out search_type, out try_number, out errorcode);
 
             textBlock6.Text = "SMS test mode. \nSMS TEST begin is \nstart button click.";
 

@@ -320,8 +320,8 @@ namespace ObdaNia
 
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            int a = 0;
-            int b;
+            int nEvent = 0;
+            int nColdStartTest;
             int snWaitNetwork = 0;
             int snWaitGps = 0;
             int nColdStart = m_UseGpsDll.ColdStartStatus;
@@ -329,7 +329,7 @@ namespace ObdaNia
             int nQosAccuracy = m_UseGpsDll.QOSAccuracyStatus;
             int nHintValue = m_UseGpsDll.HintValue;
 
-            b = Check_Cnt;
+            nColdStartTest = Check_Cnt;
 
             if (this.Cancel_GetPos == true)			
             {	
@@ -339,16 +339,16 @@ namespace ObdaNia
 
                 if (Check_Cnt == 0)
                 {
-                    b = 1;
+                    nColdStartTest = 1;
                 }
                 else
                 {
-                    b = 0;
+                    nColdStartTest = 0;
                 }
 
-                a = m_UseGpsDll.WaitEvent(b, nColdStart, nFixMode, nQosAccuracy, nHintValue, out snWaitNetwork, out snWaitGps, out m_stSvInfo, out m_stSvInfo2);
+                nEvent = m_UseGpsDll.WaitEvent(nColdStartTest, nColdStart, nFixMode, nQosAccuracy, nHintValue, out snWaitNetwork, out snWaitGps, out m_stSvInfo, out m_stSvInfo2);
 
-            if (a == 2  || snWaitNetwork == 1)	
+            if (nEvent == 2  || snWaitNetwork == 1)	
             {    
                 if (m_UseGpsDll.GetGpsStatus() == (int)GpsStatus.GPS_STATUS_SESSION_END && nHintValue != 0)     
                 {
@@ -366,7 +366,7 @@ namespace ObdaNia
             }
             else
             {
-                if (a == 0)//GPS event
+                if (nEvent == 0)//GPS event
                 {
                     this.Dispatcher.BeginInvoke(() =>
                     {

@@ -619,12 +619,12 @@ namespace WelveLio
 
 
 
-        byte[] m_dwSTInfo = new byte[62];
-        byte[] m_dwNASInfo = new byte[52];
-        byte[] m_dwGSMInfo = new byte[152];
-        byte[] m_dwGPRSInfo = new byte[115];
-        byte[] m_dwRRCInfo = new byte[56];
-        byte[] m_dwHSDPAInfo = new byte[17];
+        byte[] m_dwSTInfo = new byte[(int) ST_INFO.ST_MAX];
+        byte[] m_dwNASInfo = new byte[(int) NAS_INFO.NAS_MAX];
+        byte[] m_dwGSMInfo = new byte[(int) GSM_INFO.GSM_MAX];
+        byte[] m_dwGPRSInfo = new byte[(int) GPRS_INFO.GPRS_MAX];
+        byte[] m_dwRRCInfo = new byte[(int) RRC_INFO.RRC_MAX];
+        byte[] m_dwHSDPAInfo = new byte[(int) HSPDA_INFO.HSDPA_MAX];
 
 
 

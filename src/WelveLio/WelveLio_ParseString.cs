@@ -1469,8 +1469,7 @@ namespace WelveLio
                 str = str + "\r\n";
 
                 str = str + "[HSDPA Parameters]\r\n";
-                int iTemp = (m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_0] << 8 | m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_1]);
-                strMsg = String.Format("T1 timer: {0}\r\n", iTemp);
+                strMsg = String.Format("T1 timer: {0}\r\n", (m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_0] << 8 | m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_1]));
                 str = str + strMsg;
 
                 strMsg = String.Format("Window size: {0}\r\n", m_DataInfo.lpData[(int)HSPDA_INFO.WINSIZE]);

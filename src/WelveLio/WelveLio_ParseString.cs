@@ -619,12 +619,12 @@ namespace WelveLio
 
 
 
-        byte[] m_dwSTInfo = new byte[62];
-        byte[] m_dwNASInfo = new byte[52];
-        byte[] m_dwGSMInfo = new byte[152];
-        byte[] m_dwGPRSInfo = new byte[115];
-        byte[] m_dwRRCInfo = new byte[56];
-        byte[] m_dwHSDPAInfo = new byte[17];
+        byte[] m_dwSTInfo = new byte[(int) ST_INFO.ST_MAX];
+        byte[] m_dwNASInfo = new byte[(int) NAS_INFO.NAS_MAX];
+        byte[] m_dwGSMInfo = new byte[(int) GSM_INFO.GSM_MAX];
+        byte[] m_dwGPRSInfo = new byte[(int) GPRS_INFO.GPRS_MAX];
+        byte[] m_dwRRCInfo = new byte[(int) RRC_INFO.RRC_MAX];
+        byte[] m_dwHSDPAInfo = new byte[(int) HSPDA_INFO.HSDPA_MAX];
 
 
 
@@ -1469,8 +1469,7 @@ namespace WelveLio
                 str = str + "\r\n";
 
                 str = str + "[HSDPA Parameters]\r\n";
-                int iTemp = (m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_0] << 8 | m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_1]);
-                strMsg = String.Format("T1 timer: {0}\r\n", iTemp);
+                strMsg = String.Format("T1 timer: {0}\r\n", (m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_0] << 8 | m_DataInfo.lpData[(int)HSPDA_INFO.T1_TIMER_1]));
                 str = str + strMsg;
 
                 strMsg = String.Format("Window size: {0}\r\n", m_DataInfo.lpData[(int)HSPDA_INFO.WINSIZE]);

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.ComponentModel;
-using DllImportSample;
 using Microsoft.Phone.Controls;
 using Microsoft.Devices.Sensors;
 

@@ -1,4 +1,0 @@
-// The namespace ALSSensors imports; it takes no type from it.
-namespace DllImportSample
-{
-}

@@ -207,7 +207,7 @@ namespace FactoryMenu
 
                 if ((xLoc > -210) && (xLoc < 230))
                 {
-                    drawingX = (double)((xLoc) * smoothingFactor) + (drawingX * (1.0 - smoothingFactor));
+                    drawingX = ((xLoc) * smoothingFactor) + (drawingX * (1.0 - smoothingFactor));
                     Canvas.SetLeft(Calangle, (canvasX = canvasX + drawingX));
                 }
 
@@ -218,7 +218,7 @@ namespace FactoryMenu
 
                 if ((yLoc > -410) && (yLoc < 340))
                 {
-                    drawingY = (double)((yLoc) * smoothingFactor) + (drawingY * (1.0 - smoothingFactor));
+                    drawingY = ((yLoc) * smoothingFactor) + (drawingY * (1.0 - smoothingFactor));
                     Canvas.SetTop(Calangle, (canvasY = canvasY - drawingY));
                 }
 

@@ -88,7 +88,7 @@ namespace FactoryMenu
             if (this.MainListBox.SelectedIndex == -1)
                 return;
 
-            int nMainStateMenu = (int)this.MainListBox.SelectedIndex;
+            int nMainStateMenu = this.MainListBox.SelectedIndex;
             // Panel Enable
             if (((ItemViewModel)this.MainListBox.SelectedItem).LabelOpacity == ItemViewModel.dbEnabledOpacity)
             {

@@ -56,7 +56,7 @@ namespace FactoryMenu
             if (NavigationContext.QueryString.TryGetValue("selectedItem", out selectedIndex))
             {
                 int iIndex = int.Parse(selectedIndex);
-                ListTitle.Text = ((ItemViewModel)App._MainPageViewModel.Items[iIndex]).LabelName;
+                ListTitle.Text = App._MainPageViewModel.Items[iIndex].LabelName;
             }
 
 

@@ -89,7 +89,7 @@ namespace FactoryMenu
             // Panel Enable
             if (((ItemViewModel)this.MainListBox.SelectedItem).LabelOpacity == ItemViewModel.dbEnabledOpacity)
             {
-                int nMainStateMenu = (int)this.MainListBox.SelectedIndex;
+                int nMainStateMenu = this.MainListBox.SelectedIndex;
                 switch (nMainStateMenu)
                 {
                     case (int)StateMenuList.Version_Info:

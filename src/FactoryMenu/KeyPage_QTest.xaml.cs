@@ -410,7 +410,7 @@ namespace FactoryMenu
 
         void button_Cancel_LostFocus(object sender, RoutedEventArgs e)
         {
-            ((sender as Button) as Control).Focus();
+            (sender as Button).Focus();
         }
 
         public string ScreenMode

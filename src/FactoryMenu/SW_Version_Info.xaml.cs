@@ -90,30 +90,30 @@ namespace FactoryMenu
                         string m_sValueStringROMVersion = "";
                         int m_nResultROMVersion;
                         m_UtilTestCVB.GetRegistry("VersionNameWM", 2, "Software\\GALRALIO\\SystemMetaData", out m_sValueStringROMVersion, out m_nResultROMVersion);
-                        if (((string)(m_sValueStringROMVersion)).ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResultROMVersion, "ROM Version_warning", MessageBoxButton.OK);
+                        if (m_sValueStringROMVersion.ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResultROMVersion, "ROM Version_warning", MessageBoxButton.OK);
                         else MessageBox.Show(m_sValueStringROMVersion, "ROM Version", MessageBoxButton.OK);
                         break;
                     case (int)StateMenuList.Bootloader_Version:
                         string m_sValueStringBootloaderVersion = "";
                         int m_nResultBootloaderVersion;
                         m_UtilTestCVB.GetRegistry("BootloaderVersion", 2, "System\\Platform\\DeviceTargetingInfo", out m_sValueStringBootloaderVersion, out m_nResultBootloaderVersion);
-                        if (((string)(m_sValueStringBootloaderVersion)).ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResultBootloaderVersion, "BootloaderVersion_warning", MessageBoxButton.OK);
+                        if (m_sValueStringBootloaderVersion.ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResultBootloaderVersion, "BootloaderVersion_warning", MessageBoxButton.OK);
                         else MessageBox.Show(m_sValueStringBootloaderVersion, "BootloaderVersion", MessageBoxButton.OK);
                         break;
                     case (int)StateMenuList.Modem_Version:
                         string m_sValueStringModemVersion = "";
                         m_UtilTestCVB.GetRPCVersion(1, out m_sValueStringModemVersion);   // the modem's own version; VersionNameWM is the ROM's
-                        if (((string)(m_sValueStringModemVersion)).ToString() == "") MessageBox.Show("GetRPCVersion Error", "Modem Version_warning", MessageBoxButton.OK);
+                        if (m_sValueStringModemVersion.ToString() == "") MessageBox.Show("GetRPCVersion Error", "Modem Version_warning", MessageBoxButton.OK);
                         else MessageBox.Show(m_sValueStringModemVersion, "Modem Version", MessageBoxButton.OK);
                         break;
                     case (int)StateMenuList.Touch_firmware_Version:
                         string m_sValueStringtouchfirmwareversion = "";
                         int m_nResulttouchfirmwareversion;
                         m_UtilTestCVB.GetRegistryDWORD("TouchFWrev", 2, "System\\Platform\\DeviceTargetingInfo", out m_sValueStringtouchfirmwareversion, out m_nResulttouchfirmwareversion);
-                        if (((string)(m_sValueStringtouchfirmwareversion)).ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResulttouchfirmwareversion, "Touch firmware Version", MessageBoxButton.OK);
+                        if (m_sValueStringtouchfirmwareversion.ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResulttouchfirmwareversion, "Touch firmware Version", MessageBoxButton.OK);
                         else
                         {
-                            int t_decimal = (int)int.Parse((m_sValueStringtouchfirmwareversion));
+                            int t_decimal = int.Parse(m_sValueStringtouchfirmwareversion);
                             string t_hex = string.Format("0x{0:X}", t_decimal);
                             MessageBox.Show(t_hex, "Touch firmware Version", MessageBoxButton.OK);
                         }

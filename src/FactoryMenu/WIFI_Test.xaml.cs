@@ -55,7 +55,7 @@ namespace FactoryMenu
             if (NavigationContext.QueryString.TryGetValue("selectedItem", out selectedIndex))
             {
                 int iIndex = int.Parse(selectedIndex);
-                ListTitle.Text = ((ItemViewModel)App._Device_Test_Engineer_ViewModel.Items[iIndex]).LabelName;
+                ListTitle.Text = App._Device_Test_Engineer_ViewModel.Items[iIndex].LabelName;
             }
 
             if (this.DataContext == null)

@@ -195,7 +195,7 @@ namespace FactoryMenu
         {
             string me_DeviceName = "";
             int cb_Data;
-            UtilTestCVB.Default.GetRegistry("MODeviceName", 2, "System\\Platform\\DeviceTargetingInfo", out me_DeviceName, out cb_Data);
+            UtilTestCVB.Default.GetRegistry("MODeviceName", (int)CCmdDef.HKEY_LOCAL_MACHINE, "System\\Platform\\DeviceTargetingInfo", out me_DeviceName, out cb_Data);
             this.MODeviceName = me_DeviceName.Substring(0, System.Math.Min(me_DeviceName.Length, "SELSALIO-E900".Length));
             if (base.NavigationContext.QueryString.ContainsKey("KeyTestMode"))
             {

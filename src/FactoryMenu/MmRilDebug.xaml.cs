@@ -22,8 +22,8 @@ namespace FactoryMenu
             string val_dll = "";
             string val_zones = "";
 
-            m_UtilTestCVB.GetRegistry("Dll", 2, "Drivers\\BuiltIn\\RIL", out val_dll, out nReturn);
-            m_UtilTestCVB.GetRegistryDWORD("mmrildbg", 2, "DebugZones", out val_zones, out nReturn2);
+            m_UtilTestCVB.GetRegistry("Dll", (int)CCmdDef.HKEY_LOCAL_MACHINE, "Drivers\\BuiltIn\\RIL", out val_dll, out nReturn);
+            m_UtilTestCVB.GetRegistryDWORD("mmrildbg", (int)CCmdDef.HKEY_LOCAL_MACHINE, "DebugZones", out val_zones, out nReturn2);
 
             if (nReturn != 0 || nReturn2 != 0)
             {

@@ -21,8 +21,8 @@ namespace FactoryMenu
             string val_rillog = "";
             string val_k_rillog = "";
 
-            m_UtilTestCVB.GetRegistryDWORD("rillog", 2, "DebugZones", out val_rillog, out nReturn);
-            m_UtilTestCVB.GetRegistryDWORD("k.rillog", 2, "DebugZones", out val_k_rillog, out nReturn2);
+            m_UtilTestCVB.GetRegistryDWORD("rillog", (int)CCmdDef.HKEY_LOCAL_MACHINE, "DebugZones", out val_rillog, out nReturn);
+            m_UtilTestCVB.GetRegistryDWORD("k.rillog", (int)CCmdDef.HKEY_LOCAL_MACHINE, "DebugZones", out val_k_rillog, out nReturn2);
             
             if (nReturn != 0 || nReturn2 != 0)
             {

@@ -89,14 +89,14 @@ namespace FactoryMenu
                     case (int)StateMenuList.ROM_Version:
                         string m_sValueStringROMVersion = "";
                         int m_nResultROMVersion;
-                        m_UtilTestCVB.GetRegistry("VersionNameWM", 2, "Software\\GALRALIO\\SystemMetaData", out m_sValueStringROMVersion, out m_nResultROMVersion);
+                        m_UtilTestCVB.GetRegistry("VersionNameWM", (int)CCmdDef.HKEY_LOCAL_MACHINE, "Software\\GALRALIO\\SystemMetaData", out m_sValueStringROMVersion, out m_nResultROMVersion);
                         if (m_sValueStringROMVersion.ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResultROMVersion, "ROM Version_warning", MessageBoxButton.OK);
                         else MessageBox.Show(m_sValueStringROMVersion, "ROM Version", MessageBoxButton.OK);
                         break;
                     case (int)StateMenuList.Bootloader_Version:
                         string m_sValueStringBootloaderVersion = "";
                         int m_nResultBootloaderVersion;
-                        m_UtilTestCVB.GetRegistry("BootloaderVersion", 2, "System\\Platform\\DeviceTargetingInfo", out m_sValueStringBootloaderVersion, out m_nResultBootloaderVersion);
+                        m_UtilTestCVB.GetRegistry("BootloaderVersion", (int)CCmdDef.HKEY_LOCAL_MACHINE, "System\\Platform\\DeviceTargetingInfo", out m_sValueStringBootloaderVersion, out m_nResultBootloaderVersion);
                         if (m_sValueStringBootloaderVersion.ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResultBootloaderVersion, "BootloaderVersion_warning", MessageBoxButton.OK);
                         else MessageBox.Show(m_sValueStringBootloaderVersion, "BootloaderVersion", MessageBoxButton.OK);
                         break;
@@ -109,7 +109,7 @@ namespace FactoryMenu
                     case (int)StateMenuList.Touch_firmware_Version:
                         string m_sValueStringtouchfirmwareversion = "";
                         int m_nResulttouchfirmwareversion;
-                        m_UtilTestCVB.GetRegistryDWORD("TouchFWrev", 2, "System\\Platform\\DeviceTargetingInfo", out m_sValueStringtouchfirmwareversion, out m_nResulttouchfirmwareversion);
+                        m_UtilTestCVB.GetRegistryDWORD("TouchFWrev", (int)CCmdDef.HKEY_LOCAL_MACHINE, "System\\Platform\\DeviceTargetingInfo", out m_sValueStringtouchfirmwareversion, out m_nResulttouchfirmwareversion);
                         if (m_sValueStringtouchfirmwareversion.ToString() == "") MessageBox.Show("GetRegistry Reg Error =>" + m_nResulttouchfirmwareversion, "Touch firmware Version", MessageBoxButton.OK);
                         else
                         {

@@ -77,10 +77,10 @@ namespace FactoryMenu
             {
                 switch (this.MainListBox.SelectedIndex)
                 {
-                    case 0:
+                    case (int)StateMenuList.FPRI_Test:
                         flag = base.NavigationService.Navigate(new Uri(App.MainFolderName + "/3.SW Sanity Test/1.FPRI Test/FPRI.xaml?selectedItem=" + this.MainListBox.SelectedIndex + "&pageName=" + this.ListTitle.Text, UriKind.Relative));
                         break;
-                    case 2:
+                    case (int)StateMenuList.E_Serial_NO:
                         flag = base.NavigationService.Navigate(new Uri(App.MainFolderName + "/3.SW Sanity Test/3.E Serial NO/E_Serial_NO.xaml?selectedItem=" + this.MainListBox.SelectedIndex + "&pageName=" + this.ListTitle.Text, UriKind.Relative));
                         break;
                 }

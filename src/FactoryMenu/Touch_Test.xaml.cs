@@ -75,10 +75,10 @@ namespace FactoryMenu
 
                 switch (tmpEnum)
                 {
-                    case 0: // Grid Test
+                    case (int)StateMenuList.Grid_Test:
                         main_state = NavigationService.Navigate(new Uri(App.MainFolderName + "/6.Engineer Menu/2.Device Test/10.Touch Test/1.Grid Test/TouchTestRectangle.xaml" + "?selectedItem=" + MainListBox.SelectedIndex + "&pageName=" + ListTitle.Text, UriKind.Relative));
                         break;
-                    case 1: // Touch Key Test
+                    case (int)StateMenuList.Touch_Key_Test:
                         main_state = NavigationService.Navigate(new Uri(App.MainFolderName + "/6.Engineer Menu/2.Device Test/10.Touch Test/2.Touch Key Test/TouchKeyTest.xaml" + "?selectedItem=" + MainListBox.SelectedIndex + "&pageName=" + ListTitle.Text, UriKind.Relative));
                         break;
                     default:

@@ -76,7 +76,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event kb = Keybd_event.Default;
-                kb.KeyPress((byte)0x1B);
+                kb.KeyPress((int)KeyCode.VK_ESCAPE);
             }
         }
         private void Enabled_Click(object sender, RoutedEventArgs e)

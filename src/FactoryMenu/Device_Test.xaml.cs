@@ -140,7 +140,7 @@ namespace FactoryMenu
 
         private void btnExit_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.PlatformKeyCode == 27)
+            if (e.PlatformKeyCode == (int)KeyCode.VK_ESCAPE)
             {
                 Exit();
             }

@@ -164,7 +164,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event keybdEvent = Keybd_event.Default;
-                keybdEvent.KeyPress((int)KEY.KEY_BACK);
+                keybdEvent.KeyPress((int)KeyCode.VK_ESCAPE);
             }
         }
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
@@ -268,7 +268,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event keybdEvent = Keybd_event.Default;
-                keybdEvent.KeyPress((int)KEY.KEY_BACK);
+                keybdEvent.KeyPress((int)KeyCode.VK_ESCAPE);
             }
         }
 
@@ -308,7 +308,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event keybdEvent = Keybd_event.Default;
-                keybdEvent.KeyPress((int)KEY.KEY_BACK);
+                keybdEvent.KeyPress((int)KeyCode.VK_ESCAPE);
             }
             m_bStopNormal = true;
         }

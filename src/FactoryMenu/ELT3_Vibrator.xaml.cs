@@ -102,7 +102,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event input = Keybd_event.Default;
-                input.KeyPress((byte)0x1B); // ESC           
+                input.KeyPress((int)KeyCode.VK_ESCAPE);
             }
         }
 
@@ -238,7 +238,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event input = Keybd_event.Default;
-                input.KeyPress((byte)0x1B); // ESC           
+                input.KeyPress((int)KeyCode.VK_ESCAPE);
             }
         }
 

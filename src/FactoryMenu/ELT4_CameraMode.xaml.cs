@@ -66,9 +66,9 @@ namespace FactoryMenu
         private void PhoneApplicationPage_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
         {
 
-            if (e.PlatformKeyCode == (int)(modelAPI.VK_CODE.BACK))
+            if (e.PlatformKeyCode == (int)KeyCode.VK_ESCAPE)
             {
-                button_Cancel_Click(this, new RoutedEventArgs()); // modelAPI.VK_CODE.BACK
+                button_Cancel_Click(this, new RoutedEventArgs());
             }
 
             return;
@@ -94,7 +94,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event mKeybd = Keybd_event.Default;
-                mKeybd.KeyPress(FormatMenu.VK_ESCAPE);
+                mKeybd.KeyPress((int)KeyCode.VK_ESCAPE);
             }
             return;
         }
@@ -140,7 +140,7 @@ namespace FactoryMenu
                     else
                     {
                         Keybd_event mKeybd = Keybd_event.Default;
-                        mKeybd.KeyPress(FormatMenu.VK_ESCAPE);
+                        mKeybd.KeyPress((int)KeyCode.VK_ESCAPE);
                     }
                 }
                 else
@@ -163,7 +163,7 @@ namespace FactoryMenu
                         else
                         {
                             Keybd_event mKeybd = Keybd_event.Default;
-                            mKeybd.KeyPress(FormatMenu.VK_ESCAPE);
+                            mKeybd.KeyPress((int)KeyCode.VK_ESCAPE);
                         }
                     }
                 }

@@ -98,7 +98,7 @@ namespace FactoryMenu
                 else
                 {
                     Keybd_event c_Keybd_Event = Keybd_event.Default;
-                    c_Keybd_Event.KeyPress(27);
+                    c_Keybd_Event.KeyPress((int)KeyCode.VK_ESCAPE);
                 }
             }
             catch (Exception ex)
@@ -158,7 +158,7 @@ namespace FactoryMenu
                 else
                 {
                     Keybd_event c_Keybd_Event = Keybd_event.Default;
-                    c_Keybd_Event.KeyPress(27);
+                    c_Keybd_Event.KeyPress((int)KeyCode.VK_ESCAPE);
                 }
             }
             catch (Exception)

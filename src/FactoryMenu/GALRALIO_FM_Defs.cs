@@ -50,25 +50,6 @@ namespace FactoryMenu
         KEY_SIDEVOLUMEDOWN = 0x76,
     }
 
-    // The keys the ELT pages send to leave (Keybd_event.KeyPress) or take as Back
-    public enum KEY
-    {
-        KEY_BACK = KeyCode.VK_ESCAPE,
-    }
-
-    public static class FormatMenu
-    {
-        public const int VK_ESCAPE = (int)KeyCode.VK_ESCAPE;
-    }
-
-    public class modelAPI
-    {
-        public enum VK_CODE
-        {
-            BACK = KeyCode.VK_ESCAPE,
-        }
-    }
-
     // The Windows key (VK_LWIN): the exit key of the touch test
     public static class VK_LWIN
     {

@@ -212,7 +212,7 @@ namespace FactoryMenu
             {
                 Keybd_event kybd;
                 kybd = Keybd_event.Default;
-                kybd.KeyPress(27);
+                kybd.KeyPress((int)KeyCode.VK_ESCAPE);
             }
 
         }

@@ -288,14 +288,14 @@ namespace FactoryMenu
 
         private void btnPass_Click(object sender, RoutedEventArgs e)
         {
-            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, 1);
+            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, (int)Auto_All_Test.ResultName.Pass);
             Exit();
         }
     
         private void btnFail_Click(object sender, RoutedEventArgs e)
         {
             Auto_All_Test.bTestStop = true;
-            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, 0);
+            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, (int)Auto_All_Test.ResultName.Fail);
             Exit();
         }
 

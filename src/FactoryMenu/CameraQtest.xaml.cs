@@ -214,11 +214,11 @@ namespace FactoryMenu
             {
                 if (CameraMode == "video")
                 {
-                    cTestResult.SetResult(256, 1);// 2(0x0100)
+                    cTestResult.SetResult((uint)Auto_All_Test.NVItemResult.Video, (int)Auto_All_Test.ResultName.Pass);
                 }
                 else
                 {
-                    cTestResult.SetResult(128, 1);  // 1(0x0080)
+                    cTestResult.SetResult((uint)Auto_All_Test.NVItemResult.Camera, (int)Auto_All_Test.ResultName.Pass);
                 }
 
                 NavigationService.GoBack(); 
@@ -230,11 +230,11 @@ namespace FactoryMenu
 
                 if (CameraMode == "video")
                 {
-                    cTestResult.SetResult(256, 0);// 2(0x0100)
+                    cTestResult.SetResult((uint)Auto_All_Test.NVItemResult.Video, (int)Auto_All_Test.ResultName.Fail);
                 }
                 else
                 {
-                    cTestResult.SetResult(128, 0);  // 1(0x0080)
+                    cTestResult.SetResult((uint)Auto_All_Test.NVItemResult.Camera, (int)Auto_All_Test.ResultName.Fail);
                 }
                                 
                 NavigationService.GoBack();                 

@@ -526,10 +526,10 @@ namespace FactoryMenu
             m_VolumeBackup = 0;
             if (cSoundComm.GetHeadsetState(ref param_int_a) == true)
             {
-                if (param_int_a == 0)
+                if (param_int_a == (int)HEADSET_STATE.HEADSET_LEG_OUT)
                 {
                     // SPK로 설정
-                    if (cSoundComm.SetSoundDevice(7) == false)
+                    if (cSoundComm.SetSoundDevice((int)DeviceType.DT_SPKR_PHONE_MONO) == false)
                     {
                         MessageBox.Show("SoundDevice SetSoundDevice failed", "Error", MessageBoxButton.OK);
                     }
@@ -545,7 +545,7 @@ namespace FactoryMenu
                 MessageBox.Show("SoundDevice GetVolume failed", "Error", MessageBoxButton.OK);
             }
 
-            if (cSoundComm.SetVolume(0x0000FFFF) == false)
+            if (cSoundComm.SetVolume((uint)S_Volume.S_MAX) == false)
             {
                 MessageBox.Show("SoundDevice SetVolume failed", "Error", MessageBoxButton.OK);
             }

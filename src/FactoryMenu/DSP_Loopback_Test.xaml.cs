@@ -39,7 +39,7 @@ namespace FactoryMenu
         private int nSoundPath = 2;
         private void setSpeaker()
         {
-            nSoundPath = 7;
+            nSoundPath = (int)DeviceType.DT_SPKR_PHONE_MONO;
             if (!cSoundComm.SetSoundDevice(nSoundPath))
             {
                 MessageBox.Show("setSpeaker() failed", "Error", MessageBoxButton.OK);

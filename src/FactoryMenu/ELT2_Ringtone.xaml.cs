@@ -59,7 +59,7 @@ namespace FactoryMenu
 
             if (cSoundComm.GetHeadsetState(ref Status))
             {
-                if (Status == 0)
+                if (Status == (int)HEADSET_STATE.HEADSET_LEG_OUT)
                 {
                     if (!cSoundComm.SetSoundDevice((int)SOUNDDEVICE.DEVICE_HANDSET))
                     {

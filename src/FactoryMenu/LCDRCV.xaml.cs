@@ -74,12 +74,12 @@ namespace FactoryMenu
 
             cSoundComm = SoundComm.Default;
             cSoundComm.GetVolume(ref gVolume);
-            cSoundComm.SetVolume(0xFFFF);
+            cSoundComm.SetVolume((uint)S_Volume.S_MAX);
             using (System.IO.Stream wav = TitleContainer.OpenStream("Resource\\test.wav"))
                 soundeffect = SoundEffect.FromStream(wav);
             instance = soundeffect.CreateInstance();
             instance.IsLooped = true;
-            SoundPlay(2);
+            SoundPlay((int)SOUNDDEVICE.DEVICE_HANDSET);
             lcd_display.displayRGB(top_left_grid, top_right_grid, bottom_left_grid, bottom_right_grid);
         }
 
@@ -148,12 +148,12 @@ namespace FactoryMenu
                 DisAutoTimer.Start();
 
                 cSoundComm.GetVolume(ref gVolume);
-                cSoundComm.SetVolume(0xFFFF);
+                cSoundComm.SetVolume((uint)S_Volume.S_MAX);
                 using (System.IO.Stream wav = TitleContainer.OpenStream("Resource\\test.wav"))
                     soundeffect = SoundEffect.FromStream(wav);
                 instance = soundeffect.CreateInstance();
                 instance.IsLooped = true;
-                SoundPlay(2);
+                SoundPlay((int)SOUNDDEVICE.DEVICE_HANDSET);
                 center_grid.Background = new SolidColorBrush(Colors.Transparent);
                 lcd_display.displayRGB(top_left_grid, top_right_grid, bottom_left_grid, bottom_right_grid);
 
@@ -165,7 +165,7 @@ namespace FactoryMenu
             int m_HeadsetState = 0;
             cSoundComm.GetHeadsetState(ref m_HeadsetState);
 
-            if (m_HeadsetState == 0 && !cSoundComm.SetSoundDevice(nDevice))
+            if (m_HeadsetState == (int)HEADSET_STATE.HEADSET_LEG_OUT && !cSoundComm.SetSoundDevice(nDevice))
             {
                 MessageBox.Show("SoundDevice failed", "Error", MessageBoxButton.OK);
                 return;

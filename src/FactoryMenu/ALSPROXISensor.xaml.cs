@@ -9,7 +9,7 @@ namespace FactoryMenu
 {
     public partial class ALSPROXISensors : Microsoft.Phone.Controls.PhoneApplicationPage
     {
-        int StatusSensors = 1;
+        int StatusSensors = (int)Enum_SensorStatus.SENSOR_ON;
         COM_Proximity cProximity = COM_Proximity.Default;
         COM_ALSSensor cALSSensor = COM_ALSSensor.Default;
 
@@ -22,7 +22,7 @@ namespace FactoryMenu
         }
         private void OnTimedEvent(object source, EventArgs e)
         {
-            if (StatusSensors == 1)
+            if (StatusSensors == (int)Enum_SensorStatus.SENSOR_ON)
             {
                 GetDataALSSensors();
                 GetDataPROXISensors();
@@ -41,7 +41,7 @@ namespace FactoryMenu
         private void GetDataALSSensors()
         {
             int uValue = 0;
-            if (StatusSensors == 1)
+            if (StatusSensors == (int)Enum_SensorStatus.SENSOR_ON)
             {
                 cALSSensor.GetDataALSSensor(out uValue);
             }
@@ -50,16 +50,16 @@ namespace FactoryMenu
         private void GetDataPROXISensors()
         {
             int iGetValue = 0;
-            if (StatusSensors == 1)
+            if (StatusSensors == (int)Enum_SensorStatus.SENSOR_ON)
             {
                 cProximity.GetDataProxiSensor(out iGetValue);
             }
 
-            if (iGetValue == 1)
+            if (iGetValue == (int)GALRALIO_FM_HwSensor.GALRALIO_HW_PROX_SENSOR_DATA.PROX_IS_FAR)
             {
                 PROXIMITY.Text = "FAR";
             }
-            else if (iGetValue == 0)
+            else if (iGetValue == (int)GALRALIO_FM_HwSensor.GALRALIO_HW_PROX_SENSOR_DATA.PROX_IS_NEAR)
             {
                 PROXIMITY.Text = "NEAR";
             }
@@ -81,14 +81,14 @@ namespace FactoryMenu
         }
         private void Enabled_Click(object sender, RoutedEventArgs e)
         {
-            StatusSensors = 1;
+            StatusSensors = (int)Enum_SensorStatus.SENSOR_ON;
             cProximity.StatusProxiSensor(StatusSensors);
             cALSSensor.StatusALSSensor(StatusSensors);
         }
 
         private void Disabled_Click(object sender, RoutedEventArgs e)
         {
-            StatusSensors = 0;
+            StatusSensors = (int)Enum_SensorStatus.SENSOR_OFF;
             cProximity.StatusProxiSensor(StatusSensors);
             cALSSensor.StatusALSSensor(StatusSensors);
         }

@@ -11,7 +11,7 @@ namespace FactoryMenu
 {
     public partial class ALSSensors : PhoneApplicationPage
     {
-        private int StatusSensors = 1;
+        private int StatusSensors = (int)Enum_SensorStatus.SENSOR_ON;
         private COM_ALSSensor cALSSensor = COM_ALSSensor.Default;
 
         public ALSSensors()
@@ -24,19 +24,19 @@ namespace FactoryMenu
 
         private void Enabled_Click(object sender, RoutedEventArgs e)
         {
-            StatusSensors = 1;
+            StatusSensors = (int)Enum_SensorStatus.SENSOR_ON;
             cALSSensor.StatusALSSensor(StatusSensors);
         }
 
         private void Disabled_Click(object sender, RoutedEventArgs e)
         {
-            StatusSensors = 0;
+            StatusSensors = (int)Enum_SensorStatus.SENSOR_OFF;
             cALSSensor.StatusALSSensor(StatusSensors);
         }
 
         private void OnTimedEvent(Object source, EventArgs e)
         {
-            if (StatusSensors == 1)
+            if (StatusSensors == (int)Enum_SensorStatus.SENSOR_ON)
                 GetDataALSSensors();
         }
 
@@ -52,7 +52,7 @@ namespace FactoryMenu
         {
             int get_value = 0;
 
-            if (StatusSensors == 1)
+            if (StatusSensors == (int)Enum_SensorStatus.SENSOR_ON)
                 cALSSensor.GetDataALSSensor(out get_value);
 
             textBlockALSValue.Text = get_value.ToString();

@@ -57,11 +57,11 @@ namespace FactoryMenu
             Int32 iDataProxiSensor = 0;
             cProximity.GetDataProxiSensor(out iDataProxiSensor);
 
-            if (iDataProxiSensor == 1)
+            if (iDataProxiSensor == (int)GALRALIO_FM_HwSensor.GALRALIO_HW_PROX_SENSOR_DATA.PROX_IS_FAR)
             {
                 textBlockPROXIValue.Text = "FAR";
             }
-            else if (iDataProxiSensor == 0)
+            else if (iDataProxiSensor == (int)GALRALIO_FM_HwSensor.GALRALIO_HW_PROX_SENSOR_DATA.PROX_IS_NEAR)
             {
                 textBlockPROXIValue.Text = "NEAR";
             }

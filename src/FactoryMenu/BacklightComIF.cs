@@ -123,7 +123,7 @@ namespace FactoryMenu
 
     /// <summary>
     /// The ambient light control as ALCControl takes it: OPEN gives the backlight back to the
-    /// ALC, as the backlight pages do with ALCControl(1) when they leave
+    /// ALC, as the backlight pages do when they leave
     /// </summary>
     public enum AmbientLightControlMode
     {

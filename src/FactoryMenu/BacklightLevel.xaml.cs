@@ -111,11 +111,11 @@ namespace FactoryMenu
                 bDisTimerState = false;
             }
 
-            if (mBacklight.BacklightLevelDrv(19) != 0)
+            if (mBacklight.BacklightLevelDrv((int)BacklightComIF.BACKLIGHT_LEVEL.Current) != 0)
             {
                 MessageBox.Show("[BacklightLevelCtl]BacklightLevelCtl level 19 Error");
             }
-            mBacklight.ALCControl(1);
+            mBacklight.ALCControl((int)AmbientLightControlMode.OPEN);
 
             if (exit_type == true)
             {

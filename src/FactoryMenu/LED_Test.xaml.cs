@@ -170,7 +170,7 @@ namespace FactoryMenu
                     MessageBox.Show("[BTN_GALRALIO_EM_DV_LED_Backlight_Click]Backlight on Fail");
                 }
 
-                mBacklight.ALCControl(1);
+                mBacklight.ALCControl((int)AmbientLightControlMode.OPEN);
                 bBacklightActive = false;
                 bBacklightState = false;
             }

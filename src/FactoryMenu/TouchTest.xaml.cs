@@ -59,7 +59,7 @@ namespace FactoryMenu
             InitDraw();
             Touch.FrameReported += new TouchFrameEventHandler(Touch_FrameReported);
 
-            myTouchPosition = new TouchPosition[4];
+            myTouchPosition = new TouchPosition[MaxTouchDevice];
 
             myTouchPosition[0].TouchDeviceID = TouchDeviceID_1;
             myTouchPosition[0].TouchBrush = new SolidColorBrush(Colors.Black);

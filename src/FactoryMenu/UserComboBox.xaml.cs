@@ -89,7 +89,7 @@ namespace FactoryMenu
                 tb.Text = itemsName[i];
                 tb.Margin = new Thickness(0, ItemsHeight * i, 0, 0);
                 tb.Width = 440;
-                tb.Height = 50;
+                tb.Height = ItemsHeight;
                 tb.VerticalAlignment = VerticalAlignment.Top;
                 tb.FontSize =22.5;
                 tb.FontFamily = new FontFamily("Segoe WP Bold");

@@ -63,7 +63,6 @@ namespace FactoryMenu
         public int BacklightLevelCtl(int level)
         {
             int outBuf = 0;
-            int ret = 0;
             try
             {
                 ComDllBacklight.BacklightLevelCtl(level, out outBuf);
@@ -76,14 +75,12 @@ namespace FactoryMenu
             {
                 return -1;
             }
-            ret = 0;
-            return ret;
+            return 0;
         }
 
         public int BacklightLevelDrv(int level)
         {
             int outBuf = 0;
-            int ret = 0;
             try
             {
                 ComDllBacklight.BacklightLevelDrv(level, out outBuf);
@@ -96,14 +93,12 @@ namespace FactoryMenu
             {
                 return -1;
             }
-            ret = outBuf;
-            return ret;
+            return outBuf;
         }
 
         public int ALCControl(int inBuf)
         {
             int outBuf = 0;
-            int ret = 0;
             try
             {
                 ComDllBacklight.ALCControl(inBuf, out outBuf);
@@ -116,8 +111,7 @@ namespace FactoryMenu
             {
                 return -1;
             }
-            ret = outBuf;
-            return ret;
+            return outBuf;
         }
     }
 

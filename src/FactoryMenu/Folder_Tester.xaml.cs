@@ -23,10 +23,10 @@ namespace FactoryMenu
         {
             base.OnNavigatedTo(e);
 
-            string selectedIndex = "";
-            if (NavigationContext.QueryString.TryGetValue("pageName", out selectedIndex))
+            string pageName = "";
+            if (NavigationContext.QueryString.TryGetValue("pageName", out pageName))
             {
-                this.ApplicationTitle.Text = selectedIndex;
+                this.ApplicationTitle.Text = pageName;
             }
 
             string selectedItem = "";

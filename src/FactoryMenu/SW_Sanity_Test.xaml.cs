@@ -44,8 +44,8 @@ namespace FactoryMenu
             string selectedItem;
             if (this.NavigationContext.QueryString.TryGetValue("selectedItem", out selectedItem))
             {
-                int num = int.Parse(selectedItem);
-                this.ListTitle.Text = App._MainPageViewModel.Items[num].LabelName;
+                int index = int.Parse(selectedItem);
+                this.ListTitle.Text = App._MainPageViewModel.Items[index].LabelName;
             }
 
             if (base.DataContext == null)
@@ -53,20 +53,20 @@ namespace FactoryMenu
                 base.DataContext = App._SW_Sanity_Test_ViewModel;
             }
 
-            int num2 = 0;
+            int itemCount = 0;
             foreach (ItemViewModel item in this.MainListBox.Items)
             {
                 if (item.LabelVisibility == Visibility.Visible)
                 {
-                    num2++;
+                    itemCount++;
                 }
-                item.LabelCount = num2.ToString() + ".";
+                item.LabelCount = itemCount.ToString() + ".";
             }
         }
 
         private void MainListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            bool flag = false;
+            bool navResult = false;
 
             if (this.MainListBox.SelectedIndex == -1)
             {
@@ -78,10 +78,10 @@ namespace FactoryMenu
                 switch (this.MainListBox.SelectedIndex)
                 {
                     case (int)StateMenuList.FPRI_Test:
-                        flag = base.NavigationService.Navigate(new Uri(App.MainFolderName + "/3.SW Sanity Test/1.FPRI Test/FPRI.xaml?selectedItem=" + this.MainListBox.SelectedIndex + "&pageName=" + this.ListTitle.Text, UriKind.Relative));
+                        navResult = base.NavigationService.Navigate(new Uri(App.MainFolderName + "/3.SW Sanity Test/1.FPRI Test/FPRI.xaml?selectedItem=" + this.MainListBox.SelectedIndex + "&pageName=" + this.ListTitle.Text, UriKind.Relative));
                         break;
                     case (int)StateMenuList.E_Serial_NO:
-                        flag = base.NavigationService.Navigate(new Uri(App.MainFolderName + "/3.SW Sanity Test/3.E Serial NO/E_Serial_NO.xaml?selectedItem=" + this.MainListBox.SelectedIndex + "&pageName=" + this.ListTitle.Text, UriKind.Relative));
+                        navResult = base.NavigationService.Navigate(new Uri(App.MainFolderName + "/3.SW Sanity Test/3.E Serial NO/E_Serial_NO.xaml?selectedItem=" + this.MainListBox.SelectedIndex + "&pageName=" + this.ListTitle.Text, UriKind.Relative));
                         break;
                 }
             }
@@ -90,7 +90,7 @@ namespace FactoryMenu
                 this.MainListBox.SelectedIndex = -1;
             }
 
-            if (!flag)
+            if (!navResult)
             {
                 this.MainListBox.SelectedIndex = -1;
             }

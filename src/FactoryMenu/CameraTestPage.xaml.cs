@@ -520,13 +520,13 @@ namespace FactoryMenu
 
         private void InitSoundDevice()
         {
-            int param_int_a = 0;
+            int nHeadsetState = 0;
 
             cSoundComm = SoundComm.Default;
             m_VolumeBackup = 0;
-            if (cSoundComm.GetHeadsetState(ref param_int_a) == true)
+            if (cSoundComm.GetHeadsetState(ref nHeadsetState) == true)
             {
-                if (param_int_a == (int)HEADSET_STATE.HEADSET_LEG_OUT)
+                if (nHeadsetState == (int)HEADSET_STATE.HEADSET_LEG_OUT)
                 {
                     // SPK로 설정
                     if (cSoundComm.SetSoundDevice((int)DeviceType.DT_SPKR_PHONE_MONO) == false)
@@ -552,7 +552,7 @@ namespace FactoryMenu
         }
         #endregion SoundCamera 사운드 /카메라 초기화
 
-        private void bx(object sender, RoutedEventArgs e)
+        private void LayoutRoot_Loaded(object sender, RoutedEventArgs e)
         {
             Button_Focus.Focus();
         }

@@ -93,7 +93,7 @@ namespace FactoryMenu
 
         private void btnSet_Click(object sender, RoutedEventArgs e)
         {
-            int param_int_n4 = 0;
+            int nGain = 0;
 
             if (cSoundComm.IsIgnoreChar(txtSetGain.Text))
             {
@@ -101,16 +101,16 @@ namespace FactoryMenu
                 txtSetGain.Focus();
                 return;
             }
-            if (!int.TryParse(txtSetGain.Text, out param_int_n4))
+            if (!int.TryParse(txtSetGain.Text, out nGain))
             {
                 MessageBox.Show("Enter to only number", "Error", MessageBoxButton.OK);
                 txtSetGain.Focus();
                 return;
             }
 
-            int param_int_bands = 0;
+            int nBands = 0;
 
-            if (cSoundComm.SetRxVoiceCAL(cbDeviceType.SelectedIndex, param_int_n4, param_int_bands, cbVolLevel.SelectedIndex) == false)
+            if (cSoundComm.SetRxVoiceCAL(cbDeviceType.SelectedIndex, nGain, nBands, cbVolLevel.SelectedIndex) == false)
             {
                 MessageBox.Show("SetRxVoiceCAL() failed", "Error", MessageBoxButton.OK);
             }
@@ -134,11 +134,11 @@ namespace FactoryMenu
 
         private void GetData()
         {
-            int param_int_n3 = 0;
-            int param_int_bands = 0;
-            if (cSoundComm.GetRxVoiceCAL(cbDeviceType.SelectedIndex, ref param_int_n3, ref param_int_bands, cbVolLevel.SelectedIndex) == true)
+            int nGain = 0;
+            int nBands = 0;
+            if (cSoundComm.GetRxVoiceCAL(cbDeviceType.SelectedIndex, ref nGain, ref nBands, cbVolLevel.SelectedIndex) == true)
             {
-                txtSetGain.Text = param_int_n3.ToString();
+                txtSetGain.Text = nGain.ToString();
             }
             else
             {

@@ -256,8 +256,8 @@ namespace FactoryMenu
 
         private void OnTimedEvent(object source, EventArgs e)
         {
-            int nx = 0;
-            int Degree = 0;
+            int heading = 0;
+            int headingAccuracy = 0;
             int ax = 0;
             int ay = 0;
             int az = 0;
@@ -268,11 +268,11 @@ namespace FactoryMenu
                 GetDataPROXISensors();
             }
 
-            cCompass.GetDataCompassSensor(out nx, out Degree, out ax, out ay, out az);
+            cCompass.GetDataCompassSensor(out heading, out headingAccuracy, out ax, out ay, out az);
 
-            if ((nx >= 0) && (nx < 360))
+            if ((heading >= 0) && (heading < 360))
             {
-                double turn = nx - drawingDegree;   // the shorter way round, across north too
+                double turn = heading - drawingDegree;   // the shorter way round, across north too
                 if (Math.Abs(turn) > 180) turn -= Math.Sign(turn) * 360;
                 drawingDegree = (drawingDegree + smoothingFactor * turn + 360) % 360;
 
@@ -287,7 +287,7 @@ namespace FactoryMenu
 
                 bufdrawingDegree = drawingDegree;
                 textBlock_THETA.Text = ((int)drawingDegree).ToString();
-                textBlock_HDST.Text = Degree.ToString();
+                textBlock_HDST.Text = headingAccuracy.ToString();
             }
         }
 

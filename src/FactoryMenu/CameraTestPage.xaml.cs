@@ -520,16 +520,16 @@ namespace FactoryMenu
 
         private void InitSoundDevice()
         {
-            int param_int_a = 0;
+            int nHeadsetState = 0;
 
             cSoundComm = SoundComm.Default;
             m_VolumeBackup = 0;
-            if (cSoundComm.GetHeadsetState(ref param_int_a) == true)
+            if (cSoundComm.GetHeadsetState(ref nHeadsetState) == true)
             {
-                if (param_int_a == 0)
+                if (nHeadsetState == (int)HEADSET_STATE.HEADSET_LEG_OUT)
                 {
                     // SPK로 설정
-                    if (cSoundComm.SetSoundDevice(7) == false)
+                    if (cSoundComm.SetSoundDevice((int)DeviceType.DT_SPKR_PHONE_MONO) == false)
                     {
                         MessageBox.Show("SoundDevice SetSoundDevice failed", "Error", MessageBoxButton.OK);
                     }
@@ -545,14 +545,14 @@ namespace FactoryMenu
                 MessageBox.Show("SoundDevice GetVolume failed", "Error", MessageBoxButton.OK);
             }
 
-            if (cSoundComm.SetVolume(0x0000FFFF) == false)
+            if (cSoundComm.SetVolume((uint)S_Volume.S_MAX) == false)
             {
                 MessageBox.Show("SoundDevice SetVolume failed", "Error", MessageBoxButton.OK);
             }
         }
         #endregion SoundCamera 사운드 /카메라 초기화
 
-        private void bx(object sender, RoutedEventArgs e)
+        private void LayoutRoot_Loaded(object sender, RoutedEventArgs e)
         {
             Button_Focus.Focus();
         }

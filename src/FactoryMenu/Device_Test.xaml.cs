@@ -56,7 +56,7 @@ namespace FactoryMenu
             if (NavigationContext.QueryString.TryGetValue("selectedItem", out selectedIndex))
             {
                 int iIndex = int.Parse(selectedIndex);
-                ListTitle.Text = ((ItemViewModel)App._MainPageViewModel.Items[iIndex]).LabelName;
+                ListTitle.Text = App._MainPageViewModel.Items[iIndex].LabelName;
             }
 
 
@@ -140,7 +140,7 @@ namespace FactoryMenu
 
         private void btnExit_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.PlatformKeyCode == 27)
+            if (e.PlatformKeyCode == (int)KeyCode.VK_ESCAPE)
             {
                 Exit();
             }

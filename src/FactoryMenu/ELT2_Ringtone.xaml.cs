@@ -59,7 +59,7 @@ namespace FactoryMenu
 
             if (cSoundComm.GetHeadsetState(ref Status))
             {
-                if (Status == 0)
+                if (Status == (int)HEADSET_STATE.HEADSET_LEG_OUT)
                 {
                     if (!cSoundComm.SetSoundDevice((int)SOUNDDEVICE.DEVICE_HANDSET))
                     {
@@ -164,7 +164,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event keybdEvent = Keybd_event.Default;
-                keybdEvent.KeyPress((int)KEY.KEY_BACK);
+                keybdEvent.KeyPress((int)KeyCode.VK_ESCAPE);
             }
         }
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
@@ -268,7 +268,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event keybdEvent = Keybd_event.Default;
-                keybdEvent.KeyPress((int)KEY.KEY_BACK);
+                keybdEvent.KeyPress((int)KeyCode.VK_ESCAPE);
             }
         }
 
@@ -308,7 +308,7 @@ namespace FactoryMenu
             else
             {
                 Keybd_event keybdEvent = Keybd_event.Default;
-                keybdEvent.KeyPress((int)KEY.KEY_BACK);
+                keybdEvent.KeyPress((int)KeyCode.VK_ESCAPE);
             }
             m_bStopNormal = true;
         }

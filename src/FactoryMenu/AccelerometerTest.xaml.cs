@@ -207,7 +207,7 @@ namespace FactoryMenu
 
                 if ((xLoc > -210) && (xLoc < 230))
                 {
-                    drawingX = (double)((xLoc) * smoothingFactor) + (drawingX * (1.0 - smoothingFactor));
+                    drawingX = ((xLoc) * smoothingFactor) + (drawingX * (1.0 - smoothingFactor));
                     Canvas.SetLeft(Calangle, (canvasX = canvasX + drawingX));
                 }
 
@@ -218,7 +218,7 @@ namespace FactoryMenu
 
                 if ((yLoc > -410) && (yLoc < 340))
                 {
-                    drawingY = (double)((yLoc) * smoothingFactor) + (drawingY * (1.0 - smoothingFactor));
+                    drawingY = ((yLoc) * smoothingFactor) + (drawingY * (1.0 - smoothingFactor));
                     Canvas.SetTop(Calangle, (canvasY = canvasY - drawingY));
                 }
 
@@ -288,14 +288,14 @@ namespace FactoryMenu
 
         private void btnPass_Click(object sender, RoutedEventArgs e)
         {
-            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, 1);
+            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, (int)Auto_All_Test.ResultName.Pass);
             Exit();
         }
     
         private void btnFail_Click(object sender, RoutedEventArgs e)
         {
             Auto_All_Test.bTestStop = true;
-            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, 0);
+            cTestResult.SetResult((uint)FactoryMenu.FM_Phone_Test_Menu_Type.Menu_Device_Accel, (int)Auto_All_Test.ResultName.Fail);
             Exit();
         }
 
